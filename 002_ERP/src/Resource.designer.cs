@@ -1,0 +1,14 @@
+#pragma warning disable 1591
+
+namespace ERP
+{
+	// Aapt/MonoDroid generated file.
+	[System.CodeDom.Compiler.GeneratedCodeAttribute ("Xamarin.Android.Build.Tasks", "12.1.0.11")]
+	public partial class Resource
+	{
+		static Resource()
+		{
+			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+		}
+	}
+}

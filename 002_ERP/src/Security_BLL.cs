@@ -1,0 +1,13 @@
+namespace ERP
+{
+    /// <summary>
+    /// Holds no state or behaviour so far.
+    /// </summary>
+    public class Security_BLL
+    {
+        public Security_BLL()
+        {
+
+        }
+    }
+}
