@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Plugin.CurrentActivity;
 using BO;
-using DL;
 
 namespace ERP
 {

@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 
 using BO;
-using BLL;
 
 namespace ERP
 {

@@ -12,7 +12,6 @@ using Android.Widget;
 using Plugin.CurrentActivity;
 using System.Threading.Tasks;
 using BO;
-using DL;
 
 namespace ERP
 {

@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using System.Collections.Generic;
 using BO;
-using BLL;
 using Android.App;
 
 namespace ERP

@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using BO;
-using BLL;
 
 
 namespace ERP

@@ -13,7 +13,6 @@ using Android.Widget;
 using Plugin.CurrentActivity;
 using System.Net;
 using BO;
-using DL;
 
 namespace ERP
 {

@@ -5,7 +5,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using BO;
-using BusinessObject;
 using Plugin.Geolocator;
 using System;
 using System.Net;

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using BO;
-using BLL;
 using static Android.Widget.SearchView;
 using System.Threading;
 using Android.Graphics;

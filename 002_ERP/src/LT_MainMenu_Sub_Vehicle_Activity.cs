@@ -15,7 +15,6 @@ using Org.Apache.Http.Authentication;
 using Plugin.Geolocator;
 using Android.Media;
 using Plugin.CurrentActivity;
-using BusinessObject.MyEnum;
 using Java.Interop;
 using Org.Apache.Http.Client.Methods;
 

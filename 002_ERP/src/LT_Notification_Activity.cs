@@ -10,7 +10,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BO;
-using Googlemap_Forms;
 using Newtonsoft.Json;
 using Plugin.Media;
 using Plugin.Media.Abstractions;

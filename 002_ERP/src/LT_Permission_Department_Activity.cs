@@ -133,7 +133,7 @@ namespace ERP
         /// screen shows the same employee. e.Position indexes list_location because the adapter is
         /// built from that same list in the same order.
         /// </summary>
-        void listView_ItemClick(object sender, ItemClickEventArgs e)
+        void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             try
             {

@@ -135,7 +135,7 @@ namespace ERP
         /// Tapping a location opens the colleague list for that location. The header extras, the
         /// location and its department are forwarded.
         /// </summary>
-        void listView_ItemClick(object sender, ItemClickEventArgs e)
+        void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             try
             {

@@ -326,7 +326,7 @@ namespace ERP
             {
             }
         }
-        void listView_ItemClick(object sender, ItemClickEventArgs e)
+        void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
         }
     }

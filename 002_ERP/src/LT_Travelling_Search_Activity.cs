@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using BO;
-using BLL;
 using Android.Graphics;
 
 namespace ERP

@@ -6,7 +6,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using BLL;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

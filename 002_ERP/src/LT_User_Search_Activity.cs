@@ -1,7 +1,5 @@
 using System;
 using BO;
-using BLL;
-using DAL;
 using Android.App;
 using Android.OS;
 using Android.Widget;
@@ -12,7 +10,6 @@ using Android.Graphics;
 using Android.Animation;
 using Android.Views.Animations;
 using System.Threading;
-using MyFunctions;
 using Java.Text;
 using static ERP.MyStatic_Class;
 using SearchView = Android.Widget.SearchView;
@@ -27,10 +24,6 @@ using Java.Util;
 using Android.Speech;
 using Android.Transitions;
 using SQLite;
-using AppUsageManager;
-using QuickAction;
-using static BO.MyEnums;
-using ImageBadgeViewLibrary;
 using Visibility = Android.Views.ViewStates;
 
 namespace ERP

@@ -1,7 +1,5 @@
 using System;
 using BO;
-using BLL;
-using DAL;
 using Android.App;
 using Android.OS;
 using Android.Widget;
@@ -11,7 +9,6 @@ using System.Collections.Generic;
 using Android.Graphics;
 using Android.Animation;
 using Android.Views.Animations;
-using MyFunctions;
 using Java.Text;
 using static ERP.MyStatic_Class;
 using SearchView = Android.Widget.SearchView;
@@ -26,10 +23,6 @@ using Java.Util;
 using Android.Speech;
 using Android.Transitions;
 using SQLite;
-using AppUsageManager;
-using QuickAction;
-using static BO.MyEnums;
-using ImageBadgeViewLibrary;
 using Visibility = Android.Views.ViewStates;
 using Android.Util;
 

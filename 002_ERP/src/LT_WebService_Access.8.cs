@@ -13,10 +13,8 @@ namespace ERP
     /// Every call here POSTs a JSON body to _web_api plus the method name, so _web_api must end
     /// with the separator the service expects before the name.
     /// </summary>
-    public class LT_WebService_Access
+    public partial class LT_WebService_Access
     {
-        private string _web_api;
-
         # region " Leave & Tour "
         #region " Leave Info "
         #region " Holiday Information "

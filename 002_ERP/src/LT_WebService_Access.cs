@@ -15,14 +15,14 @@ namespace ERP
     /// body that is not the expected type, ReadObject or the "as" cast yields null and the caller
     /// gets null instead of that default.
     /// </summary>
-    public class LT_WebService_Access
+    public partial class LT_WebService_Access
     {
         /// <summary>
-        /// Base address for the country list and the three login checks only. Every other call
-        /// builds its URL from MyStatic_Class._WebService_URL, so changing one base does not move
-        /// the other group of endpoints.
+        /// Base address for the country list, the three login checks and the leave, holiday and
+        /// weekend calls. Every other call builds its URL from MyStatic_Class._WebService_URL, so
+        /// changing one base does not move the other group of endpoints.
         /// </summary>
-        string _web_api = "https://api.example/LORVARA.svc/";
+        string _web_api = System.Environment.GetEnvironmentVariable("ERP_SERVICE_URL") ?? "https://api.example/LORVARA.svc/";
         /// <summary>
         /// Identity of the signed-in user. Its company code and user id are copied into the
         /// requests for departments, locations, designations, users, master lists and web service

@@ -9,7 +9,7 @@ namespace ERP
     /// </summary>
     public static class MyStatic_Class
     {                      
-        public static string _WebService_URL = "https://ws.tracker.example/LORVARA.svc/";
+        public static string _WebService_URL = System.Environment.GetEnvironmentVariable("ERP_SERVICE_URL") ?? "https://ws.tracker.example/LORVARA.svc/";
         public static string _UserImage_URL = "http://files.tracker.example/app/user_image/";
         public static string _UserImage_FTP = "ftp://203.0.113.10/";
         public static string _base_image_url = "http://files.tracker.example/app/";

@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BO;
-using DL;
 
 namespace ERP
 {

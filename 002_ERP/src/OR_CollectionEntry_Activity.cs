@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Views.InputMethods;
 using System.IO;
-using BLL;
 using System.Net.NetworkInformation;
 using Android.Content.Res;
 using Android.Gestures;

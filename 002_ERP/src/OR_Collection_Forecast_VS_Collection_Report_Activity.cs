@@ -11,7 +11,6 @@ using Android.Widget;
 using System.Threading;
 using BO;
 using AndroidX.AppCompat.App;
-using static OneCode.InputBoxDialog;
 
 
 namespace ERP

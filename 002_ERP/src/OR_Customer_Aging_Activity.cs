@@ -7,7 +7,6 @@ using Android.Widget;
 using BO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using One.StaticForm;
 
 namespace ERP
 {

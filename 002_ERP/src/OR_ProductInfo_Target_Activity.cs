@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BO;
-using One.StaticForm;
 using RU.Nikartm.Support;
 
 namespace ERP

@@ -8,7 +8,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BO;
-using ERP.Resources.Assets.Helper;
 using Android.Graphics;
 using Org.Json;
 using Newtonsoft.Json;

@@ -14,7 +14,6 @@ using Android.Provider;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Net;
-using ERP.WebService;
 using Android;
 using Android.Text;
 using System.Net;
