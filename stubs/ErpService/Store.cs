@@ -1,0 +1,128 @@
+// Stands in for the company's server database: one list per record kind, kept in store.json in the data folder.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using BO;
+
+namespace ErpService
+{
+    /// <summary>A user as the server keeps it: _id is the user id (also the sign-in name _nm), _fn the full name.</summary>
+    public class User_Row : LT_User_BO
+    {
+        public string _isadmin { get; set; }
+        public string _is_sup_admin { get; set; }
+        public string _coll_permission { get; set; }
+        public string _invoice_permission { get; set; }
+        public string _delivery_permission { get; set; }
+        public string _token { get; set; }
+    }
+
+    /// <summary>One tracked point: the posted fields plus the user's company, a server reference and the server time.</summary>
+    public class Location_Row : LT_Location_BO
+    {
+        public string _ref { get; set; }
+        public string _cc { get; set; }
+        public string _server_time { get; set; }
+    }
+
+    /// <summary>One period with the location service off.</summary>
+    public class Gps_Off_Row : LT_GPS_Info_BO
+    {
+        public string _ref { get; set; }
+        public string _cc { get; set; }
+        public string _server_time { get; set; }
+    }
+
+    /// <summary>All tables; the seed file and store.json have this shape. Masters carry their company in _c_code
+    /// and their MyEnum.MasterType code in _Unique_ID.</summary>
+    public class Store_Data
+    {
+        public int Last_Ref { get; set; }
+        public List<LT_Company_BO> Companies { get; set; } = new List<LT_Company_BO>();
+        public List<Company_Setup_BO> Company_Setups { get; set; } = new List<Company_Setup_BO>();
+        public List<User_Row> Users { get; set; } = new List<User_Row>();
+        public List<Master_BO> Masters { get; set; } = new List<Master_BO>();
+        public List<OR_Product_BO> Products { get; set; } = new List<OR_Product_BO>();
+        public List<Theme_BO> Themes { get; set; } = new List<Theme_BO>();
+        public List<Master_BO> Countries { get; set; } = new List<Master_BO>();
+        public List<App_Tutorial_BO> Tutorials { get; set; } = new List<App_Tutorial_BO>();
+        public List<Location_Row> Locations { get; set; } = new List<Location_Row>();
+        public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
+    }
+
+    /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
+    public class Store
+    {
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+        readonly string _dir;
+        public Store_Data Data { get; private set; }
+
+        public Store(string dataDir)
+        {
+            _dir = dataDir;
+            Directory.CreateDirectory(_dir);
+            string file = Path.Combine(_dir, "store.json");
+            if (!File.Exists(file)) file = Path.Combine(AppContext.BaseDirectory, "seed.json");
+            Data = JsonSerializer.Deserialize<Store_Data>(File.ReadAllText(file), Json);
+        }
+
+        public void Save()
+        {
+            lock (this) File.WriteAllText(Path.Combine(_dir, "store.json"), JsonSerializer.Serialize(Data, Json));
+        }
+
+        public static string Today { get { return DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); } }
+        public static string Now { get { return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); } }
+
+        public string Next_Ref()
+        {
+            Data.Last_Ref++;
+            return Data.Last_Ref.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The user by sign-in name or user id, case-insensitive; null when unknown.</summary>
+        public User_Row User(string name)
+        {
+            lock (this) return Data.Users.FirstOrDefault(u => string.Equals(u._nm, name?.Trim(), StringComparison.OrdinalIgnoreCase) || string.Equals(u._id, name?.Trim(), StringComparison.OrdinalIgnoreCase));
+        }
+
+        public LT_Company_BO Company(string c_code)
+        {
+            lock (this) return Data.Companies.FirstOrDefault(c => c._c_code == c_code);
+        }
+
+        public List<Location_Row> Locations_Of(string user_id)
+        {
+            lock (this) return Data.Locations.Where(l => l._user_id == user_id).ToList();
+        }
+
+        public List<User_Row> Users_Of(string c_code)
+        {
+            lock (this) return Data.Users.Where(u => u._cc == c_code).ToList();
+        }
+
+        /// <summary>Saves an image the app later downloads over http, e.g. "/app/user_image/admin.jpg".</summary>
+        public void Save_Image(string path, byte[] bytes)
+        {
+            string file = Image_File(path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, bytes);
+        }
+
+        public byte[] Read_Image(string path)
+        {
+            string file = Image_File(path);
+            return File.Exists(file) ? File.ReadAllBytes(file) : null;
+        }
+
+        // Paths are matched without case (the app names "Roof/Product" and "roof/..."); ".." never leaves the folder.
+        string Image_File(string path)
+        {
+            string[] parts = path.ToLowerInvariant().Split('/').Where(p => p != "" && p != "." && p != "..").ToArray();
+            return Path.Combine(new[] { _dir, "images" }.Concat(parts).ToArray());
+        }
+    }
+}
