@@ -589,7 +589,14 @@ namespace ERP
             WebClient _webClient = new WebClient();
             try
             {
-
+                _webClient.Headers["Content-type"] = "application/json";
+                _webClient.Encoding = Encoding.UTF8;
+                MemoryStream mem = new MemoryStream();
+                DataContractJsonSerializer json_serializer = new DataContractJsonSerializer(typeof(BO.LT_GPS_Info_BO));
+                json_serializer.WriteObject(mem, bo);
+                Stream outStream = new MemoryStream(await _webClient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Location_Service_OFF_Ins", "POST", mem.ToArray()));
+                json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
+                ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
             catch { }
             finally
@@ -604,7 +611,14 @@ namespace ERP
             WebClient _webClient = new WebClient();
             try
             {
-
+                _webClient.Headers["Content-type"] = "application/json";
+                _webClient.Encoding = Encoding.UTF8;
+                MemoryStream mem = new MemoryStream();
+                DataContractJsonSerializer json_serializer = new DataContractJsonSerializer(typeof(BO.LT_Location_BO));
+                json_serializer.WriteObject(mem, bo);
+                Stream outStream = new MemoryStream(await _webClient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Location_Tracking_Ins_Upd_Del_Backend", "POST", mem.ToArray()));
+                json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
+                ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
             catch { }
             finally
@@ -619,7 +633,14 @@ namespace ERP
             WebClient _webClient = new WebClient();
             try
             {
-
+                _webClient.Headers["Content-type"] = "application/json";
+                _webClient.Encoding = Encoding.UTF8;
+                MemoryStream mem = new MemoryStream();
+                DataContractJsonSerializer json_serializer = new DataContractJsonSerializer(typeof(BO.LT_Location_BO));
+                json_serializer.WriteObject(mem, bo);
+                Stream outStream = new MemoryStream(await _webClient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Location_Tracking_Ins_Upd_Del", "POST", mem.ToArray()));
+                json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
+                ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
             catch { }
             finally

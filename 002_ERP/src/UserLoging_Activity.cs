@@ -279,6 +279,7 @@ namespace ERP
 
                             db.Location_Service_BO_Delete_All();
                             db.Location_Service_BO_Insert(_obj);
+                            if (_obj.IsON) Start_Location_Update();
                         }
                     }
                 }
@@ -796,6 +797,7 @@ namespace ERP
                                    db.LT_User_Access_BO_Delete_All();
                                    db.LT_User_Access_BO_Insert(_user_bo);
                                }
+                               Start_Location_Update();
 
                                try
                                {
