@@ -197,7 +197,9 @@ namespace Android.Hosting
         }
         internal void ShowDialog(Dialog d) { lock (dialogs) { dialogs.Remove(d); dialogs.Add(d); } ui.LastWork = System.Environment.TickCount64; }
         internal void CloseDialog(Dialog d) { lock (dialogs) dialogs.Remove(d); ui.LastWork = System.Environment.TickCount64; }
-        Dialog TopDialog { get { lock (dialogs) return dialogs.LastOrDefault(); } }
+        // A dialog belongs to the window of its activity: only the top activity's dialogs are shown.
+        List<Dialog> OpenDialogs { get { var top = Top; lock (dialogs) return dialogs.Where(d => d.Context == top || !(d.Context is Activity)).ToList(); } }
+        Dialog TopDialog => OpenDialogs.LastOrDefault();
         Activity Top { get { lock (stack) return stack.LastOrDefault(a => !a.IsFinishing); } }
 
         internal Java.Lang.Object SystemService(Context context, string name) => name switch
@@ -496,7 +498,7 @@ namespace Android.Hosting
                 }
             }
             List<Dialog> open;
-            lock (dialogs) open = dialogs.ToList();
+            open = OpenDialogs;
             foreach (var d in open)
             {
                 if (d is ProgressDialog pd) { sb.AppendLine($"progress: \"{pd.Message}\""); continue; }
