@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
-using Android.Media;
 using Android.Net;
 using Android.OS;
 using Android.Runtime;

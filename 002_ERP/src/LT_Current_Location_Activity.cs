@@ -21,12 +21,10 @@ using Android.Graphics.Drawables;
 using System.Linq;
 using Android;
 using Android.Content.PM;
-using Android.Accounts;
 using System.Threading.Tasks;
 using FFImageLoading;
 using System.Reflection;
 using Xamarin.Essentials;
-using Java.Nio.Channels;
 
 namespace ERP
 {

@@ -9,10 +9,7 @@ using BO;
 using Plugin.CurrentActivity;
 using Android.Views;
 using static Plugin.Geolocator.CrossGeolocator;
-using Java.Lang.Reflect;
 using Java.Util;
-using Android.Media;
-using Android.Net.Wifi.Aware;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 

@@ -11,12 +11,8 @@ using Java.Util;
 using AndroidX.CardView.Widget;
 using Android.Graphics;
 using Color = Android.Graphics.Color;
-using Org.Apache.Http.Authentication;
 using Plugin.Geolocator;
-using Android.Media;
 using Plugin.CurrentActivity;
-using Java.Interop;
-using Org.Apache.Http.Client.Methods;
 
 namespace ERP
 {

@@ -18,7 +18,6 @@ using Java.Util;
 using Xamarin.Essentials;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using Plugin.InAppBilling;
 using Newtonsoft.Json;
 using FFImageLoading;
 using System.Threading.Tasks;

@@ -6,7 +6,6 @@ using System.Net;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Threading.Tasks;
-using static Android.Telephony.CarrierConfigManager;
 
 namespace ERP
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
-using Android.Media;
 using Android.Net;
 using Android.OS;
 using Android.Runtime;
@@ -10,7 +9,6 @@ using Android.Widget;
 using BO;
 using Android.Graphics;
 using Plugin.CurrentActivity;
-using static Android.Provider.ContactsContract.CommonDataKinds;
 
 namespace ERP
 {

@@ -6,14 +6,11 @@ using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
 using Android.Text;
-using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
-using Android.Views.InputMethods;
 using System.IO;
 using System.Net.NetworkInformation;
 using Android.Content.Res;
-using Android.Gestures;
 
 namespace ERP
 {

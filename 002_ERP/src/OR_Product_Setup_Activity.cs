@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
 using Newtonsoft.Json;
-using static Android.Icu.Text.CaseMap;
 
 namespace ERP
 {

@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using BO;
 using Android.Graphics;
-using Org.Json;
 using Newtonsoft.Json;
 
 namespace ERP

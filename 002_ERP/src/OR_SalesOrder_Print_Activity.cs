@@ -9,7 +9,6 @@ using Android.Widget;
 using Android.Content.PM;
 using Android.Content;
 using Android.Provider;
-using Android.Webkit;
 using Android.Graphics;
 using BO;
 

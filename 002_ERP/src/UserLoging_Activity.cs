@@ -17,7 +17,6 @@ using Android.Net;
 using Android;
 using Android.Text;
 using System.Net;
-using FFImageLoading.Work;
 using Xamarin.Essentials;
 using FFImageLoading;
 

@@ -3,7 +3,7 @@ using System;
 
 namespace Java.Lang
 {
-    public class Object : Android.Runtime.IJavaObject, Java.Interop.IJavaPeerable
+    public class Object : Android.Runtime.IJavaObject
     {
         internal object Value;
         public Object() { }
@@ -33,10 +33,6 @@ namespace Java.Lang
     }
 }
 
-namespace Java.Lang.Reflect { internal class Placeholder { } }
-namespace Java.Interop { public interface IJavaPeerable : IDisposable { } }
-namespace Java.Text { internal class Placeholder { } }
-namespace Java.Nio.Channels { internal class Placeholder { } }
 
 namespace Java.IO
 {

@@ -256,7 +256,6 @@ namespace FFImageLoading.Views
 {
     public class ImageViewAsync : Android.Widget.ImageView { public ImageViewAsync(Context context) : base(context) { } }
 }
-namespace FFImageLoading.Work { internal class Placeholder { } }
 
 namespace RU.Nikartm.Support
 {

@@ -76,7 +76,6 @@ namespace Android.Net
         public bool IsConnected => Phone.Current.NetworkOn;
     }
 }
-namespace Android.Net.Wifi.Aware { internal class Placeholder { } }
 
 namespace Android.Provider
 {
@@ -202,20 +201,5 @@ namespace Android.Text
         public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
     }
 }
-namespace Android.Text.Style { internal class Placeholder { } }
 
 // Namespaces and types that the app only names in using lines.
-namespace Android.Accounts { internal class Placeholder { } }
-namespace Android.Animation { internal class Placeholder { } }
-namespace Android.Database { internal class Placeholder { } }
-namespace Android.Gestures { internal class Placeholder { } }
-namespace Android.Media { internal class Placeholder { } }
-namespace Android.Speech { internal class Placeholder { } }
-namespace Android.Transitions { internal class Placeholder { } }
-namespace Android.Webkit { internal class Placeholder { } }
-namespace Android.Icu.Text { public class CaseMap : Java.Lang.Object { } }
-namespace Android.Telephony { public class CarrierConfigManager : Java.Lang.Object { } }
-namespace Org.Json { internal class Placeholder { } }
-namespace Org.Apache.Http.Authentication { internal class Placeholder { } }
-namespace Org.Apache.Http.Client.Methods { internal class Placeholder { } }
-namespace Plugin.InAppBilling { internal class Placeholder { } }

@@ -147,4 +147,3 @@ namespace Android.Views.Animations
         public static Animation LoadAnimation(Context context, int id) => new LoadedAnimation();
     }
 }
-namespace Android.Views.InputMethods { internal class Placeholder { } }
