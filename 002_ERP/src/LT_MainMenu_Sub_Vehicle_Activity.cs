@@ -79,14 +79,14 @@ namespace ERP
                 Intent intent = new Intent(this, typeof(LT_Vehicle_Entry_Activity));
                 // The start and end cards open the same entry screen and differ only in the
                 // "option" extra, passed as the enum's int value.
-                intent.PutExtra("option", (int)BO.MyEnum.LT_Activity_Options.vehicle_entry_start);
+                intent.PutExtra("option", (int)MyEnum.LT_Activity_Options.vehicle_entry_start);
                 StartActivity(intent);
         }
 
         void cv_entry_end_Click(object sender, EventArgs e)
         {
                 Intent intent = new Intent(this, typeof(LT_Vehicle_Entry_Activity));
-                intent.PutExtra("option", (int)BO.MyEnum.LT_Activity_Options.vehicle_entry_end);
+                intent.PutExtra("option", (int)MyEnum.LT_Activity_Options.vehicle_entry_end);
                 StartActivity(intent);
         }
         void cv_view_Click(object sender, EventArgs e)

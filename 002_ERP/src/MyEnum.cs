@@ -87,6 +87,10 @@ namespace ERP
             task_single_assign = 13,
             task_all = 14,
             leave_report = 15,
+            // The meter entry screen reads 2 as the end reading and anything else as the start.
+            // Both share a value with an option above, whose ToString may then give these names.
+            vehicle_entry_start = 1,
+            vehicle_entry_end = 2,
 
         }
         /// <summary>
