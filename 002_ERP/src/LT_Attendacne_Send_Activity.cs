@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using Android.App;
-using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
@@ -203,7 +201,6 @@ namespace ERP
                             _loc_bo._user_id = _me._uid;
                             _loc_bo._Proc_Option = _option; // 1 In, 2 Out
                             _loc_bo._data_mode = "1";
-                            _loc_bo._full_address = _loc_bo._remark;
                             _loc_bo._img_byte = img_byte;
 
                             Result_BO rbo = await new LT_WebService_Access().Set_LT_User_Attendance_Ins_Upd_Del(_loc_bo);

@@ -37,6 +37,8 @@ namespace ErpService
             new User_Handlers(s.Store).Register(s);
             new Tracking_Handlers(s.Store).Register(s);
             new Misc_Handlers(s.Store).Register(s);
+            new Company_Setup_Handlers(s.Store).Register(s);
+            new Attendance_Vehicle_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);

@@ -36,6 +36,24 @@ namespace ErpService
         public string _server_time { get; set; }
     }
 
+    /// <summary>One check-in (_Proc_Option 1) or check-out (2): the posted fields plus the user's company, a server
+    /// reference, the punch date and time, and the address it is shown with.</summary>
+    public class Attendance_Row : LT_Location_BO
+    {
+        public string _ref { get; set; }
+        public string _cc { get; set; }
+        public string _date { get; set; }
+        public string _time { get; set; }
+        public string _address { get; set; }
+        public string _server_time { get; set; }
+    }
+
+    /// <summary>One meter reading: _type "2" is the end of the day, any other the start; the reading is in _bst.</summary>
+    public class Vehicle_Reading_Row : LT_Vehicle_BO
+    {
+        public string _server_time { get; set; }
+    }
+
     /// <summary>All tables; the seed file and store.json have this shape. Masters carry their company in _c_code
     /// and their MyEnum.MasterType code in _Unique_ID.</summary>
     public class Store_Data
@@ -51,6 +69,8 @@ namespace ErpService
         public List<App_Tutorial_BO> Tutorials { get; set; } = new List<App_Tutorial_BO>();
         public List<Location_Row> Locations { get; set; } = new List<Location_Row>();
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
+        public List<Attendance_Row> Attendances { get; set; } = new List<Attendance_Row>();
+        public List<Vehicle_Reading_Row> Vehicle_Readings { get; set; } = new List<Vehicle_Reading_Row>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
