@@ -259,7 +259,7 @@ namespace ERP
             try
             {
                 Sales_Order_View_BO _bo = new Sales_Order_View_BO();
-                _bo = order_list[e.Position];
+                _bo = order_list_current[e.Position];
 
                 Intent intent = new Intent(this, typeof(OR_SalesOrder_Activity));
                 intent.PutExtra("sales_id", _bo._sid);
@@ -348,6 +348,7 @@ namespace ERP
                             // This runs on a worker thread, so the list view, toast and labels
                             // below are only touched inside RunOnUiThread.
                             order_list = new LT_WebService_Access().Get_Sales_Order_Customer(_bo);
+                            order_list_current = order_list;
                             RunOnUiThread(() =>
                             {
                                 try

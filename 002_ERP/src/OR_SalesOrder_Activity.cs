@@ -892,6 +892,21 @@ namespace ERP
             btn_undo.Visibility = ViewStates.Visible;
             btn_delete.Visibility = ViewStates.Visible;
 
+            // The pending flows show their own actions: invoice and cancel with the invoice panel,
+            // deliver and cancel with the delivery panel.
+            if (_from_option == MyEnum.Order.invoice_pending.ToString())
+            {
+                btn_approve.Visibility = ViewStates.Visible;
+                btn_cancel.Visibility = ViewStates.Visible;
+                lout_invoice.Visibility = ViewStates.Visible;
+            }
+            else if (_from_option == MyEnum.Order.delivery_pending.ToString())
+            {
+                btn_deliver.Visibility = ViewStates.Visible;
+                btn_cancel.Visibility = ViewStates.Visible;
+                lout_delivery.Visibility = ViewStates.Visible;
+            }
+
             list_product = new List<OR_Product_BO>();
             // Status "3" orders are shown read-only from the server's item list (option 2) without
             // touching the local cart; other statuses are copied into the cart so they can be

@@ -126,10 +126,9 @@ namespace ERP
             try
             {
                 // The clicked row is saved so OnActivityResult knows which order to remove; the
-                // order is looked up in order_list, which matches the rows only while no search
-                // filter is applied.
+                // order is looked up in order_list_current, the list the rows show.
                 _row_index = e.Position;
-                Sales_Order_View_BO _ord_head = order_list[e.Position];
+                Sales_Order_View_BO _ord_head = order_list_current[e.Position];
                 Intent _intent = new Intent(this, typeof(OR_SalesOrder_Activity));
                 _intent.PutExtra("sales_id", _ord_head._sid);
                 _intent.PutExtra("option", MyEnum.Order.delivery_pending.ToString());
@@ -151,13 +150,15 @@ namespace ERP
                 {
                     try
                     {
-                        // The stored index refers to order_list; an out-of-range index throws and
-                        // the list is left unchanged.
-                        order_list.RemoveAt(_row_index);
-                        adapter_listview = new OR_Adapter_Sales_Order(this, Resource.Layout.OR_Listview_Pending_SalesOrder_Customer_Copy, order_list, 2);
+                        // The stored index refers to order_list_current; the order leaves both
+                        // lists. An out-of-range index throws and the list is left unchanged.
+                        Sales_Order_View_BO _done = order_list_current[_row_index];
+                        order_list.Remove(_done);
+                        order_list_current.Remove(_done);
+                        adapter_listview = new OR_Adapter_Sales_Order(this, Resource.Layout.OR_Listview_Pending_SalesOrder_Customer_Copy, order_list_current, 2);
                         lv_sales_order.Adapter = adapter_listview;
 
-                        tv_lb_pending_status.Text = "Total : " + order_list.Count.ToString();
+                        tv_lb_pending_status.Text = "Total : " + order_list_current.Count.ToString();
                     }
                     catch (Exception ex)
                     {
@@ -216,6 +217,7 @@ namespace ERP
                     try
                     {
                         order_list = new LT_WebService_Access().Get_Sales_Order_Customer(bo);
+                        order_list_current = order_list;
                         RunOnUiThread(() =>
                         {
                             try

@@ -245,7 +245,7 @@ namespace ERP
             {
                 BO.Sales_Order_View_BO temp_bo;
 
-                temp_bo = order_list[e.Position];
+                temp_bo = order_list_current[e.Position];
 
                 BO.Result_BO sbo = new BO.Result_BO();
 
@@ -386,6 +386,7 @@ namespace ERP
                         // A new result replaces order_list completely, and later searches filter
                         // this list.
                         order_list = new LT_WebService_Access().Get_Sales_Order_Customer(bo);
+                        order_list_current = order_list;
 
                         RunOnUiThread(() =>
                         {
