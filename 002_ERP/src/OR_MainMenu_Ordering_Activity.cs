@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Widget;
 
@@ -21,6 +22,7 @@ namespace ERP
         //***Initial Control***
         TextView tv_user_name;
         AndroidX.CardView.Widget.CardView cv_sign_out;
+        AndroidX.CardView.Widget.CardView cv_sales_order, cv_order_status, cv_order_to_invoice, cv_invoice_to_delivery, cv_order_print, cv_order_report, cv_sales_report;
 
         #endregion
 
@@ -43,6 +45,13 @@ namespace ERP
 
             tv_user_name = FindViewById<TextView>(Resource.Id.tv_user_name);
             cv_sign_out = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sign_out);
+            cv_sales_order = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sales_order);
+            cv_order_status = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_order_status);
+            cv_order_to_invoice = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_order_to_invoice);
+            cv_invoice_to_delivery = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_invoice_to_delivery);
+            cv_order_print = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_order_print);
+            cv_order_report = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_order_report);
+            cv_sales_report = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sales_report);
 
             tv_user_name.Text = _me._fn + " (" + _me._uid + ")";
 
@@ -51,11 +60,61 @@ namespace ERP
         private void HandleEvents()
         {
             cv_sign_out.Click += cv_sign_out_Click;
+            cv_sales_order.Click += cv_sales_order_Click;
+            cv_order_status.Click += cv_order_status_Click;
+            cv_order_to_invoice.Click += cv_order_to_invoice_Click;
+            cv_invoice_to_delivery.Click += cv_invoice_to_delivery_Click;
+            cv_order_print.Click += cv_order_print_Click;
+            cv_order_report.Click += cv_order_report_Click;
+            cv_sales_report.Click += cv_sales_report_Click;
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
         {
             Finish();
+        }
+
+        private void cv_sales_order_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SalesOrder_Activity));
+            _objActivity.PutExtra("option", MyEnum.Order.new_order.ToString());
+            StartActivity(_objActivity);
+        }
+
+        private void cv_order_status_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SalesOrderAll_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_order_to_invoice_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SalesOrder_To_Invoice_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_invoice_to_delivery_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SalesOrder_Inv_To_Delivery_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_order_print_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SalesOrder_Print_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_order_report_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SalesOrder_Report_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_sales_report_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Sales_Report_Activity));
+            StartActivity(_objActivity);
         }
 
         public void Customize_Theme_Apply()

@@ -51,6 +51,7 @@ namespace ErpService
         public List<App_Tutorial_BO> Tutorials { get; set; } = new List<App_Tutorial_BO>();
         public List<Location_Row> Locations { get; set; } = new List<Location_Row>();
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
+        public List<Sales_BO> Sales_Orders { get; set; } = new List<Sales_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
