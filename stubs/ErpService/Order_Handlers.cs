@@ -77,7 +77,7 @@ namespace ErpService
             order._dealer_name = customer._Name;
             order._loc_id = customer._Root_Code ?? "";
             order._sub_loc_id = customer._Parent_Parent_Code ?? "";
-            order._loc_name = Master(bo._c_code, "7", order._loc_id)?._Name ?? "";
+            order._loc_name = Master(bo._c_code, "2", order._loc_id)?._Name ?? "";
             order._sub_loc_name = Master(bo._c_code, "28", order._sub_loc_id)?._Name ?? "";
             order._paymode_id = bo._paymode_id ?? "0";
             order._inv_type_id = bo._inv_type_id ?? "0";
