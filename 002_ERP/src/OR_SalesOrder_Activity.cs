@@ -964,7 +964,8 @@ namespace ERP
                 _obj._d_date = tv_del_date.Text.Trim();
                 _obj._rmk_order = et_ord_remark.Text.Trim();
                 _obj._rmk_invoice = et_inv_remark.Text.Trim();
-                _obj._cid = list_customer[spinner_dealer.SelectedItemPosition]._Code;
+                // No customer to pick (an empty list) counts as no selection, "0".
+                _obj._cid = spinner_dealer.SelectedItemPosition < 0 ? "0" : list_customer[spinner_dealer.SelectedItemPosition]._Code;
                 _obj._paymode_id = list_paymode[spinner_pay_mode.SelectedItemPosition]._Code;
                 _obj._inv_type_id = list_invtype[spinner_invtype.SelectedItemPosition]._Code;
                 try
