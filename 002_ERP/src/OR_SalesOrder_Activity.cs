@@ -33,7 +33,7 @@ namespace ERP
         List<Master_BO> list_invtype, list_warehouse, list_paymode;
 
         LT_User_Access_BO _me = new LT_User_Access_BO();
-        string _from_option = "", _sales_id = "0", _cid = "";
+        string _from_option = "", _sales_id = "0", _cid = "", _sub_loc_id = "";
         Button btn_search, btn_undo, btn_delete, btn_send;
         Button btn_cancel, btn_deliver, btn_approve;
 
@@ -804,9 +804,10 @@ namespace ERP
                 new MyMessageForm().Information_Message(this, "No sales order found.");
                 return;
             }
-            // Stored so Load_Customer can reselect this customer when later spinner events rebuild
-            // the customer list.
+            // Stored so Load_Territory and Load_Customer can reselect this territory and customer
+            // when later spinner events rebuild their lists.
             _cid = _obj_sales_information._cid;
+            _sub_loc_id = _obj_sales_information._sub_loc_id;
             try
             {
                 for (int i = 0; i < list_location.Count; i++)
@@ -824,7 +825,7 @@ namespace ERP
             try
             {
                 // The territory list may still be from an earlier location here, since
-                // SetSelection on location raises its event later; a miss leaves the default.
+                // SetSelection on location raises its event later; Load_Territory then reselects it.
                 for (int i = 0; i < list_territory.Count; i++)
                 {
                     if (_obj_sales_information._sub_loc_id.Equals(list_territory[i]._Code))
@@ -1222,6 +1223,9 @@ namespace ERP
 
                 list_territory = new MyCommon_BLL().Get_Territory_Under_Location(code);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_territory, list_territory);
+                // The loaded order's territory is reselected, as its customer is in Load_Customer.
+                int _t = list_territory.FindIndex(x => x._Code == _sub_loc_id);
+                if (_t >= 0) spinner_territory.SetSelection(_t);
                 Load_Customer();
             }
             catch (Exception)
