@@ -125,7 +125,9 @@ namespace ERP
                     new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_location, list_location);
                     new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_officer, list_officer);
                     new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_status, list_order_status);
-                    Load_Customer();
+                    // Territories, officers and customers are built now, so the first load below can
+                    // read every filter.
+                    Load_Territory();
                 }
                 catch (Exception ex) { }
 

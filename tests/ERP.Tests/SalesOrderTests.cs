@@ -60,7 +60,7 @@ namespace ERP.Tests
             Assert.Equal("1254.40", Order(id)._amount);
             Assert.Equal("1", Order(id)._status_code);
 
-            screen = Run("back", "back", "tap Button_yes", "tap cv_order_status", "tap btn_search", "search sv_search_list " + id);
+            screen = Run("back", "back", "tap Button_yes", "tap cv_order_status", "search sv_search_list " + id);
             Assert.Contains("lv_sales_order ListView rows=1", screen);
             Assert.Contains("_sales_id \"Sales ID : " + id + "\"", screen);
             Assert.Contains("_customer \"Customer : Bay Motors\" | _amount \"Amount : 1,254.40\"", screen);
