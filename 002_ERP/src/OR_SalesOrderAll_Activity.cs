@@ -125,7 +125,9 @@ namespace ERP
                     new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_location, list_location);
                     new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_officer, list_officer);
                     new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_status, list_order_status);
-                    Load_Customer();
+                    // Territories, officers and customers are built now, so the first load below can
+                    // read every filter.
+                    Load_Territory();
                 }
                 catch (Exception ex) { }
 
@@ -259,7 +261,7 @@ namespace ERP
             try
             {
                 Sales_Order_View_BO _bo = new Sales_Order_View_BO();
-                _bo = order_list[e.Position];
+                _bo = order_list_current[e.Position];
 
                 Intent intent = new Intent(this, typeof(OR_SalesOrder_Activity));
                 intent.PutExtra("sales_id", _bo._sid);
@@ -348,6 +350,7 @@ namespace ERP
                             // This runs on a worker thread, so the list view, toast and labels
                             // below are only touched inside RunOnUiThread.
                             order_list = new LT_WebService_Access().Get_Sales_Order_Customer(_bo);
+                            order_list_current = order_list;
                             RunOnUiThread(() =>
                             {
                                 try

@@ -33,7 +33,7 @@ namespace ERP
         List<Master_BO> list_invtype, list_warehouse, list_paymode;
 
         LT_User_Access_BO _me = new LT_User_Access_BO();
-        string _from_option = "", _sales_id = "0", _cid = "";
+        string _from_option = "", _sales_id = "0", _cid = "", _sub_loc_id = "";
         Button btn_search, btn_undo, btn_delete, btn_send;
         Button btn_cancel, btn_deliver, btn_approve;
 
@@ -804,9 +804,10 @@ namespace ERP
                 new MyMessageForm().Information_Message(this, "No sales order found.");
                 return;
             }
-            // Stored so Load_Customer can reselect this customer when later spinner events rebuild
-            // the customer list.
+            // Stored so Load_Territory and Load_Customer can reselect this territory and customer
+            // when later spinner events rebuild their lists.
             _cid = _obj_sales_information._cid;
+            _sub_loc_id = _obj_sales_information._sub_loc_id;
             try
             {
                 for (int i = 0; i < list_location.Count; i++)
@@ -824,7 +825,7 @@ namespace ERP
             try
             {
                 // The territory list may still be from an earlier location here, since
-                // SetSelection on location raises its event later; a miss leaves the default.
+                // SetSelection on location raises its event later; Load_Territory then reselects it.
                 for (int i = 0; i < list_territory.Count; i++)
                 {
                     if (_obj_sales_information._sub_loc_id.Equals(list_territory[i]._Code))
@@ -892,6 +893,21 @@ namespace ERP
             btn_undo.Visibility = ViewStates.Visible;
             btn_delete.Visibility = ViewStates.Visible;
 
+            // The pending flows show their own actions: invoice and cancel with the invoice panel,
+            // deliver and cancel with the delivery panel.
+            if (_from_option == MyEnum.Order.invoice_pending.ToString())
+            {
+                btn_approve.Visibility = ViewStates.Visible;
+                btn_cancel.Visibility = ViewStates.Visible;
+                lout_invoice.Visibility = ViewStates.Visible;
+            }
+            else if (_from_option == MyEnum.Order.delivery_pending.ToString())
+            {
+                btn_deliver.Visibility = ViewStates.Visible;
+                btn_cancel.Visibility = ViewStates.Visible;
+                lout_delivery.Visibility = ViewStates.Visible;
+            }
+
             list_product = new List<OR_Product_BO>();
             // Status "3" orders are shown read-only from the server's item list (option 2) without
             // touching the local cart; other statuses are copied into the cart so they can be
@@ -949,7 +965,8 @@ namespace ERP
                 _obj._d_date = tv_del_date.Text.Trim();
                 _obj._rmk_order = et_ord_remark.Text.Trim();
                 _obj._rmk_invoice = et_inv_remark.Text.Trim();
-                _obj._cid = list_customer[spinner_dealer.SelectedItemPosition]._Code;
+                // No customer to pick (an empty list) counts as no selection, "0".
+                _obj._cid = spinner_dealer.SelectedItemPosition < 0 ? "0" : list_customer[spinner_dealer.SelectedItemPosition]._Code;
                 _obj._paymode_id = list_paymode[spinner_pay_mode.SelectedItemPosition]._Code;
                 _obj._inv_type_id = list_invtype[spinner_invtype.SelectedItemPosition]._Code;
                 try
@@ -1206,6 +1223,9 @@ namespace ERP
 
                 list_territory = new MyCommon_BLL().Get_Territory_Under_Location(code);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_territory, list_territory);
+                // The loaded order's territory is reselected, as its customer is in Load_Customer.
+                int _t = list_territory.FindIndex(x => x._Code == _sub_loc_id);
+                if (_t >= 0) spinner_territory.SetSelection(_t);
                 Load_Customer();
             }
             catch (Exception)

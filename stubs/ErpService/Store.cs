@@ -71,6 +71,7 @@ namespace ErpService
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
         public List<Attendance_Row> Attendances { get; set; } = new List<Attendance_Row>();
         public List<Vehicle_Reading_Row> Vehicle_Readings { get; set; } = new List<Vehicle_Reading_Row>();
+        public List<Sales_BO> Sales_Orders { get; set; } = new List<Sales_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
