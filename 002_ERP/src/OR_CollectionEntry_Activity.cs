@@ -134,7 +134,7 @@ namespace ERP
 
         private void Initial_List()
         {
-            list_branch = new TempDatabase_Update().Get_Location_List();
+            list_branch = new TempDatabase_Update().Get_SalesLocation_List();
             list_collection_mode= new TempDatabase_Update().Get_CollectionMode_List();
         }
 
@@ -153,7 +153,7 @@ namespace ERP
             // Changing branch rebuilds the customer spinner. The customer index used in
             // Get_Collection_Object is only meaningful against the list for the current branch.
             spinner_branch.ItemSelected += spinner_branch_ItemSelected;
-
+            et_amount.TextChanged += Et_amount_TextChanged;
         }
 
 
@@ -763,7 +763,7 @@ namespace ERP
             {
                 // The customer list is replaced on every branch change, so any earlier customer
                 // selection index no longer applies.
-                list_customer = new MyCommon_BLL().Get_Customer_Under_Location_Active(branch_id);
+                list_customer = new MyCommon_BLL().Get_Customer_Under_Location_Territory_Active(branch_id, "0");
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_dealer, list_customer);
 
                 // An empty _cid leaves the spinner on its first customer. Otherwise the loaded

@@ -304,9 +304,10 @@ namespace ERP
                 }
                 else
                 {
-                         // Only the delete button changes state here; the month fields are
-                         // overwritten with the found values.
+                         // Delete and undo are shown; the month fields are overwritten with the
+                         // found values.
                          btn_delete.Visibility = ViewStates.Visible;
+                         btn_undo.Visibility = ViewStates.Visible;
                         et_january.Text = _result._january;
                         et_february.Text = _result._february;
                         et_march.Text = _result._march;
@@ -333,7 +334,7 @@ namespace ERP
         {
             try
             {
-                // Undo hides itself as well as delete, and no code here makes it visible again.
+                // Undo hides itself as well as delete; a found record shows both again.
                 btn_undo.Visibility =  ViewStates.Gone ;
                 btn_delete.Visibility =  ViewStates.Gone ;
                 btn_search.Visibility =  ViewStates.Visible ;

@@ -99,7 +99,6 @@ namespace ERP
         ListView lv_sales_order;
         SearchView sv_search_list;
         TextView tv_lb_pending_status;
-        OR_Adapter_Sales_Order adapter_listview;
         #region ==================== Initial View ====================
         private void Initial_View()
         {

@@ -36,7 +36,6 @@ namespace ERP
             List<Sales_Order_View_BO>();
         List<Sales_Order_View_BO> order_list_current = new
             List<Sales_Order_View_BO>();
-        OR_Adapter_Sales_Order adapter_listview;
         bool IsInitial = true;
 
         protected override void OnCreate(Bundle bundle)

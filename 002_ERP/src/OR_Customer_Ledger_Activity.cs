@@ -49,7 +49,6 @@ namespace ERP
         SearchView sv_search_list;
 
         TextView tv_lb_pending_status;
-        OR_Adapter_Sales_Order adapter_listview;
 
         #endregion
 

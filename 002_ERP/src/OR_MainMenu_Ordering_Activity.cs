@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Widget;
 
@@ -21,6 +22,7 @@ namespace ERP
         //***Initial Control***
         TextView tv_user_name;
         AndroidX.CardView.Widget.CardView cv_sign_out;
+        AndroidX.CardView.Widget.CardView cv_collection_entry, cv_collection_verify, cv_collection_report, cv_forecast_entry, cv_forecast_report, cv_forecast_vs_collection, cv_customer_ledger, cv_customer_aging;
 
         #endregion
 
@@ -43,6 +45,14 @@ namespace ERP
 
             tv_user_name = FindViewById<TextView>(Resource.Id.tv_user_name);
             cv_sign_out = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sign_out);
+            cv_collection_entry = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_collection_entry);
+            cv_collection_verify = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_collection_verify);
+            cv_collection_report = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_collection_report);
+            cv_forecast_entry = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_forecast_entry);
+            cv_forecast_report = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_forecast_report);
+            cv_forecast_vs_collection = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_forecast_vs_collection);
+            cv_customer_ledger = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_customer_ledger);
+            cv_customer_aging = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_customer_aging);
 
             tv_user_name.Text = _me._fn + " (" + _me._uid + ")";
 
@@ -51,11 +61,67 @@ namespace ERP
         private void HandleEvents()
         {
             cv_sign_out.Click += cv_sign_out_Click;
+            cv_collection_entry.Click += cv_collection_entry_Click;
+            cv_collection_verify.Click += cv_collection_verify_Click;
+            cv_collection_report.Click += cv_collection_report_Click;
+            cv_forecast_entry.Click += cv_forecast_entry_Click;
+            cv_forecast_report.Click += cv_forecast_report_Click;
+            cv_forecast_vs_collection.Click += cv_forecast_vs_collection_Click;
+            cv_customer_ledger.Click += cv_customer_ledger_Click;
+            cv_customer_aging.Click += cv_customer_aging_Click;
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
         {
             Finish();
+        }
+
+        private void cv_collection_entry_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_CollectionEntry_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_collection_verify_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Collection_Verify_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_collection_report_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Collection_Report_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_forecast_entry_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Collection_Forecast_Entry_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_forecast_report_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Collection_Forecast_Report_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_forecast_vs_collection_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Collection_Forecast_VS_Collection_Report_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_customer_ledger_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Customer_Ledger_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_customer_aging_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Customer_Aging_Activity));
+            StartActivity(_objActivity);
         }
 
         public void Customize_Theme_Apply()
