@@ -37,6 +37,7 @@ namespace ErpService
             new User_Handlers(s.Store).Register(s);
             new Tracking_Handlers(s.Store).Register(s);
             new Misc_Handlers(s.Store).Register(s);
+            new Collection_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);

@@ -51,6 +51,13 @@ namespace ErpService
         public List<App_Tutorial_BO> Tutorials { get; set; } = new List<App_Tutorial_BO>();
         public List<Location_Row> Locations { get; set; } = new List<Location_Row>();
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
+        public List<LT_Customer_BO> Customers { get; set; } = new List<LT_Customer_BO>();
+        /// <summary>Collections by _ref_no; _cs_id "1" pending, "2" verified, "3" declined.</summary>
+        public List<Collection_BO> Collections { get; set; } = new List<Collection_BO>();
+        /// <summary>Monthly collection targets per company (_c_code), officer (_user_id) and calendar year (_year).</summary>
+        public List<Sales_Target_BO> Collection_Targets { get; set; } = new List<Sales_Target_BO>();
+        /// <summary>Sales orders; a delivered one (_status_code "3", _d_date) is a debit of its customer for _amount.</summary>
+        public List<Sales_BO> Sales_Orders { get; set; } = new List<Sales_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
