@@ -739,7 +739,7 @@ namespace ERP
                 _date = DateTime.Parse(tv_fr_date.Text).ToString("yyyy-MM-dd"),
                 _c_code = _me._cc,
                 _entry_by = _me._uid,
-                _cid = list_customer[spinner_dealer.SelectedItemPosition]._Code,
+                _cid = spinner_dealer.SelectedItemPosition < 0 ? "" : list_customer[spinner_dealer.SelectedItemPosition]._Code,
                 _cm_id = list_collection_mode[spinner_paymode.SelectedItemPosition]._Code,
                 _amt = new MyCommon_BLL().Convert_Decimal_Value(et_amount.Text),
                 _rmk = et_remark.Text.Trim(),
