@@ -59,7 +59,7 @@ namespace ERP.Tests
         [Fact]
         public void A_collection_found_by_search_is_changed_another_deleted_and_zero_or_no_customer_refused()
         {
-            SignIn("officer2", "officer123");
+            SignIn("officer1", "officer123");
             Collect("2025-04-10", "Chittagong", "Port Agro Supply", "Cash", "300", "S-300");
             Collect("2025-04-10", "Chittagong", "Port Agro Supply", "Cash", "400", "S-400");
 
