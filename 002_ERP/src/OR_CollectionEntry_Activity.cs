@@ -134,7 +134,7 @@ namespace ERP
 
         private void Initial_List()
         {
-            list_branch = new TempDatabase_Update().Get_Location_List();
+            list_branch = new TempDatabase_Update().Get_SalesLocation_List();
             list_collection_mode= new TempDatabase_Update().Get_CollectionMode_List();
         }
 
@@ -153,7 +153,7 @@ namespace ERP
             // Changing branch rebuilds the customer spinner. The customer index used in
             // Get_Collection_Object is only meaningful against the list for the current branch.
             spinner_branch.ItemSelected += spinner_branch_ItemSelected;
-
+            et_amount.TextChanged += Et_amount_TextChanged;
         }
 
 
@@ -739,7 +739,7 @@ namespace ERP
                 _date = DateTime.Parse(tv_fr_date.Text).ToString("yyyy-MM-dd"),
                 _c_code = _me._cc,
                 _entry_by = _me._uid,
-                _cid = list_customer[spinner_dealer.SelectedItemPosition]._Code,
+                _cid = spinner_dealer.SelectedItemPosition < 0 ? "" : list_customer[spinner_dealer.SelectedItemPosition]._Code,
                 _cm_id = list_collection_mode[spinner_paymode.SelectedItemPosition]._Code,
                 _amt = new MyCommon_BLL().Convert_Decimal_Value(et_amount.Text),
                 _rmk = et_remark.Text.Trim(),
@@ -763,7 +763,7 @@ namespace ERP
             {
                 // The customer list is replaced on every branch change, so any earlier customer
                 // selection index no longer applies.
-                list_customer = new MyCommon_BLL().Get_Customer_Under_Location_Active(branch_id);
+                list_customer = new MyCommon_BLL().Get_Customer_Under_Location_Territory_Active(branch_id, "0");
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_dealer, list_customer);
 
                 // An empty _cid leaves the spinner on its first customer. Otherwise the loaded

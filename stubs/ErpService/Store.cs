@@ -71,6 +71,12 @@ namespace ErpService
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
         public List<Attendance_Row> Attendances { get; set; } = new List<Attendance_Row>();
         public List<Vehicle_Reading_Row> Vehicle_Readings { get; set; } = new List<Vehicle_Reading_Row>();
+        public List<LT_Customer_BO> Customers { get; set; } = new List<LT_Customer_BO>();
+        /// <summary>Collections by _ref_no; _cs_id "1" pending, "2" verified, "3" declined.</summary>
+        public List<Collection_BO> Collections { get; set; } = new List<Collection_BO>();
+        /// <summary>Monthly collection targets per company (_c_code), officer (_user_id) and calendar year (_year).</summary>
+        public List<Sales_Target_BO> Collection_Targets { get; set; } = new List<Sales_Target_BO>();
+        /// <summary>Sales orders; a delivered one (_status_code "3", _d_date) is a debit of its customer for _amount.</summary>
         public List<Sales_BO> Sales_Orders { get; set; } = new List<Sales_BO>();
     }
 
