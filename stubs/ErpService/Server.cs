@@ -36,6 +36,7 @@ namespace ErpService
             new Login_Company_Handlers(s.Store).Register(s);
             new User_Handlers(s.Store).Register(s);
             new Tracking_Handlers(s.Store).Register(s);
+            new Customer_Visit_Handlers(s.Store).Register(s);
             new Misc_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });

@@ -51,6 +51,8 @@ namespace ErpService
         public List<App_Tutorial_BO> Tutorials { get; set; } = new List<App_Tutorial_BO>();
         public List<Location_Row> Locations { get; set; } = new List<Location_Row>();
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
+        public List<LT_Customer_BO> Customers { get; set; } = new List<LT_Customer_BO>();
+        public List<LT_Visit_BO> Visits { get; set; } = new List<LT_Visit_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
