@@ -88,7 +88,7 @@ namespace ERP.Tests
         [Fact]
         public void The_point_picked_on_the_map_fills_the_latitude_and_longitude()
         {
-            SignIn("officer2", "officer123");
+            SignIn("officer1", "officer123");
             Run("gps 22.3400 91.8100", "start LT_Customer_Entry_Activity", "tap btn_new", "type et_customer_name Map Point Store", "gps 22.3569 91.7832");
 
             var map = Run("tap btn_location");
@@ -133,7 +133,7 @@ namespace ERP.Tests
         [Fact]
         public void A_visit_is_found_changed_and_deleted_and_a_short_purpose_refused()
         {
-            SignIn("officer2", "officer123");
+            SignIn("officer1", "officer123");
             Add_Customer("Search Visit House");
             Photo();
             Add_Visit("Search Visit House", "Collect the order");
