@@ -36,6 +36,7 @@ namespace ErpService
             new Login_Company_Handlers(s.Store).Register(s);
             new User_Handlers(s.Store).Register(s);
             new Tracking_Handlers(s.Store).Register(s);
+            new Customer_Visit_Handlers(s.Store).Register(s);
             new Misc_Handlers(s.Store).Register(s);
             new Company_Setup_Handlers(s.Store).Register(s);
             new Attendance_Vehicle_Handlers(s.Store).Register(s);

@@ -78,6 +78,7 @@ namespace ErpService
         public List<Sales_Target_BO> Collection_Targets { get; set; } = new List<Sales_Target_BO>();
         /// <summary>Sales orders; a delivered one (_status_code "3", _d_date) is a debit of its customer for _amount.</summary>
         public List<Sales_BO> Sales_Orders { get; set; } = new List<Sales_BO>();
+        public List<LT_Visit_BO> Visits { get; set; } = new List<LT_Visit_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
