@@ -22,7 +22,7 @@ namespace ERP
         //***Initial Control***
         TextView tv_user_name;
         AndroidX.CardView.Widget.CardView cv_sign_out;
-        AndroidX.CardView.Widget.CardView cv_sales_order, cv_order_status, cv_order_to_invoice, cv_invoice_to_delivery, cv_order_print, cv_order_report, cv_sales_report;
+        AndroidX.CardView.Widget.CardView cv_sales_order, cv_order_status, cv_order_to_invoice, cv_invoice_to_delivery, cv_order_print, cv_order_report, cv_sales_report, cv_product_setup, cv_product_info;
 
         #endregion
 
@@ -52,6 +52,8 @@ namespace ERP
             cv_order_print = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_order_print);
             cv_order_report = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_order_report);
             cv_sales_report = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sales_report);
+            cv_product_setup = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_product_setup);
+            cv_product_info = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_product_info);
 
             tv_user_name.Text = _me._fn + " (" + _me._uid + ")";
 
@@ -67,6 +69,8 @@ namespace ERP
             cv_order_print.Click += cv_order_print_Click;
             cv_order_report.Click += cv_order_report_Click;
             cv_sales_report.Click += cv_sales_report_Click;
+            cv_product_setup.Click += cv_product_setup_Click;
+            cv_product_info.Click += cv_product_info_Click;
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
@@ -114,6 +118,21 @@ namespace ERP
         private void cv_sales_report_Click(object sender, EventArgs e)
         {
             Intent _objActivity = new Intent(this, typeof(OR_Sales_Report_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_product_setup_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Product_Setup_Activity));
+            StartActivity(_objActivity);
+        }
+
+        // The catalogue shows cash prices, as the order screen's picker does for pay mode 1.
+        private void cv_product_info_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_ProductInfo_Activity));
+            _objActivity.PutExtra("option", 1);
+            _objActivity.PutExtra("mode", 1);
             StartActivity(_objActivity);
         }
 

@@ -111,25 +111,13 @@ namespace ERP
 
         #region ---------------- Button Event ----------------
         /// <summary>
-        /// Removes this product from the current order by building a filtered copy of the list; an
-        /// absent product or null list still ends with a list and reports success.
+        /// Takes this product out of the cart the order screen reads (the local product table).
         /// </summary>
         void Btn_cancel_Click(object sender, EventArgs e)
         {
             try
             {
-                List<BO.OR_Product_BO> _list = new List<BO.OR_Product_BO>();
-                if (MyStatic_Class._sales_order._product_list != null)
-                {
-                    foreach (var item in MyStatic_Class._sales_order._product_list)
-                    {
-                        if (item._pid != _prd_id)
-                        {
-                            _list.Add(item);
-                        }
-                    }
-                }
-                MyStatic_Class._sales_order._product_list = _list;
+                new DataBase().Product_BO_Update_Cart_Items(_prd_id, "0");
                 
                 Toast.MakeText(this, "Successfully remove from your order list.", ToastLength.Short).Show();
 
@@ -150,35 +138,12 @@ namespace ERP
                     Toast.MakeText(this, "Please enter valid sales quantity.", ToastLength.Long).Show();
                     return;
                 }
-                try
-                {
-                    // Removing from the list while enumerating it throws after the first removal;
-                    // the catch stops the loop there, so at most one old line for this product is
-                    // dropped.
-                    foreach (BO.OR_Product_BO item in MyStatic_Class._sales_order._product_list)
-                    {
-                        if (item._pid == _prd_id)
-                        {
-                            MyStatic_Class._sales_order._product_list.Remove(item);
-                        }
-                    }
-                }
-                catch (Exception) { }
-
                 // Quantity is stored as an integer though the check above uses a decimal, so "2.5"
                 // passes the check but is saved as whatever Convert_Integer_Value makes of it.
                 _pbo._qty = new MyCommon_BLL().Convert_Integer_Value(et_sale_qty.Text.Trim());
-                // The saved line keeps amount, discount and net only; VAT shown on screen is not
-                // stored here. Example: rate 12.50, qty 4, discount 10% gives amount 50.00,
-                // discount 5.00, net 45.00.
-                _pbo._amt = Math.Round(_pbo._rate * _pbo._qty, 2);
-                _pbo._dis_per = new MyCommon_BLL().Convert_Decimal_Value(et_discount.Text.Trim()); 
-                _pbo._dis_amt = Math.Round(_pbo._amt * _pbo._dis_per / 100, 2);
-                _pbo._net_amt = Math.Round(_pbo._amt - _pbo._dis_amt, 2);
-
-                // _pbo may be the same object taken from the product catalogue list, so these
-                // field changes also show up there.
-                MyStatic_Class._sales_order._product_list.Add(_pbo);
+                // The cart is the local product table: the line keeps its quantity there, and the
+                // order screen prices it from the product's rate and discount.
+                new DataBase().Product_BO_Update_Cart_Items(_prd_id, _pbo._qty.ToString());
                 Toast.MakeText(this, "Product added succesfully.", ToastLength.Short).Show();
                 this.Finish();
             }
@@ -219,30 +184,9 @@ namespace ERP
         {
             try
             {
-                #region ------------ Check In my order list -------------
-                bool chkAvl = false;
-                // An existing order line is preferred so reopening a product shows its saved
-                // quantity and discount; otherwise the catalogue entry is used.
-                foreach (var item in MyStatic_Class._sales_order._product_list)
-                {
-                    if (_prd_id == item._pid)
-                    {
-                        chkAvl = true; _pbo = item;
-                        break;
-                    }
-                }
-                #endregion
-
-                if (chkAvl == false)
-                {
-                    foreach (var item in MyStatic_Class._list_product_pbo)
-                    {
-                        if (_prd_id == item._pid)
-                        {
-                            _pbo = item; break;
-                        }
-                    }
-                }
+                // The local product table holds the cart quantity, so reopening a product shows
+                // its ordered quantity.
+                _pbo = new DataBase().Product_BO_Select_Single(_prd_id);
 
                 if (_pbo != null)
                 {
@@ -263,8 +207,8 @@ namespace ERP
                     Populate_Total();
                 }
 
-                // Outside the null check, so a missing product throws on _pbo._pid and the image
-                // is not loaded.
+                // A product missing from the local table throws in Product_BO_Select_Single above,
+                // so the image is not loaded.
                 new ImageHelper().Load_Image(new MyCommon_BLL().Get_Product_Image_URL(_pbo._pid), img_prd);
             }
             catch (Exception) { }

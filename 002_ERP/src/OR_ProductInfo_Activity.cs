@@ -97,6 +97,7 @@ namespace ERP
         {
             btn_sync.Click += btn_sync_Click; ;
             imgbag_cart.Click += imgbag_cart_Click;
+            lv_product.ItemClick += lv_product_ItemClick;
             sv_prd.QueryTextChange += new EventHandler<SearchView.QueryTextChangeEventArgs>(SearchView_prdSearch_QueryTextChange);
         }
         private void btn_sync_Click(object sender, EventArgs e)
@@ -359,9 +360,42 @@ namespace ERP
 	        }
         }
 
+        /// <summary>
+        /// Product setup asks for a product without a price mode and gets it back as JSON under
+        /// "OR_Product_BO"; with a mode (order screen, catalogue) the row opens its details, whose
+        /// option 2 is the credit price like mode 2.
+        /// </summary>
         void lv_product_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-          
+            try
+            {
+                BO.OR_Product_BO _pbo = _list_current[e.Position];
+                if (Intent.GetIntExtra("mode", 0) == 0)
+                {
+                    Intent _data = new Intent();
+                    _data.PutExtra("OR_Product_BO", Newtonsoft.Json.JsonConvert.SerializeObject(_pbo));
+                    SetResult(Result.Ok, _data);
+                    Finish();
+                    return;
+                }
+                Intent _objActivity = new Intent(this, typeof(OR_ProductDetails_Activity));
+                _objActivity.PutExtra("prdid", _pbo._pid);
+                _objActivity.PutExtra("option", _mode);
+                // Request code 2: the quantities are reread when the details screen closes.
+                StartActivityForResult(_objActivity, 2);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            if (requestCode == 2)
+            {
+                _ = Populate_ListView();
+            }
         }
         private void SearchView_prdSearch_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {

@@ -40,6 +40,7 @@ namespace ErpService
             new Company_Setup_Handlers(s.Store).Register(s);
             new Attendance_Vehicle_Handlers(s.Store).Register(s);
             new Order_Handlers(s.Store).Register(s);
+            new Product_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
