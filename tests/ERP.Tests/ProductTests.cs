@@ -82,7 +82,7 @@ namespace ERP.Tests
         public void Product_details_order_puts_the_quantity_in_the_cart_the_order_screen_reads()
         {
             Stored_Product("TP102", "Zinc Details Test 1kg", 120);
-            SignIn("officer2", "officer123");
+            SignIn("admin", "admin123");
             Run("tap cv_sales_order", "tap button_add_product", "search searchView_prd Zinc Details");
 
             var screen = Run("tap lv_prd 0");
@@ -103,7 +103,7 @@ namespace ERP.Tests
         public void Details_cancel_takes_the_product_out_of_the_cart_and_the_list_shows_it_at_once()
         {
             Stored_Product("TP103", "Boron Cancel Test 1kg", 75);
-            SignIn("officer2", "officer123");
+            SignIn("admin", "admin123");
             Run("tap cv_product_info", "search searchView_prd Boron Cancel", "tap lv_prd 0", "type et_sale_qty 2");
             var screen = Run("tap btn_order");
             Assert.Contains("_order_qty \"2\"", screen);
