@@ -24,6 +24,7 @@ namespace ERP
         AndroidX.CardView.Widget.CardView cv_sign_out;
         AndroidX.CardView.Widget.CardView cv_sales_order, cv_order_status, cv_order_to_invoice, cv_invoice_to_delivery, cv_order_print, cv_order_report, cv_sales_report;
         AndroidX.CardView.Widget.CardView cv_collection_entry, cv_collection_verify, cv_collection_report, cv_forecast_entry, cv_forecast_report, cv_forecast_vs_collection, cv_customer_ledger, cv_customer_aging;
+        AndroidX.CardView.Widget.CardView cv_product_setup, cv_product_info;
 
         #endregion
 
@@ -61,6 +62,8 @@ namespace ERP
             cv_forecast_vs_collection = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_forecast_vs_collection);
             cv_customer_ledger = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_customer_ledger);
             cv_customer_aging = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_customer_aging);
+            cv_product_setup = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_product_setup);
+            cv_product_info = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_product_info);
 
             tv_user_name.Text = _me._fn + " (" + _me._uid + ")";
 
@@ -84,6 +87,8 @@ namespace ERP
             cv_forecast_vs_collection.Click += cv_forecast_vs_collection_Click;
             cv_customer_ledger.Click += cv_customer_ledger_Click;
             cv_customer_aging.Click += cv_customer_aging_Click;
+            cv_product_setup.Click += cv_product_setup_Click;
+            cv_product_info.Click += cv_product_info_Click;
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
@@ -179,6 +184,21 @@ namespace ERP
         private void cv_customer_aging_Click(object sender, EventArgs e)
         {
             Intent _objActivity = new Intent(this, typeof(OR_Customer_Aging_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_product_setup_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_Product_Setup_Activity));
+            StartActivity(_objActivity);
+        }
+
+        // The catalogue shows cash prices, as the order screen's picker does for pay mode 1.
+        private void cv_product_info_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_ProductInfo_Activity));
+            _objActivity.PutExtra("option", 1);
+            _objActivity.PutExtra("mode", 1);
             StartActivity(_objActivity);
         }
 
