@@ -68,6 +68,18 @@ namespace ERP
                 case MyEnum.LT_Activity_Options.vehicle_report:
                     FindViewById<TextView>(Resource.Id.tool_title).Text = "VEHICLE REPORT";
                     break;
+                case MyEnum.LT_Activity_Options.bill_report:
+                    FindViewById<TextView>(Resource.Id.tool_title).Text = "BILL REPORT";
+                    break;
+                case MyEnum.LT_Activity_Options.travellling:
+                    FindViewById<TextView>(Resource.Id.tool_title).Text = "TRAVELLING REPORT";
+                    break;
+                case MyEnum.LT_Activity_Options.tour_report:
+                    FindViewById<TextView>(Resource.Id.tool_title).Text = "TOUR REPORT";
+                    break;
+                case MyEnum.LT_Activity_Options.task_repot:
+                    FindViewById<TextView>(Resource.Id.tool_title).Text = "TASK REPORT";
+                    break;
             }
 
             FindViewById<RelativeLayout>(Resource.Id.RelativeLayout01).RequestFocus();
@@ -175,6 +187,18 @@ namespace ERP
                                 break;
                             case MyEnum.LT_Activity_Options.vehicle_report:
                                 rep_bo = new LT_WebService_Access().Get_Lt_Vehicle_Report(bo);
+                                break;
+                            case MyEnum.LT_Activity_Options.bill_report:
+                                rep_bo = new LT_WebService_Access().Get_Lt_Bill_Report(bo);
+                                break;
+                            case MyEnum.LT_Activity_Options.travellling:
+                                rep_bo = new LT_WebService_Access().Get_Lt_Travelling_Report(bo);
+                                break;
+                            case MyEnum.LT_Activity_Options.tour_report:
+                                rep_bo = new LT_WebService_Access().Get_Lt_Tour_Report(bo);
+                                break;
+                            case MyEnum.LT_Activity_Options.task_repot:
+                                rep_bo = new LT_WebService_Access().Get_Lt_Task_Report(bo);
                                 break;
                         }
 
