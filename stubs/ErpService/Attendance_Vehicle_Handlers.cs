@@ -209,7 +209,7 @@ namespace ErpService
 
         #region Shared
 
-        static bool Matches(string filter, string value) { return string.IsNullOrEmpty(filter) || filter == "0" || filter == value; }
+        internal static bool Matches(string filter, string value) { return string.IsNullOrEmpty(filter) || filter == "0" || filter == value; }
 
         static string Time(string hh_mm_ss) { return DateTime.ParseExact(hh_mm_ss, "HH:mm:ss", CultureInfo.InvariantCulture).ToString("hh:mm tt", CultureInfo.InvariantCulture); }
 
@@ -227,7 +227,7 @@ namespace ErpService
         }
 
         // Format "1": a one-font PDF with the lines as text; any other: tab-separated text.
-        static Report_BO Report(string title, List<string[]> lines, string format)
+        internal static Report_BO Report(string title, List<string[]> lines, string format)
         {
             byte[] file = format == "1"
                 ? Pdf(new[] { title, "" }.Concat(lines.Select(l => string.Join("  |  ", l))).ToList())

@@ -39,6 +39,7 @@ namespace ErpService
             new Misc_Handlers(s.Store).Register(s);
             new Company_Setup_Handlers(s.Store).Register(s);
             new Attendance_Vehicle_Handlers(s.Store).Register(s);
+            new Bill_Travel_Tour_Task_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);

@@ -54,6 +54,31 @@ namespace ErpService
         public string _server_time { get; set; }
     }
 
+    /// <summary>One bill; its photo is saved as bill_image/{_ref}.jpg, never kept in the row.</summary>
+    public class Bill_Row : LT_Bill_BO
+    {
+        public string _server_time { get; set; }
+    }
+
+    /// <summary>One travel claim: _uni_id is its server reference, _cc the user's company.</summary>
+    public class Travel_Row : LT_Travelling_BO
+    {
+        public string _cc { get; set; }
+        public string _server_time { get; set; }
+    }
+
+    /// <summary>One tour plan of _uid.</summary>
+    public class Tour_Row : LT_Tour_BO
+    {
+        public string _server_time { get; set; }
+    }
+
+    /// <summary>One task for one officer (_sid), assigned by _tb; the officers of one task share _rfn. The
+    /// officer's feedback is in _fm and _fd.</summary>
+    public class Task_Row : LT_Task_BO
+    {
+    }
+
     /// <summary>All tables; the seed file and store.json have this shape. Masters carry their company in _c_code
     /// and their MyEnum.MasterType code in _Unique_ID.</summary>
     public class Store_Data
@@ -71,6 +96,10 @@ namespace ErpService
         public List<Gps_Off_Row> Gps_Off { get; set; } = new List<Gps_Off_Row>();
         public List<Attendance_Row> Attendances { get; set; } = new List<Attendance_Row>();
         public List<Vehicle_Reading_Row> Vehicle_Readings { get; set; } = new List<Vehicle_Reading_Row>();
+        public List<Bill_Row> Bills { get; set; } = new List<Bill_Row>();
+        public List<Travel_Row> Travels { get; set; } = new List<Travel_Row>();
+        public List<Tour_Row> Tours { get; set; } = new List<Tour_Row>();
+        public List<Task_Row> Tasks { get; set; } = new List<Task_Row>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
