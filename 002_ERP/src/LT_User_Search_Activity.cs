@@ -141,7 +141,7 @@ namespace ERP
         {
             try
             {
-                Intent _Intent_Call = new Intent(this, typeof(LT_Permission_Location_Activity));
+                Intent _Intent_Call = new Intent(this, typeof(LT_Permission_Department_Activity));
                 // e.Position indexes the rows on screen, which come from _list_user_current; the
                 // full list is used only when nothing has been paged in yet.
                 var _user_item = _list_user_current.Count == 0 ? _list_user[e.Position] : _list_user_current[e.Position];

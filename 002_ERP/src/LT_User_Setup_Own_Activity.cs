@@ -303,9 +303,7 @@ namespace ERP
             }
         }
         /// <summary>
-        /// Every branch ends with is_photo_changed set only for the gallery pick; the crop result
-        /// changes the image but not the flag, so it is sent only if a gallery pick set the flag
-        /// earlier.
+        /// A gallery pick and a cropped camera photo both set is_photo_changed, so either is sent.
         /// </summary>
         protected override void OnActivityResult(int requestCode, Android.App.Result resultCode, Intent data)
         {
@@ -327,6 +325,7 @@ namespace ERP
                     // true in Crop_Image.
                     Bitmap bitmap = (Bitmap)data.GetParcelableExtra("data");
                     _user_image.SetImageBitmap(bitmap);
+                    is_photo_changed = true;
                 }
             }
             catch (Exception) { }

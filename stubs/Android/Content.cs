@@ -51,6 +51,7 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionSendto = "android.intent.action.SENDTO";
+        public const string ActionDial = "android.intent.action.DIAL";
         public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ExtraIntent = "android.intent.extra.INTENT";

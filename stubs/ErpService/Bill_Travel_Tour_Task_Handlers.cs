@@ -234,10 +234,12 @@ namespace ErpService
 
         #region Task
 
-        // The officers of the company, active ones, none ticked.
+        // The officers the user may see (Store.Visible_Users), none ticked.
         List<LT_User_Basic_BO> Officers(LT_User_Location_BO bo)
         {
-            return _db.Data.Users.Where(u => u._cc == bo._c_code && u._st == "A").OrderBy(u => u._id).Select(u => new LT_User_Basic_BO
+            User_Row viewer = _db.User(bo._user_id);
+            if (viewer == null || viewer._cc != bo._c_code) return new List<LT_User_Basic_BO>();
+            return _db.Visible_Users(viewer).Select(u => new LT_User_Basic_BO
             {
                 _id = u._id, _nm = u._fn ?? "", _lc = u._mob ?? "", _ln = Master_Name(u._cc, "2", u._loc), _dtn = Master_Name(u._cc, "1", u._dept), _dgn = Master_Name(u._cc, "3", u._des), _ha = false,
             }).ToList();

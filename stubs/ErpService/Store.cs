@@ -108,6 +108,12 @@ namespace ErpService
         public List<Travel_Row> Travels { get; set; } = new List<Travel_Row>();
         public List<Tour_Row> Tours { get; set; } = new List<Tour_Row>();
         public List<Task_Row> Tasks { get; set; } = new List<Task_Row>();
+        /// <summary>Data permissions by grantee (_user_id): departments (_dept_uni_code), locations (_uni_id, in
+        /// _dept_uni_code) and colleagues (_uni_id, granted under location _code, "0" for all).</summary>
+        public List<LT_User_Location_BO> Dept_Grants { get; set; } = new List<LT_User_Location_BO>();
+        public List<LT_User_Location_BO> Location_Grants { get; set; } = new List<LT_User_Location_BO>();
+        public List<LT_User_Location_BO> User_Grants { get; set; } = new List<LT_User_Location_BO>();
+        public List<LT_Notification_BO> Notifications { get; set; } = new List<LT_Notification_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
@@ -159,6 +165,22 @@ namespace ErpService
         public List<User_Row> Users_Of(string c_code)
         {
             lock (this) return Data.Users.Where(u => u._cc == c_code).ToList();
+        }
+
+        /// <summary>The users a viewer may see: an administrator all active users of the company, anyone else
+        /// himself and the colleagues granted to him; a colleague granted under a location counts while that
+        /// location and its department are granted too.</summary>
+        public List<User_Row> Visible_Users(User_Row viewer)
+        {
+            lock (this)
+            {
+                if (viewer._isadmin == "1") return Data.Users.Where(u => u._cc == viewer._cc && u._st == "A").OrderBy(u => u._id).ToList();
+                List<string> ids = Data.User_Grants.Where(g => g._c_code == viewer._cc && g._user_id == viewer._id && (g._code == "0"
+                    || Data.Location_Grants.Any(l => l._c_code == viewer._cc && l._user_id == viewer._id && l._uni_id == g._code
+                        && Data.Dept_Grants.Any(d => d._c_code == viewer._cc && d._user_id == viewer._id && d._dept_uni_code == l._dept_uni_code))))
+                    .Select(g => g._uni_id).ToList();
+                return Data.Users.Where(u => u._cc == viewer._cc && (u._id == viewer._id || ids.Contains(u._id) && u._st == "A")).OrderBy(u => u._id).ToList();
+            }
         }
 
         /// <summary>Saves an image the app later downloads over http, e.g. "/app/user_image/admin.jpg".</summary>
