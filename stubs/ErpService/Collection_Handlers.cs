@@ -272,7 +272,7 @@ namespace ErpService
         }
 
         // Format "1" is a PDF with the lines as text, anything else tab-separated text.
-        static Report_BO Report(List<string> lines, string format)
+        internal static Report_BO Report(List<string> lines, string format)
         {
             byte[] file = format == "1" ? Pdf(lines) : Encoding.UTF8.GetBytes(string.Join("\n", lines) + "\n");
             return No_Nulls(new Report_BO { _File_Byte = file, _res_status = true, _res_message = "Report ready." });
@@ -332,20 +332,20 @@ namespace ErpService
         }
 
         // The device writes numbers in its own culture, so a decimal comma becomes a point; blank or bad text is 0.
-        static decimal Number(string s)
+        internal static decimal Number(string s)
         {
             decimal d;
             return decimal.TryParse((s ?? "").Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
-        static string Money(decimal d) { return d.ToString("0.00", CultureInfo.InvariantCulture); }
+        internal static string Money(decimal d) { return d.ToString("0.00", CultureInfo.InvariantCulture); }
 
         static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
 
         static Result_BO Done(string reference, string message) { return new Result_BO { _Result = true, _Ref_No = reference, _General_No = "", _Message = message }; }
 
         // Replies never carry JSON null: unset text members go out as "".
-        static T No_Nulls<T>(T o)
+        internal static T No_Nulls<T>(T o)
         {
             foreach (PropertyInfo p in typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite && p.GetValue(o) == null)) p.SetValue(o, "");
             foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(string) && f.GetValue(o) == null)) f.SetValue(o, "");

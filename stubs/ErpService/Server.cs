@@ -42,6 +42,9 @@ namespace ErpService
             new Attendance_Vehicle_Handlers(s.Store).Register(s);
             new Order_Handlers(s.Store).Register(s);
             new Collection_Handlers(s.Store).Register(s);
+            new Target_Handlers(s.Store).Register(s);
+            new Supplier_Handlers(s.Store).Register(s);
+            new Permission_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);

@@ -54,6 +54,15 @@ namespace ErpService
         public string _server_time { get; set; }
     }
 
+    /// <summary>A customer's yearly sales target: the posted product lines (with the catalogue rate at saving) under
+    /// company, financial-year code and the user who entered it.</summary>
+    public class Sales_Target_Customer_Row : Sales_Target_Customer_BO
+    {
+        public string _c_code { get; set; }
+        public int _F_Code { get; set; }
+        public string _entry_by { get; set; }
+    }
+
     /// <summary>All tables; the seed file and store.json have this shape. Masters carry their company in _c_code
     /// and their MyEnum.MasterType code in _Unique_ID.</summary>
     public class Store_Data
@@ -79,6 +88,10 @@ namespace ErpService
         /// <summary>Sales orders; a delivered one (_status_code "3", _d_date) is a debit of its customer for _amount.</summary>
         public List<Sales_BO> Sales_Orders { get; set; } = new List<Sales_BO>();
         public List<LT_Visit_BO> Visits { get; set; } = new List<LT_Visit_BO>();
+        public List<Sales_Target_Customer_Row> Sales_Targets { get; set; } = new List<Sales_Target_Customer_Row>();
+        /// <summary>Suppliers by company (_cc) and server id (_sid); the opening balance is _amt.</summary>
+        public List<OR_Supplier_BO> Suppliers { get; set; } = new List<OR_Supplier_BO>();
+        public List<Payment_BO> Supplier_Payments { get; set; } = new List<Payment_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
