@@ -24,6 +24,7 @@ namespace ERP
         AndroidX.CardView.Widget.CardView cv_sign_out;
         AndroidX.CardView.Widget.CardView cv_sales_order, cv_order_status, cv_order_to_invoice, cv_invoice_to_delivery, cv_order_print, cv_order_report, cv_sales_report;
         AndroidX.CardView.Widget.CardView cv_collection_entry, cv_collection_verify, cv_collection_report, cv_forecast_entry, cv_forecast_report, cv_forecast_vs_collection, cv_customer_ledger, cv_customer_aging;
+        AndroidX.CardView.Widget.CardView cv_sales_target, cv_supplier, cv_permission;
 
         #endregion
 
@@ -61,6 +62,9 @@ namespace ERP
             cv_forecast_vs_collection = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_forecast_vs_collection);
             cv_customer_ledger = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_customer_ledger);
             cv_customer_aging = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_customer_aging);
+            cv_sales_target = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sales_target);
+            cv_supplier = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_supplier);
+            cv_permission = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_permission);
 
             tv_user_name.Text = _me._fn + " (" + _me._uid + ")";
 
@@ -84,6 +88,9 @@ namespace ERP
             cv_forecast_vs_collection.Click += cv_forecast_vs_collection_Click;
             cv_customer_ledger.Click += cv_customer_ledger_Click;
             cv_customer_aging.Click += cv_customer_aging_Click;
+            cv_sales_target.Click += cv_sales_target_Click;
+            cv_supplier.Click += cv_supplier_Click;
+            cv_permission.Click += cv_permission_Click;
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
@@ -179,6 +186,24 @@ namespace ERP
         private void cv_customer_aging_Click(object sender, EventArgs e)
         {
             Intent _objActivity = new Intent(this, typeof(OR_Customer_Aging_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_sales_target_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SubMenu_SalesTarget_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_supplier_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SubMenu_Supplier_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_permission_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(OR_SubMenu_Permission_Activity));
             StartActivity(_objActivity);
         }
 

@@ -31,6 +31,7 @@ namespace ERP
         private string _from_option = "";
         private string _sales_id = "0";
         private string _cid = "";
+        private int _f_code = 0;
         private BO.Sales_Target_Customer_BO _st_bo = new BO.Sales_Target_Customer_BO();
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -53,6 +54,7 @@ namespace ERP
                 _from_option = Intent.GetStringExtra("option");
                 if (_from_option == "2")
                 {
+                    _f_code = new MyCommon_BLL().Convert_Integer_Value(Intent.GetStringExtra("F_Code"));
                     _st_bo = JsonConvert.DeserializeObject<BO.Sales_Target_Customer_BO>(Intent.GetStringExtra("Sales_Target_Customer_BO"));
                     Populate_Sales_Info(_st_bo);
                 }
@@ -121,6 +123,7 @@ namespace ERP
                 button_add_product.Enabled = true;
 
                 tv_ref_no.Text = "";
+                _f_code = 0;
                 tv_grand_total.Text = "Amount : 0.0";
                 tv_total_items.Text = "Total Items : 0";
                 // Option 1 reloads the list from the local cart. Other values keep the current
@@ -213,6 +216,7 @@ namespace ERP
         private void Btn_search_Click(object sender, EventArgs e)
         {
             Intent i = new Intent(this, typeof(OR_SalesTarget_Search_Officer_Activity));
+            i.PutExtra("option", "1");
             StartActivityForResult(i, 1);
         }
 
@@ -239,8 +243,7 @@ namespace ERP
                 BO.Result_BO bro = new BO.Result_BO();
                 BO.Sales_BO _so = new BO.Sales_BO();
                 _so = Get_SalesOrder_Object();
-                // Op 3 together with the order service marks a delete. Unlike send, this path also
-                // requires a pay mode and goes through Set_Sales_Order_Customer.
+                // Op 3 marks a delete of the customer's target for the loaded year.
                 _so._op = 3;
                 _so._op2 = 0;
                 if (_so._xml_str == MyStatic_Class.Default_Xml_String)
@@ -253,15 +256,10 @@ namespace ERP
                     bro._Message = "No customer found.";
                     _n = false;
                 }
-                if (_so._paymode_id == "0")
-                {
-                    bro._Message = "No pay mode found.";
-                    _n = false;
-                }
 
                 if (_n)
                 {
-                    bro = new LT_WebService_Access().Set_Sales_Order_Customer(_so);
+                    bro = new LT_WebService_Access().Set_Sales_Target_Customer_Yearly(_so);
                     if (bro._Result)
                     {
                         new MyMessageForm().Succesfull_Message(this, bro._Message);
@@ -317,6 +315,7 @@ namespace ERP
             if (requestCode == 1 && resultCode == Result.Ok)
             {
                 _st_bo = JsonConvert.DeserializeObject<BO.Sales_Target_Customer_BO>(data.GetStringExtra("Sales_Target_Customer_BO"));
+                _f_code = new MyCommon_BLL().Convert_Integer_Value(data.GetStringExtra("F_Code"));
                 Populate_Sales_Info(_st_bo);
             }
         }
@@ -327,9 +326,8 @@ namespace ERP
             bo._c_code = _me._cc;
             bo._cid = _sbo._customer_id;
             bo._User_Id = _me._uid;
-            // The financial year is fixed at 22 here instead of taken from the search screen's
-            // spinner.
-            bo._F_Code = 22;
+            // The financial year chosen on the search screen.
+            bo._F_Code = _f_code;
             bo._op = 2;
 
             List<BO.Sales_Target_Customer_BO> _alist = new List<BO.Sales_Target_Customer_BO>();
@@ -428,6 +426,7 @@ namespace ERP
                 // With no customers, or no valid spinner position, this throws and the catch
                 // returns the partly filled object, whose _cid keeps its default value.
                 so._cid = list_customer[spinner_dealer.SelectedItemPosition]._Code;
+                so._F_Code = _f_code;
                 so._product_list = new DataBase().Product_BO_Select_Cart_Items();
                 so._xml_str = Get_XmlString_From_Object(so);
                 // An empty reference number means a new target (op 1); a shown reference means an

@@ -113,6 +113,7 @@ namespace ERP
                 {
                     Intent i = new Intent(this, typeof(OR_SalesTarget_Entry_Officer_Activity));
                     i.PutExtra("Sales_Target_Customer_BO", JsonConvert.SerializeObject(_so));
+                    i.PutExtra("F_Code", list_year[spinner_year.SelectedItemPosition]._Code);
                     SetResult(Result.Ok, i);
                     Finish();
                 }
@@ -123,6 +124,7 @@ namespace ERP
                     // in OnCreate.
                     i.PutExtra("option", "2");
                     i.PutExtra("Sales_Target_Customer_BO", JsonConvert.SerializeObject(_so));
+                    i.PutExtra("F_Code", list_year[spinner_year.SelectedItemPosition]._Code);
                     StartActivity(i);
                 }
             }
