@@ -11,7 +11,6 @@ namespace BO
         public string _name { get; set; }
         public string _uni_id { get; set; }
         public string _status { get; set; }
-        public string _user_id { get; set; }
 
         public bool _has_access { get; set; }
     }
