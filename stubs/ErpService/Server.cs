@@ -44,6 +44,9 @@ namespace ErpService
             new Collection_Handlers(s.Store).Register(s);
             new Product_Handlers(s.Store).Register(s);
             new Bill_Travel_Tour_Task_Handlers(s.Store).Register(s);
+            new Target_Handlers(s.Store).Register(s);
+            new Supplier_Handlers(s.Store).Register(s);
+            new Permission_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
