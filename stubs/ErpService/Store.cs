@@ -79,6 +79,15 @@ namespace ErpService
     {
     }
 
+    /// <summary>A customer's yearly sales target: the posted product lines (with the catalogue rate at saving) under
+    /// company, financial-year code and the user who entered it.</summary>
+    public class Sales_Target_Customer_Row : Sales_Target_Customer_BO
+    {
+        public string _c_code { get; set; }
+        public int _F_Code { get; set; }
+        public string _entry_by { get; set; }
+    }
+
     /// <summary>All tables; the seed file and store.json have this shape. Masters carry their company in _c_code
     /// and their MyEnum.MasterType code in _Unique_ID.</summary>
     public class Store_Data
@@ -114,6 +123,10 @@ namespace ErpService
         public List<LT_User_Location_BO> Location_Grants { get; set; } = new List<LT_User_Location_BO>();
         public List<LT_User_Location_BO> User_Grants { get; set; } = new List<LT_User_Location_BO>();
         public List<LT_Notification_BO> Notifications { get; set; } = new List<LT_Notification_BO>();
+        public List<Sales_Target_Customer_Row> Sales_Targets { get; set; } = new List<Sales_Target_Customer_Row>();
+        /// <summary>Suppliers by company (_cc) and server id (_sid); the opening balance is _amt.</summary>
+        public List<OR_Supplier_BO> Suppliers { get; set; } = new List<OR_Supplier_BO>();
+        public List<Payment_BO> Supplier_Payments { get; set; } = new List<Payment_BO>();
     }
 
     /// <summary>Handlers run under lock(Store); the query methods here take the same lock.</summary>
