@@ -58,7 +58,7 @@ namespace ErpService
         }
 
         // The address the device found (_remark, or its parts); without one, the coordinates.
-        static string Address(LT_Location_BO bo, string lat, string lng)
+        internal static string Address(LT_Location_BO bo, string lat, string lng)
         {
             if (!string.IsNullOrWhiteSpace(bo._remark)) return bo._remark.Trim();
             string parts = string.Join(", ", new[] { bo._sub_area, bo._area, bo._thana, bo._district, bo._division, bo._country }.Where(p => !string.IsNullOrWhiteSpace(p)));

@@ -20,6 +20,7 @@ namespace ErpService
             s.On<LT_Customer_BO, List<LT_Customer_View_BO>>("Get_Lt_Customer_Short_Info", Customers_Short);
             s.On<LT_Visit_BO, Result_BO>("Set_LT_Customer_Visit_Ins_Upd_Del", Visit_Save);
             s.On<LT_Visit_BO, List<LT_Visit_BO>>("Get_Lt_Customer_Visit_Info", Visits);
+            s.On<LT_Report_BO, Report_BO>("Get_Lt_Customer_Visit_Report", Visit_Report);
         }
 
         // _op: 1 new, 2 update, 3 delete, 4 lock, 5 unlock (admins only). The posted _st is the active status
@@ -182,6 +183,14 @@ namespace ErpService
                 list.Add(No_Nulls(row));
             }
             return list;
+        }
+
+        Report_BO Visit_Report(LT_Report_BO bo)
+        {
+            List<string[]> lines = new List<string[]> { new[] { "Date", "Ref", "User", "Name", "Customer", "Purpose", "Feedback", "Address" } };
+            foreach (LT_Visit_BO v in Visits(new LT_Visit_BO { _cc = bo._cc, _frd = bo._from_date, _tod = bo._to_date, _suid = bo._sub_user_id, _dept = bo._dept_code, _loc = bo._loc_code }))
+                lines.Add(new[] { v._vdt, v._ref, v._uid, _db.User(v._uid)?._fn ?? "", v._cnm, v._desc, v._fed, v._add });
+            return Attendance_Vehicle_Handlers.Report("Visit Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         static bool All(string code) { return string.IsNullOrEmpty(code) || code == "0"; }

@@ -44,6 +44,7 @@ namespace ErpService
             new Collection_Handlers(s.Store).Register(s);
             new Product_Handlers(s.Store).Register(s);
             new Bill_Travel_Tour_Task_Handlers(s.Store).Register(s);
+            new Dashboard_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);

@@ -1,5 +1,8 @@
 // Stands in for the company's LORVARA.svc location tracking endpoints.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Xml.Linq;
 using BO;
 
@@ -16,6 +19,10 @@ namespace ErpService
             s.On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del", Location_Points);
             s.On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del_Backend", Location_Points);
             s.On<LT_GPS_Info_BO, Result_BO>("Set_LT_Location_Service_OFF_Ins", Service_Off);
+            s.On<LT_User_BO, List<LT_User_Location_Info_BO>>("Get_Lt_User_Location_Info_Current", Current);
+            s.On<LT_User_BO, List<LT_User_Location_Basic_BO>>("Get_Lt_User_Location_History_Single", History);
+            s.On<LT_Report_BO, List<LT_GPS_Info_BO>>("Get_Lt_Location_Service_OFF_Info", bo => Service_Off_List(bo).Select(Gps_Bo).ToList());
+            s.On<LT_Report_BO, Report_BO>("Get_Lt_Location_Service_OFF_Report", Service_Off_Report);
         }
 
         // The points travel as DataTable XML in _full_address: <root><a><la/><ln/>...</a>...</root>;
@@ -81,5 +88,104 @@ namespace ErpService
             _db.Save();
             return new Result_BO { _Result = true, _Ref_No = row._ref, _Message = "Location service off time saved." };
         }
+
+        #region Points
+
+        /// <summary>A point of a user's track: a location send or an attendance punch.</summary>
+        internal class Point
+        {
+            public DateTime _at;
+            public string _lat, _lng, _add, _bat, _spd, _type;
+        }
+
+        /// <summary>The user's points in time order: the location sends (at the device's time, else the server's)
+        /// and the attendance punches.</summary>
+        internal static List<Point> Points(Store db, string user_id)
+        {
+            List<Point> list = new List<Point>();
+            foreach (Location_Row l in db.Locations_Of(user_id))
+            {
+                DateTime at;
+                if (!DateTime.TryParseExact(l._loc_datetime ?? "", "yyyy-MM-dd hh:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out at))
+                    at = DateTime.ParseExact(l._server_time, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                list.Add(new Point { _at = at, _lat = l._latitude, _lng = l._longitude, _add = Attendance_Vehicle_Handlers.Address(l, l._latitude, l._longitude), _bat = l._battery_per, _spd = l._speed, _type = "Location" });
+            }
+            foreach (Attendance_Row a in db.Data.Attendances.Where(a => a._user_id == user_id))
+                list.Add(new Point { _at = DateTime.ParseExact(a._date + " " + a._time, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), _lat = a._latitude, _lng = a._longitude, _add = a._address, _bat = a._battery_per, _spd = a._speed, _type = a._Proc_Option == 1 ? "Check In" : "Check Out" });
+            return list.OrderBy(p => p._at).ToList();
+        }
+
+        internal static string Time(DateTime at) { return at.ToString("yyyy-MM-dd hh:mm tt", CultureInfo.InvariantCulture); }
+
+        /// <summary>The company's active users in the department, location and officer filters ("0" all); the caller may see them all.</summary>
+        internal static List<User_Row> Visible(Store db, string cc, string dept, string loc, string officer)
+        {
+            return db.Data.Users.Where(u => u._cc == cc && u._st == "A" && Attendance_Vehicle_Handlers.Matches(dept, u._dept)
+                && Attendance_Vehicle_Handlers.Matches(loc, u._loc) && Attendance_Vehicle_Handlers.Matches(officer, u._id)).OrderBy(u => u._id).ToList();
+        }
+
+        // _id is the caller, _eby the officer ("0" all), _dept and _loc the filters. The latest point of each user
+        // who has one; the caller, when in the filters, always has a row (coordinates "0" before his first point).
+        List<LT_User_Location_Info_BO> Current(LT_User_BO bo)
+        {
+            User_Row me = _db.User(bo._id);
+            if (me == null || me._cc != bo._cc) return new List<LT_User_Location_Info_BO>();
+            List<LT_User_Location_Info_BO> list = new List<LT_User_Location_Info_BO>();
+            foreach (User_Row u in Visible(_db, me._cc, bo._dept, bo._loc, bo._eby))
+            {
+                Point p = Points(_db, u._id).LastOrDefault();
+                if (p == null && u._id != me._id) continue;
+                list.Add(new LT_User_Location_Info_BO
+                {
+                    _user_id = u._id, _full_name = u._fn ?? "", _dept_name = Master_Name(u._cc, "1", u._dept), _loc_name = Master_Name(u._cc, "2", u._loc),
+                    _desig_name = Master_Name(u._cc, "3", u._des), _lat = p == null ? "0" : p._lat, _lng = p == null ? "0" : p._lng,
+                    _add = p == null ? "" : p._add ?? "", _bat = p == null ? "" : p._bat ?? "", _spd = p == null ? "" : p._spd ?? "",
+                    _time = p == null ? "" : Time(p._at), _dtype = p == null ? "" : p._type,
+                });
+            }
+            return list;
+        }
+
+        // One user's (_id) points of the day _doj, in time order.
+        List<LT_User_Location_Basic_BO> History(LT_User_BO bo)
+        {
+            User_Row user = _db.User(bo._id);
+            if (user == null || user._cc != bo._cc) return new List<LT_User_Location_Basic_BO>();
+            return Points(_db, user._id).Where(p => p._at.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) == bo._doj).Select(p => new LT_User_Location_Basic_BO
+            {
+                _lat = p._lat, _lng = p._lng, _add = p._add ?? "", _bat = p._bat ?? "", _spd = p._spd ?? "", _time = Time(p._at), _dtype = p._type,
+            }).ToList();
+        }
+
+        string Master_Name(string cc, string type, string code)
+        {
+            Master_BO m = _db.Data.Masters.FirstOrDefault(x => x._c_code == cc && x._Unique_ID == type && x._Code == code);
+            return m == null ? "" : m._Name ?? "";
+        }
+
+        #endregion
+
+        #region Location service off
+
+        /// <summary>The off periods that started in the range (_st is "yyyy-MM-dd hh:mm:ss tt"), of _sub_user_id ("0" all).</summary>
+        internal static List<Gps_Off_Row> Service_Off_Of(Store db, string cc, string user_id, string fr, string to)
+        {
+            return db.Data.Gps_Off.Where(g => g._cc == cc && Attendance_Vehicle_Handlers.Matches(user_id, g._uid) && (g._st ?? "").Length >= 10
+                && string.CompareOrdinal(g._st.Substring(0, 10), fr ?? "") >= 0 && string.CompareOrdinal(g._st.Substring(0, 10), to ?? "") <= 0)
+                .OrderBy(g => int.Parse(g._ref, CultureInfo.InvariantCulture)).ToList();
+        }
+
+        List<Gps_Off_Row> Service_Off_List(LT_Report_BO bo) { return Service_Off_Of(_db, bo._cc, bo._sub_user_id, bo._from_date, bo._to_date); }
+
+        static LT_GPS_Info_BO Gps_Bo(Gps_Off_Row g) { return new LT_GPS_Info_BO { _uid = g._uid, _st = g._st ?? "", _et = g._et ?? "", _dur = g._dur ?? "", _op = g._op ?? "" }; }
+
+        Report_BO Service_Off_Report(LT_Report_BO bo)
+        {
+            List<string[]> lines = new List<string[]> { new[] { "User", "Name", "From", "To", "Duration" } };
+            foreach (Gps_Off_Row g in Service_Off_List(bo)) lines.Add(new[] { g._uid, _db.User(g._uid)?._fn ?? "", g._st, g._et, g._dur });
+            return Attendance_Vehicle_Handlers.Report("Location Service Off Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+        }
+
+        #endregion
     }
 }
