@@ -80,6 +80,12 @@ namespace ERP
                 case MyEnum.LT_Activity_Options.task_repot:
                     FindViewById<TextView>(Resource.Id.tool_title).Text = "TASK REPORT";
                     break;
+                case MyEnum.LT_Activity_Options.location_service_off:
+                    FindViewById<TextView>(Resource.Id.tool_title).Text = "LOCATION SERVICE OFF REPORT";
+                    break;
+                case MyEnum.LT_Activity_Options.visit_report:
+                    FindViewById<TextView>(Resource.Id.tool_title).Text = "VISIT REPORT";
+                    break;
             }
 
             FindViewById<RelativeLayout>(Resource.Id.RelativeLayout01).RequestFocus();
@@ -199,6 +205,12 @@ namespace ERP
                                 break;
                             case MyEnum.LT_Activity_Options.task_repot:
                                 rep_bo = new LT_WebService_Access().Get_Lt_Task_Report(bo);
+                                break;
+                            case MyEnum.LT_Activity_Options.location_service_off:
+                                rep_bo = new LT_WebService_Access().Get_Lt_Location_Service_OFF_Report(bo);
+                                break;
+                            case MyEnum.LT_Activity_Options.visit_report:
+                                rep_bo = new LT_WebService_Access().Get_Lt_Customer_Visit_Report(bo);
                                 break;
                         }
 

@@ -10,7 +10,6 @@ using System;
 using System.Net;
 using Android.Graphics;
 using PopupMenu = Android.Widget.PopupMenu;
-using Android.Telephony;
 using Android.Locations;
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
