@@ -47,6 +47,7 @@ namespace ErpService
             new Target_Handlers(s.Store).Register(s);
             new Supplier_Handlers(s.Store).Register(s);
             new Permission_Handlers(s.Store).Register(s);
+            new Dashboard_Handlers(s.Store).Register(s);
 
             WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
