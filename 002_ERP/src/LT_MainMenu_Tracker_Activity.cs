@@ -571,7 +571,7 @@ namespace ERP
                     }
                     try
                     {
-                        Customize_Theme_Apply();
+                        RunOnUiThread(() => Customize_Theme_Apply());
                     }
                     catch (System.Exception ex1)
                     {

@@ -26,6 +26,7 @@ namespace ERP
         AndroidX.CardView.Widget.CardView cv_collection_entry, cv_collection_verify, cv_collection_report, cv_forecast_entry, cv_forecast_report, cv_forecast_vs_collection, cv_customer_ledger, cv_customer_aging;
         AndroidX.CardView.Widget.CardView cv_product_setup, cv_product_info;
         AndroidX.CardView.Widget.CardView cv_sales_target, cv_supplier, cv_permission;
+        AndroidX.CardView.Widget.CardView cv_tracking;
 
         #endregion
 
@@ -68,6 +69,7 @@ namespace ERP
             cv_sales_target = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sales_target);
             cv_supplier = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_supplier);
             cv_permission = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_permission);
+            cv_tracking = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_tracking);
 
             tv_user_name.Text = _me._fn + " (" + _me._uid + ")";
 
@@ -96,6 +98,7 @@ namespace ERP
             cv_sales_target.Click += cv_sales_target_Click;
             cv_supplier.Click += cv_supplier_Click;
             cv_permission.Click += cv_permission_Click;
+            cv_tracking.Click += cv_tracking_Click;
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
@@ -224,6 +227,12 @@ namespace ERP
         private void cv_permission_Click(object sender, EventArgs e)
         {
             Intent _objActivity = new Intent(this, typeof(OR_SubMenu_Permission_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void cv_tracking_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(LT_MainMenu_Tracker_Activity));
             StartActivity(_objActivity);
         }
 
