@@ -94,7 +94,7 @@ namespace ErpService
         }
 
         // Per customer and product: the targets of the financial years the range starts or ends in, against the
-        // quantities and amounts of orders delivered in the range.
+        // quantities and amounts (after discount, as the sales report) of orders delivered in the range.
         Report_BO Target_VS_Sales_Report(Sales_Target_BO bo)
         {
             List<string> lines = new List<string> { "Target VS Sales " + bo._fr_date + " to " + bo._to_date, "Customer\tProduct\tTarget Qty\tTarget Amount\tSales Qty\tSales Amount\tAchieved %" };
@@ -111,7 +111,7 @@ namespace ErpService
                 foreach (string pid in target_lines.Select(p => p._pid).Concat(sold_lines.Select(p => p._pid)).Distinct())
                 {
                     decimal t_qty = target_lines.Where(p => p._pid == pid).Sum(p => p._qty), t_amt = target_lines.Where(p => p._pid == pid).Sum(p => p._qty * p._rate);
-                    decimal s_qty = sold_lines.Where(p => p._pid == pid).Sum(p => p._qty), s_amt = sold_lines.Where(p => p._pid == pid).Sum(p => p._qty * p._rate);
+                    decimal s_qty = sold_lines.Where(p => p._pid == pid).Sum(p => p._qty), s_amt = sold_lines.Where(p => p._pid == pid).Sum(p => p._amt);
                     lines.Add(string.Join("\t", Name(bo._c_code, "25", cid), _db.Data.Products.FirstOrDefault(p => p._cc == bo._c_code && p._pid == pid)?._pnm ?? pid,
                         t_qty.ToString(CultureInfo.InvariantCulture), Collection_Handlers.Money(t_amt), s_qty.ToString(CultureInfo.InvariantCulture), Collection_Handlers.Money(s_amt),
                         t_amt == 0 ? "" : Collection_Handlers.Money(Math.Round(s_amt * 100 / t_amt, 2))));

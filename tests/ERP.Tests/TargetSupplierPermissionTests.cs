@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using BO;
 using Xunit;
 
 namespace ERP.Tests
@@ -16,6 +17,8 @@ namespace ERP.Tests
 
         // The financial year (July to June) today falls in, as the year spinner names it.
         static string This_Year => DateTime.Now.Month >= 7 ? DateTime.Now.Year + "-" + (DateTime.Now.Year + 1) : (DateTime.Now.Year - 1) + "-" + DateTime.Now.Year;
+
+        static string Today => DateTime.Now.ToString("yyyy-MM-dd");
 
         // Shows the report in the tab-separated format and returns the file the viewer was given.
         string Report(params string[] commands)
@@ -53,7 +56,7 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void The_target_report_holds_the_customers_target_lines_and_total()
+        public void The_target_report_holds_the_targets_and_the_target_vs_sales_report_the_delivered_sales_against_them()
         {
             SignIn("admin", "admin123");
             Enter_Target("Mirpur", "Bay Motors");
@@ -63,6 +66,19 @@ namespace ERP.Tests
 
             Assert.Contains("Bay Motors\tEngine Oil 20W-50 1L\t2\t450.00\t900.00", file);
             Assert.Contains("Bay Motors\tGear Oil 90 1L\t1\t380.00\t380.00", file);
+
+            // One engine oil for Bay Motors, paid cash (1% off), invoiced and delivered today.
+            var saved = Run("back", "back", "tap cv_sales_order", "select spinner_location Head Office", "select spinner_territory Mirpur", "select spinner_pay_mode Cash",
+                "tap button_add_product", "tap lv_prd 0 _add_to_cart", "tap cart_img", "tap Button_save", "tap Button_yes");
+            string id = Regex.Match(saved, "Sales order (\\d+) saved").Groups[1].Value;
+            Run("back", "back", "tap Button_yes", "tap cv_order_to_invoice", "search sv_search_list " + id, "tap lv_sales_order 0", "select spinner_warehouse Chittagong Depot",
+                "tap Button_approve", "tap Button_yes", "back", "tap cv_invoice_to_delivery", "search sv_search_list " + id, "tap lv_sales_order 0",
+                "tap textview_delivery_date", "date " + Today, "tap Button_deliver", "tap Button_yes", "back");
+            Assert.Equal("3", Service.Store.Data.Sales_Orders.Single(o => o._s_id == id)._status_code);
+
+            file = Report("tap cv_sales_target", "tap cv_target_vs_sales", "select spinner_invr_report_format Excel", "tap btn_invr_show");
+            Assert.Contains("Bay Motors\tEngine Oil 20W-50 1L\t2\t900.00\t1\t445.50\t49.50", file);
+            Assert.Contains("Bay Motors\tGear Oil 90 1L\t1\t380.00\t0\t0.00\t0.00", file);
         }
 
         [Fact]
@@ -82,6 +98,27 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void A_suppliers_opening_and_payment_are_in_the_opening_payment_and_ledger_reports_and_the_balance_is_their_difference()
+        {
+            SignIn("admin", "admin123");
+            Run("tap cv_supplier", "tap cv_supp_entry", "type et_supp_name Meghna Lubes", "tap btn_save", "back", "back");
+            var opening = Run("tap cv_opening", "select spinner_supplier Meghna Lubes", "type et_amount 5000", "tap btn_save");
+            Assert.Contains("Opening balance of Meghna Lubes saved: 5000.00.", opening);
+            var paid = Run("back", "back", "tap cv_payment_entry", "select spinner_supplier Meghna Lubes", "select spinner_mode Cash", "type et_amount 1200", "type et_remarks first part", "tap btn_save");
+            string ref_no = Regex.Match(paid, @"Payment saved. Ref. No. (\d+)\.").Groups[1].Value;
+            string sid = Service.Store.Data.Suppliers.Single(s => s._snm == "Meghna Lubes")._sid;
+            Run("back", "back");
+
+            Assert.Contains(sid + "\tMeghna Lubes\t5000.00", Report("tap cv_opening_report", "select spinner_rpt_format Excel", "tap btn_show"));
+            Assert.Contains(ref_no + "\t" + Today + "\tMeghna Lubes\tCash\tfirst part\tDemo Admin\t1200.00",
+                Report("back", "tap cv_supplier_payment", "select spinner_supplier Meghna Lubes", "select spinner_rpt_format Excel", "tap btn_show"));
+            var ledger = Report("back", "tap cv_supplier_ledger", "select spinner_supplier Meghna Lubes", "select spinner_rpt_format Excel", "tap btn_show");
+            Assert.Contains(Today + "\tOpening balance\t\t\t\t5000.00", ledger);
+            Assert.Contains(Today + "\tPayment (Cash)\t" + ref_no + "\t1200.00\t\t3800.00", ledger);
+            Assert.Contains(Today + "\tClosing balance\t\t\t\t3800.00", ledger);
+        }
+
+        [Fact]
         public void Invoice_permission_for_two_users_and_delivery_for_one_are_kept_as_saved()
         {
             SignIn("admin", "admin123");
@@ -97,6 +134,62 @@ namespace ERP.Tests
             Assert.Equal(new[] { "0", "1", "1" }, Service.Store.Data.Users.Where(u => u._cc == "1001").OrderBy(u => u._id).Select(u => u._invoice_permission));
             var delivery = Run("back", "tap cv_delivery");
             Assert.Matches(@"\[2\] _user_id ""officer2""[^\n]*\bchecked", delivery);
+        }
+
+        static string Text(Report_BO report) => System.Text.Encoding.UTF8.GetString(report._File_Byte);
+
+        static string Target_Lines(params (string pid, int qty)[] lines) =>
+            "<NewDataSet>" + string.Concat(lines.Select(l => "<Table1><pro_id>" + l.pid + "</pro_id><sale_qty>" + l.qty + "</sale_qty></Table1>")) + "</NewDataSet>";
+
+        static Sales_BO Delivered(string id, string status, string date, string pid, int qty, decimal amount) => new Sales_BO
+        {
+            _c_code = "1001", _s_id = id, _cid = "C004", _status_code = status, _d_date = date,
+            _product_list = { new OR_Product_BO { _pid = pid, _qty = qty, _amt = amount } },
+        };
+
+        [Fact]
+        public void A_target_totals_quantity_times_rate_a_resave_replaces_it_and_only_orders_delivered_in_the_range_count_as_sales()
+        {
+            SignIn("admin", "admin123");
+            var ws = new LT_WebService_Access();
+            Assert.True(ws.Set_Sales_Target_Customer_Yearly(new Sales_BO { _cid = "C004", _F_Code = 25, _xml_str = Target_Lines(("P001", 1)) })._Result);
+            Assert.True(ws.Set_Sales_Target_Customer_Yearly(new Sales_BO { _cid = "C004", _F_Code = 25, _xml_str = Target_Lines(("P001", 3), ("P002", 2), ("P003", 0)) })._Result);
+            Assert.Equal("No product found. please add product first.", ws.Set_Sales_Target_Customer_Yearly(new Sales_BO { _cid = "C004", _F_Code = 25, _xml_str = Target_Lines(("P003", 0)) })._Message);
+
+            var row = ws.Get_Sales_Target_Customer_Yearly(new Sales_BO { _c_code = "1001", _op = 1, _F_Code = 25 }).Single(t => t._customer_id == "C004");
+            Assert.Equal("2110.00", row._total_amt);
+            Assert.Equal(new[] { "P001:3", "P002:2" }, row._product_list.Select(p => p._pid + ":" + p._qty));
+
+            Service.Store.Data.Sales_Orders.Add(Delivered("SO-T1", "3", "2025-09-10", "P001", 2, 891.00m));
+            Service.Store.Data.Sales_Orders.Add(Delivered("SO-T2", "2", "2025-09-11", "P002", 5, 1881.00m));
+            Service.Store.Data.Sales_Orders.Add(Delivered("SO-T3", "3", "2025-10-05", "P002", 1, 376.20m));
+            var bo = new Sales_Target_BO { _c_code = "1001", _fr_date = "2025-09-01", _to_date = "2025-09-30", _entry_by = "0", _rpt_format = "2" };
+            var report = Text(ws.Report_Get_SalesTarget_VS_Sales(bo));
+            Assert.Contains("Old Market Store\tEngine Oil 20W-50 1L\t3\t1350.00\t2\t891.00\t66.00", report);
+            Assert.Contains("Old Market Store\tGear Oil 90 1L\t2\t760.00\t0\t0.00\t0.00", report);
+            bo._entry_by = "officer1";
+            Assert.DoesNotContain("Old Market Store", Text(ws.Report_Get_SalesTarget_VS_Sales(bo)));
+        }
+
+        [Fact]
+        public void The_supplier_ledger_opens_with_the_opening_less_earlier_payments_and_runs_down_by_each_payment_in_the_range()
+        {
+            SignIn("admin", "admin123");
+            var ws = new LT_WebService_Access();
+            string sid = ws.Set_Supplier(new OR_Supplier_BO { _cc = "1001", _op = "1", _snm = "Jamuna Ledger Supply" }).Result._Ref_No;
+            string other = ws.Set_Supplier(new OR_Supplier_BO { _cc = "1001", _op = "1", _snm = "Jamuna Other Supply" }).Result._Ref_No;
+            Assert.True(ws.Set_Supplier_Opening(new OR_Supplier_BO { _cc = "1001", _op = "1", _sid = sid, _amt = "10000" }).Result._Result);
+            Payment_BO Pay(string supplier, string date, string amount) => new Payment_BO { _cc = "1001", _op = 1, _sid = supplier, _mod_id = "2", _date = date, _amt = amount, _entry_by = "admin" };
+            foreach (var (date, amount) in new[] { ("2024-01-10", "1000"), ("2024-02-05", "2500"), ("2024-02-20", "500"), ("2024-03-05", "700") })
+                Assert.True(ws.Set_Supplier_Payment(Pay(sid, date, amount))._Result);
+            ws.Set_Supplier_Payment(Pay(other, "2024-02-10", "9999"));
+            Assert.Equal("Please enter amount.", ws.Set_Supplier_Payment(Pay(sid, "2024-02-06", "0"))._Message);
+
+            var ledger = Text(ws.Report_Get_Ledger_Supplier(new Payment_BO { _cc = "1001", _sid = sid, _fr_date = "2024-02-01", _to_date = "2024-02-29", _rpt_format = "2" })).Split('\n');
+            Assert.Equal(new[] { "Jamuna Ledger Supply (" + sid + ")", "2024-02-01\tOpening balance\t\t\t\t9000.00" }, ledger.Skip(2).Take(2));
+            Assert.Matches(@"^2024-02-05\tPayment \(Cheque\)\t\d+\t2500.00\t\t6500.00$", ledger[4]);
+            Assert.Matches(@"^2024-02-20\tPayment \(Cheque\)\t\d+\t500.00\t\t6000.00$", ledger[5]);
+            Assert.Equal("2024-02-29\tClosing balance\t\t\t\t6000.00", ledger[6]);
         }
     }
 }
