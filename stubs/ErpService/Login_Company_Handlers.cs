@@ -46,9 +46,9 @@ namespace ErpService
                 _isadmin = user._isadmin,
                 _is_sup_admin = user._is_sup_admin ?? "0",
                 _empid = user._id,
-                _int = "5",
-                _st = "00:00",
-                _et = "23:59:59",
+                _int = user._int,
+                _st = user._track_st,
+                _et = user._track_et,
                 _attendance_image = Setup(user._cc, "3"),
                 _customer_image = Setup(user._cc, "4"),
                 _meter_image = Setup(user._cc, "5"),
@@ -112,18 +112,17 @@ namespace ErpService
             {
                 _id = user_name, _nm = user_name, _pwd = bo._user_pwd, _fn = full_name, _cc = cc, _em = bo._email, _mob = bo._mobile,
                 _doj = Store.Today, _dept = "1", _loc = "1", _st = "A", _isadmin = "1", _is_sup_admin = "0",
+                _int = "5", _track_st = "00:00:00", _track_et = "23:59:59",
                 _coll_permission = "1", _invoice_permission = "1", _delivery_permission = "1",
             });
+            _db.Data.Themes.Add(new Theme_BO { _c_code = cc, _app_name = c_name, _top_color = "#2E7D32", _bottom_color = "#1B5E20", _menu_color = "#388E3C", _date = Store.Today });
             _db.Save();
             return new Result_BO { _Result = true, _Ref_No = cc, _Message = "Company " + c_name + " is registered with code " + cc + ". Sign in as " + user_name + "." };
         }
 
         List<Theme_BO> Theme(Theme_BO bo)
         {
-            LT_Company_BO company = _db.Company(bo._c_code);
-            if (company == null) return new List<Theme_BO>();
-            Theme_BO theme = _db.Data.Themes.FirstOrDefault(t => t._c_code == company._c_code);
-            return new List<Theme_BO> { theme ?? new Theme_BO { _c_code = company._c_code, _app_name = company._c_name, _top_color = "#2E7D32", _bottom_color = "#1B5E20", _menu_color = "#388E3C", _date = company._reg_date } };
+            return _db.Data.Themes.Where(t => t._c_code == bo._c_code).ToList();
         }
     }
 }

@@ -18,6 +18,10 @@ namespace ErpService
         public string _invoice_permission { get; set; }
         public string _delivery_permission { get; set; }
         public string _token { get; set; }
+        /// <summary>Tracking: the alarm's interval in minutes and the day's window (HH:mm:ss) the sign-in reply carries.</summary>
+        public string _int { get; set; }
+        public string _track_st { get; set; }
+        public string _track_et { get; set; }
     }
 
     /// <summary>One tracked point: the posted fields plus the user's company, a server reference and the server time.</summary>
