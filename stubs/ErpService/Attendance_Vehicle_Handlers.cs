@@ -32,11 +32,11 @@ namespace ErpService
         Result_BO Attendance_Punch(LT_Location_BO bo)
         {
             User_Row user = _db.User(bo._user_id);
-            if (user == null) return Fail("Unknown user. The attendance is not saved.");
-            if (bo._Proc_Option != 1 && bo._Proc_Option != 2) return Fail("Unknown attendance option. Please check in or check out.");
-            if (string.IsNullOrEmpty(bo._latitude) || string.IsNullOrEmpty(bo._longitude)) return Fail("No GPS location was sent. Please try again.");
+            if (user == null) return Helpers.Fail("Unknown user. The attendance is not saved.");
+            if (bo._Proc_Option != 1 && bo._Proc_Option != 2) return Helpers.Fail("Unknown attendance option. Please check in or check out.");
+            if (string.IsNullOrEmpty(bo._latitude) || string.IsNullOrEmpty(bo._longitude)) return Helpers.Fail("No GPS location was sent. Please try again.");
             bool has_photo = bo._img_byte != null && bo._img_byte.Length > 0;
-            if (!has_photo && Setup(user._cc, "3") == "1") return Fail("A photo is required for attendance. Please take a photo and send again.");
+            if (!has_photo && Setup(user._cc, "3") == "1") return Helpers.Fail("A photo is required for attendance. Please take a photo and send again.");
 
             DateTime at;
             if (!DateTime.TryParseExact(bo._loc_datetime ?? "", "yyyy-MM-dd hh:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out at)) at = DateTime.Now;
@@ -72,8 +72,8 @@ namespace ErpService
         internal List<LT_User_Attendance_BO> Days(LT_Report_BO bo)
         {
             string fr = bo._from_date ?? "", to = bo._to_date ?? "";
-            Dictionary<string, User_Row> users = _db.Data.Users.Where(u => u._cc == bo._cc && Matches(bo._sub_user_id, u._id)
-                && Matches(bo._dept_code, u._dept) && Matches(bo._loc_code, u._loc)).ToDictionary(u => u._id);
+            Dictionary<string, User_Row> users = _db.Data.Users.Where(u => u._cc == bo._cc && Helpers.Matches(bo._sub_user_id, u._id)
+                && Helpers.Matches(bo._dept_code, u._dept) && Helpers.Matches(bo._loc_code, u._loc)).ToDictionary(u => u._id);
             List<LT_User_Attendance_BO> rows = new List<LT_User_Attendance_BO>();
             foreach (var day in _db.Data.Attendances.Where(a => a._cc == bo._cc && users.ContainsKey(a._user_id)
                 && string.CompareOrdinal(a._date, fr) >= 0 && string.CompareOrdinal(a._date, to) <= 0)
@@ -92,8 +92,8 @@ namespace ErpService
                 rows.Add(new LT_User_Attendance_BO
                 {
                     _dt = day.Key._date, _dnm = date.DayOfWeek.ToString(), _uid = user._id, _nm = user._fn ?? "",
-                    _dg = Master_Name(user._cc, "3", user._des), _dp = Master_Name(user._cc, "1", user._dept), _ln = Master_Name(user._cc, "2", user._loc),
-                    _i = i == null ? "" : Time(i._time), _o = o == null ? "" : Time(o._time), _dur = dur,
+                    _dg = _db.Master_Name(user._cc, "3", user._des), _dp = _db.Master_Name(user._cc, "1", user._dept), _ln = _db.Master_Name(user._cc, "2", user._loc),
+                    _i = i == null ? "" : Helpers.Time(i._time), _o = o == null ? "" : Helpers.Time(o._time), _dur = dur,
                     _ia = i == null ? "" : i._address, _oa = o == null ? "" : o._address,
                     _ref_in = i == null ? "" : i._ref, _ref_out = o == null ? "" : o._ref,
                 });
@@ -105,7 +105,7 @@ namespace ErpService
         {
             List<string[]> lines = new List<string[]> { new[] { "Date", "Day", "User", "Name", "In", "Out", "Duration", "In Address", "Out Address" } };
             foreach (LT_User_Attendance_BO r in Days(bo)) lines.Add(new[] { r._dt, r._dnm, r._uid, r._nm, r._i, r._o, r._dur, r._ia, r._oa });
-            return Report("Attendance Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Attendance Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
@@ -116,13 +116,13 @@ namespace ErpService
         Result_BO Meter_Reading(LT_Vehicle_BO bo)
         {
             User_Row user = _db.User(bo._uid);
-            if (user == null || user._cc != bo._cc) return Fail("Unknown user. The meter reading is not saved.");
+            if (user == null || user._cc != bo._cc) return Helpers.Fail("Unknown user. The meter reading is not saved.");
             string op = (bo._op ?? "").Trim();
             Vehicle_Reading_Row row = null;
             if (op == "2" || op == "3")
             {
                 row = _db.Data.Vehicle_Readings.FirstOrDefault(v => v._ref == bo._ref && v._uid == user._id);
-                if (row == null) return Fail("No meter reading found with reference " + bo._ref + ".");
+                if (row == null) return Helpers.Fail("No meter reading found with reference " + bo._ref + ".");
             }
             if (op == "3")
             {
@@ -130,19 +130,19 @@ namespace ErpService
                 _db.Save();
                 return new Result_BO { _Result = true, _General_No = "", _Ref_No = row._ref, _Message = "Meter reading deleted." };
             }
-            if (op != "1" && op != "2") return Fail("Unknown operation.");
+            if (op != "1" && op != "2") return Helpers.Fail("Unknown operation.");
 
             decimal reading;
             if (!decimal.TryParse((bo._bst ?? "").Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out reading) || reading <= 0)
-                return Fail("Please enter a meter reading above zero.");
+                return Helpers.Fail("Please enter a meter reading above zero.");
             DateTime date;
             if (!DateTime.TryParseExact(bo._bdt ?? "", "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
-                return Fail("Please enter a valid date.");
+                return Helpers.Fail("Please enter a valid date.");
             string type = row != null ? row._type : (bo._type == "2" ? "2" : "1");
             string name = type == "2" ? "End" : "Start";
             string bdt = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             if (_db.Data.Vehicle_Readings.Any(v => v != row && v._uid == user._id && v._bdt == bdt && v._type == type))
-                return Fail(name + " meter reading for " + bdt + " is already sent. Use Edit to change it.");
+                return Helpers.Fail(name + " meter reading for " + bdt + " is already sent. Use Edit to change it.");
 
             if (row == null)
             {
@@ -174,7 +174,7 @@ namespace ErpService
         internal List<LT_Vehicle_BO> Merged(string cc, string fr, string to, string suid, string dept, string loc)
         {
             fr = fr ?? ""; to = to ?? "";
-            Dictionary<string, User_Row> users = _db.Data.Users.Where(u => u._cc == cc && Matches(suid, u._id) && Matches(dept, u._dept) && Matches(loc, u._loc)).ToDictionary(u => u._id);
+            Dictionary<string, User_Row> users = _db.Data.Users.Where(u => u._cc == cc && Helpers.Matches(suid, u._id) && Helpers.Matches(dept, u._dept) && Helpers.Matches(loc, u._loc)).ToDictionary(u => u._id);
             List<LT_Vehicle_BO> rows = new List<LT_Vehicle_BO>();
             foreach (var day in _db.Data.Vehicle_Readings.Where(v => v._cc == cc && users.ContainsKey(v._uid)
                 && string.CompareOrdinal(v._bdt, fr) >= 0 && string.CompareOrdinal(v._bdt, to) <= 0)
@@ -189,7 +189,7 @@ namespace ErpService
                     _ref_s = s == null ? "" : s._ref, _bst = s == null ? "" : s._bst,
                     _ref_e = e == null ? "" : e._ref, _bend = e == null ? "" : e._bst,
                     _dist = s == null || e == null ? "" : (decimal.Parse(e._bst, CultureInfo.InvariantCulture) - decimal.Parse(s._bst, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture),
-                    _nm = user._fn ?? "", _dg = Master_Name(cc, "3", user._des), _dp = Master_Name(cc, "1", user._dept), _ln = Master_Name(cc, "2", user._loc),
+                    _nm = user._fn ?? "", _dg = _db.Master_Name(cc, "3", user._des), _dp = _db.Master_Name(cc, "1", user._dept), _ln = _db.Master_Name(cc, "2", user._loc),
                 });
             }
             return rows;
@@ -202,22 +202,12 @@ namespace ErpService
             foreach (LT_Vehicle_BO r in rows) lines.Add(new[] { r._bdt, r._uid, r._nm, r._bst, r._bend, r._dist });
             decimal total = rows.Where(r => r._dist != "").Sum(r => decimal.Parse(r._dist, CultureInfo.InvariantCulture));
             lines.Add(new[] { "Total", "", "", "", "", total.ToString(CultureInfo.InvariantCulture) });
-            return Report("Vehicle Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Vehicle Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
 
         #region Shared
-
-        internal static bool Matches(string filter, string value) { return string.IsNullOrEmpty(filter) || filter == "0" || filter == value; }
-
-        static string Time(string hh_mm_ss) { return DateTime.ParseExact(hh_mm_ss, "HH:mm:ss", CultureInfo.InvariantCulture).ToString("hh:mm tt", CultureInfo.InvariantCulture); }
-
-        string Master_Name(string cc, string type, string code)
-        {
-            Master_BO m = _db.Data.Masters.FirstOrDefault(x => x._c_code == cc && x._Unique_ID == type && x._Code == code);
-            return m == null ? "" : m._Name ?? "";
-        }
 
         // Same rule and default as the sign-in reply: "0" no photo, "1" required, "2" optional.
         string Setup(string c_code, string option)
@@ -226,55 +216,7 @@ namespace ErpService
             return row == null ? "2" : row._value;
         }
 
-        // Format "1": a one-font PDF with the lines as text; any other: tab-separated text.
-        internal static Report_BO Report(string title, List<string[]> lines, string format)
-        {
-            byte[] file = format == "1"
-                ? Pdf(new[] { title, "" }.Concat(lines.Select(l => string.Join("  |  ", l))).ToList())
-                : Encoding.UTF8.GetBytes(title + "\n" + string.Join("\n", lines.Select(l => string.Join("\t", l.Select(c => (c ?? "").Replace('\t', ' ').Replace('\n', ' '))))) + "\n");
-            return new Report_BO { _res_status = true, _res_message = "", _user_id = "", _entry_by = "", _xml_str = "", _File_Byte = file };
-        }
-
-        static byte[] Pdf(List<string> lines)
-        {
-            const int per_page = 50;
-            List<List<string>> pages = new List<List<string>>();
-            for (int i = 0; i < lines.Count; i += per_page) pages.Add(lines.Skip(i).Take(per_page).ToList());
-            // Objects: 1 catalog, 2 pages, 3 font, then a page and its content per page.
-            List<string> objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", null, "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
-            List<string> kids = new List<string>();
-            foreach (List<string> page in pages)
-            {
-                StringBuilder text = new StringBuilder("BT /F1 9 Tf 30 810 Td 12 TL\n");
-                foreach (string line in page) text.Append("(" + Pdf_Text(line) + ") Tj T*\n");
-                text.Append("ET");
-                kids.Add((objects.Count + 1) + " 0 R");
-                objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (objects.Count + 2) + " 0 R >>");
-                objects.Add("<< /Length " + Encoding.ASCII.GetByteCount(text.ToString()) + " >>\nstream\n" + text + "\nendstream");
-            }
-            objects[1] = "<< /Type /Pages /Kids [" + string.Join(" ", kids) + "] /Count " + pages.Count + " >>";
-            MemoryStream mem = new MemoryStream();
-            List<long> offsets = new List<long>();
-            void Write(string s) { byte[] b = Encoding.ASCII.GetBytes(s); mem.Write(b, 0, b.Length); }
-            Write("%PDF-1.4\n");
-            for (int i = 0; i < objects.Count; i++) { offsets.Add(mem.Length); Write((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n"); }
-            long xref = mem.Length;
-            Write("xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
-            foreach (long o in offsets) Write(o.ToString("D10", CultureInfo.InvariantCulture) + " 00000 n \n");
-            Write("trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-            return mem.ToArray();
-        }
-
-        // Helvetica in the PDF takes printable ASCII; others become '?'.
-        static string Pdf_Text(string s)
-        {
-            StringBuilder b = new StringBuilder();
-            foreach (char c in s ?? "") b.Append(c == '(' || c == ')' || c == '\\' ? "\\" + c : c >= ' ' && c < 127 ? c.ToString() : "?");
-            return b.ToString();
-        }
 
         #endregion
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
     }
 }

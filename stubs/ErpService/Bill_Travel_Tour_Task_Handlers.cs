@@ -39,13 +39,13 @@ namespace ErpService
         Result_BO Bill_Set(LT_Bill_BO bo)
         {
             User_Row user = _db.User(bo._uid);
-            if (user == null || user._cc != bo._cc) return Fail("Unknown user. The bill is not saved.");
+            if (user == null || user._cc != bo._cc) return Helpers.Fail("Unknown user. The bill is not saved.");
             string op = (bo._op ?? "").Trim();
             Bill_Row row = null;
             if (op == "2" || op == "3")
             {
                 row = _db.Data.Bills.FirstOrDefault(b => b._ref == bo._ref && b._uid == user._id);
-                if (row == null) return Fail("No bill found with reference " + bo._ref + ".");
+                if (row == null) return Helpers.Fail("No bill found with reference " + bo._ref + ".");
             }
             if (op == "3")
             {
@@ -53,13 +53,13 @@ namespace ErpService
                 _db.Save();
                 return Done(row._ref, "Bill " + row._ref + " deleted.");
             }
-            if (op != "1" && op != "2") return Fail("Unknown operation.");
+            if (op != "1" && op != "2") return Helpers.Fail("Unknown operation.");
 
             decimal amount;
-            if (!Amount(bo._bamt, out amount)) return Fail("Please enter a bill amount above zero.");
+            if (!Amount(bo._bamt, out amount)) return Helpers.Fail("Please enter a bill amount above zero.");
             string date;
-            if (!Date(bo._bdt, out date)) return Fail("Please enter a valid date.");
-            if (Master_Name(user._cc, "6", bo._btpc) == "") return Fail("Please choose a bill type.");
+            if (!Date(bo._bdt, out date)) return Helpers.Fail("Please enter a valid date.");
+            if (_db.Master_Name(user._cc, "6", bo._btpc) == "") return Helpers.Fail("Please choose a bill type.");
 
             if (row == null)
             {
@@ -79,7 +79,7 @@ namespace ErpService
 
         List<Bill_Row> Bills(string cc, string fr, string to, string suid)
         {
-            return _db.Data.Bills.Where(b => b._cc == cc && Attendance_Vehicle_Handlers.Matches(suid, b._uid) && In(b._bdt, fr, to))
+            return _db.Data.Bills.Where(b => b._cc == cc && Helpers.Matches(suid, b._uid) && In(b._bdt, fr, to))
                 .OrderBy(b => b._bdt).ThenBy(b => int.Parse(b._ref, CultureInfo.InvariantCulture)).ToList();
         }
 
@@ -87,7 +87,7 @@ namespace ErpService
         {
             return Bills(bo._cc, bo._frd, bo._tod, bo._suid).Select(b => new LT_Bill_BO
             {
-                _cc = b._cc, _ref = b._ref, _bdt = b._bdt, _btpc = b._btpc, _btpn = Master_Name(b._cc, "6", b._btpc), _bdesc = b._bdesc,
+                _cc = b._cc, _ref = b._ref, _bdt = b._bdt, _btpc = b._btpc, _btpn = _db.Master_Name(b._cc, "6", b._btpc), _bdesc = b._bdesc,
                 _bamt = b._bamt, _fed = "", _frd = bo._frd ?? "", _tod = bo._tod ?? "", _dept = "0", _loc = "0", _suid = b._uid,
                 _uid = b._uid, _eby = b._eby, _op = "", _img_byte = new byte[0],
             }).ToList();
@@ -97,9 +97,9 @@ namespace ErpService
         {
             List<Bill_Row> rows = Bills(bo._cc, bo._from_date, bo._to_date, bo._sub_user_id);
             List<string[]> lines = new List<string[]> { new[] { "Date", "Ref", "User", "Name", "Type", "Amount", "Description" } };
-            foreach (Bill_Row b in rows) lines.Add(new[] { b._bdt, b._ref, b._uid, Name(b._uid), Master_Name(b._cc, "6", b._btpc), b._bamt, b._bdesc });
+            foreach (Bill_Row b in rows) lines.Add(new[] { b._bdt, b._ref, b._uid, Name(b._uid), _db.Master_Name(b._cc, "6", b._btpc), b._bamt, b._bdesc });
             lines.Add(new[] { "Total", "", "", "", "", Sum(rows.Select(b => b._bamt)), "" });
-            return Attendance_Vehicle_Handlers.Report("Bill Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Bill Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
@@ -110,13 +110,13 @@ namespace ErpService
         Result_BO Travel_Set(LT_Travelling_BO bo)
         {
             User_Row user = _db.User(bo._uid);
-            if (user == null) return Fail("Unknown user. The travelling is not saved.");
+            if (user == null) return Helpers.Fail("Unknown user. The travelling is not saved.");
             string op = (bo._op ?? "").Trim();
             Travel_Row row = null;
             if (op == "2" || op == "3")
             {
                 row = _db.Data.Travels.FirstOrDefault(t => t._uni_id == bo._uni_id && t._uid == user._id);
-                if (row == null) return Fail("No travelling found with reference " + bo._uni_id + ".");
+                if (row == null) return Helpers.Fail("No travelling found with reference " + bo._uni_id + ".");
             }
             if (op == "3")
             {
@@ -124,12 +124,12 @@ namespace ErpService
                 _db.Save();
                 return Done(row._uni_id, "Travelling " + row._uni_id + " deleted.");
             }
-            if (op != "1" && op != "2") return Fail("Unknown operation.");
+            if (op != "1" && op != "2") return Helpers.Fail("Unknown operation.");
 
             decimal amount;
-            if (!Amount(bo._amt, out amount)) return Fail("Please enter a travelling amount above zero.");
+            if (!Amount(bo._amt, out amount)) return Helpers.Fail("Please enter a travelling amount above zero.");
             string date;
-            if (!Date(bo._dt, out date)) return Fail("Please enter a valid date.");
+            if (!Date(bo._dt, out date)) return Helpers.Fail("Please enter a valid date.");
 
             if (row == null)
             {
@@ -151,7 +151,7 @@ namespace ErpService
 
         List<Travel_Row> Travels(LT_Report_BO bo)
         {
-            return _db.Data.Travels.Where(t => t._cc == bo._cc && Attendance_Vehicle_Handlers.Matches(bo._sub_user_id, t._uid) && In(t._dt, bo._from_date, bo._to_date))
+            return _db.Data.Travels.Where(t => t._cc == bo._cc && Helpers.Matches(bo._sub_user_id, t._uid) && In(t._dt, bo._from_date, bo._to_date))
                 .OrderBy(t => t._dt).ThenBy(t => int.Parse(t._uni_id, CultureInfo.InvariantCulture)).ToList();
         }
 
@@ -166,7 +166,7 @@ namespace ErpService
             List<string[]> lines = new List<string[]> { new[] { "Date", "Ref", "User", "Name", "Address", "Purpose", "Transport", "Amount" } };
             foreach (Travel_Row t in rows) lines.Add(new[] { t._dt, t._uni_id, t._uid, Name(t._uid), t._add, t._pur, t._tns, t._amt });
             lines.Add(new[] { "Total", "", "", "", "", "", "", Sum(rows.Select(t => t._amt)) });
-            return Attendance_Vehicle_Handlers.Report("Travelling Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Travelling Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
@@ -177,13 +177,13 @@ namespace ErpService
         Result_BO Tour_Set(LT_Tour_BO bo)
         {
             User_Row user = _db.User(bo._uid);
-            if (user == null || user._cc != bo._cc) return Fail("Unknown user. The tour plan is not saved.");
+            if (user == null || user._cc != bo._cc) return Helpers.Fail("Unknown user. The tour plan is not saved.");
             string op = (bo._op ?? "").Trim();
             Tour_Row row = null;
             if (op == "2" || op == "3")
             {
                 row = _db.Data.Tours.FirstOrDefault(t => t._ref == bo._ref && t._uid == user._id);
-                if (row == null) return Fail("No tour plan found with reference " + bo._ref + ".");
+                if (row == null) return Helpers.Fail("No tour plan found with reference " + bo._ref + ".");
             }
             if (op == "3")
             {
@@ -191,11 +191,11 @@ namespace ErpService
                 _db.Save();
                 return Done(row._ref, "Tour plan " + row._ref + " deleted.");
             }
-            if (op != "1" && op != "2") return Fail("Unknown operation.");
+            if (op != "1" && op != "2") return Helpers.Fail("Unknown operation.");
 
             string date;
-            if (!Date(bo._tdt, out date)) return Fail("Please enter a valid date.");
-            if (string.IsNullOrWhiteSpace(bo._tloc)) return Fail("Please enter the tour place.");
+            if (!Date(bo._tdt, out date)) return Helpers.Fail("Please enter a valid date.");
+            if (string.IsNullOrWhiteSpace(bo._tloc)) return Helpers.Fail("Please enter the tour place.");
 
             if (row == null)
             {
@@ -214,7 +214,7 @@ namespace ErpService
 
         List<Tour_Row> Tours(string cc, string fr, string to, string suid)
         {
-            return _db.Data.Tours.Where(t => t._cc == cc && Attendance_Vehicle_Handlers.Matches(suid, t._uid) && In(t._tdt, fr, to))
+            return _db.Data.Tours.Where(t => t._cc == cc && Helpers.Matches(suid, t._uid) && In(t._tdt, fr, to))
                 .OrderBy(t => t._tdt).ThenBy(t => int.Parse(t._ref, CultureInfo.InvariantCulture)).ToList();
         }
 
@@ -227,7 +227,7 @@ namespace ErpService
         {
             List<string[]> lines = new List<string[]> { new[] { "Date", "Ref", "User", "Name", "Place", "Description" } };
             foreach (Tour_Row t in Tours(bo._cc, bo._from_date, bo._to_date, bo._sub_user_id)) lines.Add(new[] { t._tdt, t._ref, t._uid, Name(t._uid), t._tloc, t._desc });
-            return Attendance_Vehicle_Handlers.Report("Tour Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Tour Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
@@ -241,7 +241,7 @@ namespace ErpService
             if (viewer == null || viewer._cc != bo._c_code) return new List<LT_User_Basic_BO>();
             return _db.Visible_Users(viewer).Select(u => new LT_User_Basic_BO
             {
-                _id = u._id, _nm = u._fn ?? "", _lc = u._mob ?? "", _ln = Master_Name(u._cc, "2", u._loc), _dtn = Master_Name(u._cc, "1", u._dept), _dgn = Master_Name(u._cc, "3", u._des), _ha = false,
+                _id = u._id, _nm = u._fn ?? "", _lc = u._mob ?? "", _ln = _db.Master_Name(u._cc, "2", u._loc), _dtn = _db.Master_Name(u._cc, "1", u._dept), _dgn = _db.Master_Name(u._cc, "3", u._des), _ha = false,
             }).ToList();
         }
 
@@ -250,25 +250,25 @@ namespace ErpService
         Result_BO Task_Assign(LT_Task_BO bo)
         {
             User_Row user = _db.User(bo._tb);
-            if (user == null || user._cc != bo._cc) return Fail("Unknown user. The task is not saved.");
+            if (user == null || user._cc != bo._cc) return Helpers.Fail("Unknown user. The task is not saved.");
             string op = (bo._op ?? "").Trim();
             if (op == "3")
             {
                 int n = _db.Data.Tasks.RemoveAll(t => t._rfn == bo._rfn && t._tb == user._id);
-                if (n == 0) return Fail("No task found with reference " + bo._rfn + ".");
+                if (n == 0) return Helpers.Fail("No task found with reference " + bo._rfn + ".");
                 _db.Save();
                 return Done(bo._rfn, "Task " + bo._rfn + " deleted.");
             }
-            if (op != "1") return Fail("Unknown operation.");
+            if (op != "1") return Helpers.Fail("Unknown operation.");
             string date;
-            if (!Date(bo._td, out date)) return Fail("Please enter a valid date.");
-            if (string.IsNullOrWhiteSpace(bo._tm)) return Fail("Please enter the task.");
+            if (!Date(bo._td, out date)) return Helpers.Fail("Please enter a valid date.");
+            if (string.IsNullOrWhiteSpace(bo._tm)) return Helpers.Fail("Please enter the task.");
             List<string> officers;
             try { officers = XElement.Parse(bo._xml ?? "").Elements("a").Select(a => ((string)a.Element("uc") ?? "").Trim()).Where(id => id != "").Distinct().ToList(); }
             catch (Exception) { officers = new List<string>(); }
-            if (officers.Count == 0) return Fail("Please add at least one officer.");
+            if (officers.Count == 0) return Helpers.Fail("Please add at least one officer.");
             List<User_Row> staff = officers.Select(id => _db.User(id)).ToList();
-            if (staff.Any(u => u == null || u._cc != user._cc)) return Fail("Unknown officer. The task is not saved.");
+            if (staff.Any(u => u == null || u._cc != user._cc)) return Helpers.Fail("Unknown officer. The task is not saved.");
 
             string rfn = _db.Next_Ref();
             foreach (User_Row u in staff)
@@ -298,8 +298,8 @@ namespace ErpService
             return new LT_Task_BO
             {
                 _tb = t._tb, _id = t._tb, _sid = t._sid, _rfn = t._rfn, _td = t._td, _tm = t._tm, _fm = t._fm, _fd = t._fd, _cc = t._cc, _xml = xml, _op = "",
-                _ha = Is_Done(t), _snm = s == null ? "" : s._fn ?? "", _sdg = s == null ? "" : Master_Name(s._cc, "3", s._des),
-                _sde = s == null ? "" : Master_Name(s._cc, "1", s._dept), _slo = s == null ? "" : Master_Name(s._cc, "2", s._loc),
+                _ha = Is_Done(t), _snm = s == null ? "" : s._fn ?? "", _sdg = s == null ? "" : _db.Master_Name(s._cc, "3", s._des),
+                _sde = s == null ? "" : _db.Master_Name(s._cc, "1", s._dept), _slo = s == null ? "" : _db.Master_Name(s._cc, "2", s._loc),
             };
         }
 
@@ -307,8 +307,8 @@ namespace ErpService
         Result_BO Task_Feedback(LT_Task_BO bo)
         {
             Task_Row row = _db.Data.Tasks.FirstOrDefault(t => t._rfn == bo._rfn && t._sid == bo._sid && t._cc == bo._cc);
-            if (row == null) return Fail("No task " + bo._rfn + " is assigned to you.");
-            if (string.IsNullOrWhiteSpace(bo._fm)) return Fail("Please enter feedback.");
+            if (row == null) return Helpers.Fail("No task " + bo._rfn + " is assigned to you.");
+            if (string.IsNullOrWhiteSpace(bo._fm)) return Helpers.Fail("Please enter feedback.");
             row._fm = bo._fm.Trim();
             row._fd = Store.Now;
             _db.Save();
@@ -323,8 +323,8 @@ namespace ErpService
                 User_Row s = _db.User(t._sid);
                 return new LT_Task_Feedback_BO
                 {
-                    _sid = t._sid, _fm = t._fm, _fd = t._fd, _nm = s._fn ?? "", _ln = Master_Name(s._cc, "2", s._loc),
-                    _dtn = Master_Name(s._cc, "1", s._dept), _dgn = Master_Name(s._cc, "3", s._des), _mob = s._mob ?? "",
+                    _sid = t._sid, _fm = t._fm, _fd = t._fd, _nm = s._fn ?? "", _ln = _db.Master_Name(s._cc, "2", s._loc),
+                    _dtn = _db.Master_Name(s._cc, "1", s._dept), _dgn = _db.Master_Name(s._cc, "3", s._des), _mob = s._mob ?? "",
                 };
             }).ToList();
         }
@@ -332,10 +332,10 @@ namespace ErpService
         Report_BO Task_Report(LT_Report_BO bo)
         {
             List<string[]> lines = new List<string[]> { new[] { "Date", "Ref", "Task", "Assigned By", "Officer", "Name", "Status", "Feedback", "Feedback Date" } };
-            foreach (Task_Row t in _db.Data.Tasks.Where(t => t._cc == bo._cc && Attendance_Vehicle_Handlers.Matches(bo._sub_user_id, t._sid) && In(t._td, bo._from_date, bo._to_date))
+            foreach (Task_Row t in _db.Data.Tasks.Where(t => t._cc == bo._cc && Helpers.Matches(bo._sub_user_id, t._sid) && In(t._td, bo._from_date, bo._to_date))
                 .OrderBy(t => t._td).ThenBy(t => int.Parse(t._rfn, CultureInfo.InvariantCulture)).ThenBy(t => t._sid))
                 lines.Add(new[] { t._td, t._rfn, t._tm, t._tb, t._sid, Name(t._sid), Is_Done(t) ? "Done" : "Pending", t._fm, t._fd });
-            return Attendance_Vehicle_Handlers.Report("Task Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Task Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
@@ -371,15 +371,7 @@ namespace ErpService
             return u == null ? "" : u._fn ?? "";
         }
 
-        string Master_Name(string cc, string type, string code)
-        {
-            Master_BO m = _db.Data.Masters.FirstOrDefault(x => x._c_code == cc && x._Unique_ID == type && x._Code == code);
-            return m == null ? "" : m._Name ?? "";
-        }
-
         static Result_BO Done(string reference, string message) { return new Result_BO { _Result = true, _General_No = "", _Ref_No = reference, _Message = message }; }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
 
         #endregion
     }

@@ -42,9 +42,9 @@ namespace ErpService
             if (bo._op != 1)
             {
                 row = _db.Data.Collections.FirstOrDefault(c => c._c_code == bo._c_code && c._ref_no == bo._ref_no);
-                if (row == null) return Fail("Collection " + bo._ref_no + " was not found.");
-                if (row._cs_id == Verified) return Fail("Collection " + row._ref_no + " is verified and can no longer be changed.");
-                if ((bo._op == 4 || bo._op == 5) && row._cs_id != Pending) return Fail("Collection " + row._ref_no + " is not pending.");
+                if (row == null) return Helpers.Fail("Collection " + bo._ref_no + " was not found.");
+                if (row._cs_id == Verified) return Helpers.Fail("Collection " + row._ref_no + " is verified and can no longer be changed.");
+                if ((bo._op == 4 || bo._op == 5) && row._cs_id != Pending) return Helpers.Fail("Collection " + row._ref_no + " is not pending.");
             }
             if (bo._op == 3)
             {
@@ -58,11 +58,11 @@ namespace ErpService
                 _db.Save();
                 return Done(row._ref_no, "Collection " + row._ref_no + (bo._op == 4 ? " verified." : " declined."));
             }
-            if (bo._op != 1 && bo._op != 2) return Fail("Unknown operation.");
+            if (bo._op != 1 && bo._op != 2) return Helpers.Fail("Unknown operation.");
             Master_BO customer = Master(bo._c_code, "25", bo._cid);
-            if (customer == null) return Fail("Please select customer.");
-            if (bo._amt <= 0) return Fail("Please enter amount.");
-            if (Master(bo._c_code, "23", bo._cm_id) == null) return Fail("Please select collection mode.");
+            if (customer == null) return Helpers.Fail("Please select customer.");
+            if (bo._amt <= 0) return Helpers.Fail("Please enter amount.");
+            if (Master(bo._c_code, "23", bo._cm_id) == null) return Helpers.Fail("Please select collection mode.");
             if (row == null)
             {
                 row = new Collection_BO { _c_code = bo._c_code, _ref_no = _db.Next_Ref(), _cs_id = Pending, _entry_by = bo._entry_by };
@@ -82,7 +82,7 @@ namespace ErpService
             LT_Company_BO company = _db.Company(row._c_code);
             Result_BO result = Done(row._ref_no, "Collection saved. Ref. No. " + row._ref_no + ".");
             result._General_No = contact?._cmo ?? "";
-            result._Message1 = "Dear " + customer._Name + ", we have received " + Money(row._amt) + " by " + Name(row._c_code, "23", row._cm_id)
+            result._Message1 = "Dear " + customer._Name + ", we have received " + Helpers.Money(row._amt) + " by " + Name(row._c_code, "23", row._cm_id)
                 + " on " + row._date + (row._receipt == "" ? "" : ", receipt " + row._receipt) + ", ref. " + row._ref_no + ". Thank you. " + (company?._c_name ?? "");
             return result;
         }
@@ -94,14 +94,14 @@ namespace ErpService
             {
                 _ref = c._ref_no, _dt = c._date, _loc = Name(c._c_code, "7", c._l_id), _nm = Name(c._c_code, "25", c._cid),
                 _pnm = Name(c._c_code, "23", c._cm_id), _rpt = c._receipt, _unm = _db.User(c._entry_by)?._fn ?? c._entry_by,
-                _amt = Money(c._amt), _st = c._cs_id,
+                _amt = Helpers.Money(c._amt), _st = c._cs_id,
             }).ToList();
         }
 
         Collection_BO Get_Collection_Single(Collection_BO bo)
         {
             Collection_BO row = _db.Data.Collections.FirstOrDefault(c => c._c_code == bo._c_code && c._ref_no == bo._ref_no);
-            return No_Nulls(row == null ? new Collection_BO { _ref_no = "" } : new Collection_BO
+            return Helpers.No_Nulls(row == null ? new Collection_BO { _ref_no = "" } : new Collection_BO
             {
                 _ref_no = row._ref_no, _date = row._date, _c_code = row._c_code, _cid = row._cid, _cnm = Name(row._c_code, "25", row._cid),
                 _l_id = row._l_id, _sub_lid = row._sub_lid, _cm_id = row._cm_id, _amt = row._amt, _receipt = row._receipt, _rmk = row._rmk,
@@ -113,8 +113,8 @@ namespace ErpService
         List<Collection_BO> Collections(Collection_BO bo, string status)
         {
             return _db.Data.Collections.Where(c => c._c_code == bo._c_code && In_Range(c._date, bo._fr_date, bo._to_date)
-                && All_Or(bo._l_id, c._l_id) && All_Or(bo._sub_lid, c._sub_lid) && All_Or(bo._cid, c._cid)
-                && All_Or(bo._entry_by, c._entry_by) && All_Or(bo._cm_id, c._cm_id) && All_Or(status, c._cs_id))
+                && Helpers.Matches(bo._l_id, c._l_id) && Helpers.Matches(bo._sub_lid, c._sub_lid) && Helpers.Matches(bo._cid, c._cid)
+                && Helpers.Matches(bo._entry_by, c._entry_by) && Helpers.Matches(bo._cm_id, c._cm_id) && Helpers.Matches(status, c._cs_id))
                 .OrderBy(c => c._date).ThenBy(c => int.Parse(c._ref_no)).ToList();
         }
 
@@ -125,18 +125,18 @@ namespace ErpService
         // Op 1 saves the officer's twelve monthly targets for the year (one row per company, officer and year); op 3 deletes them.
         Result_BO Set_Target(Sales_Target_BO bo)
         {
-            if (string.IsNullOrEmpty(bo._user_id)) return Fail("Please select officers.");
+            if (string.IsNullOrEmpty(bo._user_id)) return Helpers.Fail("Please select officers.");
             Sales_Target_BO row = _db.Data.Collection_Targets.FirstOrDefault(t => t._c_code == bo._c_code && t._user_id == bo._user_id && t._year == bo._year);
             if (bo._op == 3)
             {
-                if (row == null) return Fail("No collection target found for " + bo._user_id + " in " + bo._year + ".");
+                if (row == null) return Helpers.Fail("No collection target found for " + bo._user_id + " in " + bo._year + ".");
                 _db.Data.Collection_Targets.Remove(row);
                 _db.Save();
                 return Done(bo._user_id, "Collection target deleted.");
             }
             if (row != null) _db.Data.Collection_Targets.Remove(row);
             row = new Sales_Target_BO { _c_code = bo._c_code, _user_id = bo._user_id, _year = bo._year, _entry_by = bo._entry_by ?? "" };
-            string[] amounts = Month_Values(bo).Select(Number).Select(Money).ToArray();
+            string[] amounts = Month_Values(bo).Select(Helpers.Number).Select(Helpers.Money).ToArray();
             row._january = amounts[0]; row._february = amounts[1]; row._march = amounts[2]; row._april = amounts[3];
             row._may = amounts[4]; row._june = amounts[5]; row._july = amounts[6]; row._august = amounts[7];
             row._september = amounts[8]; row._october = amounts[9]; row._november = amounts[10]; row._december = amounts[11];
@@ -148,7 +148,7 @@ namespace ErpService
         Sales_Target_BO Get_Target_Single(Sales_Target_BO bo)
         {
             Sales_Target_BO row = _db.Data.Collection_Targets.FirstOrDefault(t => t._c_code == bo._c_code && t._user_id == bo._user_id && t._year == bo._year);
-            return No_Nulls(row ?? new Sales_Target_BO());
+            return Helpers.No_Nulls(row ?? new Sales_Target_BO());
         }
 
         static string[] Month_Values(Sales_Target_BO t)
@@ -165,19 +165,19 @@ namespace ErpService
             List<string> lines = new List<string> { "Collection Report " + bo._fr_date + " to " + bo._to_date, "Ref. No.\tDate\tLocation\tCustomer\tMode\tReceipt\tCollected By\tAmount" };
             List<Collection_BO> rows = Collections(bo, bo._cs_id);
             lines.AddRange(rows.Select(c => string.Join("\t", c._ref_no, c._date, Name(c._c_code, "7", c._l_id), Name(c._c_code, "25", c._cid),
-                Name(c._c_code, "23", c._cm_id), c._receipt, _db.User(c._entry_by)?._fn ?? c._entry_by, Money(c._amt))));
-            lines.Add("Total\t\t\t\t\t\t\t" + Money(rows.Sum(c => c._amt)));
-            return Report(lines, bo._rpt_format);
+                Name(c._c_code, "23", c._cm_id), c._receipt, _db.User(c._entry_by)?._fn ?? c._entry_by, Helpers.Money(c._amt))));
+            lines.Add("Total\t\t\t\t\t\t\t" + Helpers.Money(rows.Sum(c => c._amt)));
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         Report_BO Target_Report(Sales_Target_BO bo)
         {
             List<string> lines = new List<string> { "Collection Forecast " + bo._year, "Officer\t" + string.Join("\t", Months) + "\tTotal" };
-            foreach (Sales_Target_BO t in _db.Data.Collection_Targets.Where(t => t._c_code == bo._c_code && t._year == bo._year && All_Or(bo._entry_by, t._user_id)).OrderBy(t => t._user_id))
+            foreach (Sales_Target_BO t in _db.Data.Collection_Targets.Where(t => t._c_code == bo._c_code && t._year == bo._year && Helpers.Matches(bo._entry_by, t._user_id)).OrderBy(t => t._user_id))
             {
-                lines.Add(Officer(t._c_code, t._user_id) + "\t" + string.Join("\t", Month_Values(t)) + "\t" + Money(Month_Values(t).Sum(Number)));
+                lines.Add(Officer(t._c_code, t._user_id) + "\t" + string.Join("\t", Month_Values(t)) + "\t" + Helpers.Money(Month_Values(t).Sum(Helpers.Number)));
             }
-            return Report(lines, bo._rpt_format);
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         // Per officer and month of the range: the month's target against the verified collections in the range.
@@ -188,20 +188,20 @@ namespace ErpService
             Collection_BO filter = new Collection_BO { _c_code = bo._c_code, _fr_date = bo._fr_date, _to_date = bo._to_date, _entry_by = bo._entry_by };
             List<Collection_BO> verified = Collections(filter, Verified);
             List<string> officers = _db.Data.Collection_Targets.Where(t => t._c_code == bo._c_code).Select(t => t._user_id)
-                .Concat(verified.Select(c => c._entry_by)).Where(o => All_Or(bo._entry_by, o)).Distinct().OrderBy(o => o).ToList();
+                .Concat(verified.Select(c => c._entry_by)).Where(o => Helpers.Matches(bo._entry_by, o)).Distinct().OrderBy(o => o).ToList();
             foreach (string officer in officers)
             {
                 for (DateTime m = new DateTime(from.Year, from.Month, 1); m <= to; m = m.AddMonths(1))
                 {
                     Sales_Target_BO t = _db.Data.Collection_Targets.FirstOrDefault(x => x._c_code == bo._c_code && x._user_id == officer && x._year == m.Year.ToString(CultureInfo.InvariantCulture));
-                    decimal target = t == null ? 0 : Number(Month_Values(t)[m.Month - 1]);
+                    decimal target = t == null ? 0 : Helpers.Number(Month_Values(t)[m.Month - 1]);
                     decimal collected = verified.Where(c => c._entry_by == officer && c._date.StartsWith(m.ToString("yyyy-MM", CultureInfo.InvariantCulture))).Sum(c => c._amt);
                     if (target == 0 && collected == 0) continue;
-                    lines.Add(string.Join("\t", Officer(bo._c_code, officer), m.ToString("yyyy-MM", CultureInfo.InvariantCulture), Money(target), Money(collected),
-                        target == 0 ? "" : Money(Math.Round(collected * 100 / target, 2))));
+                    lines.Add(string.Join("\t", Officer(bo._c_code, officer), m.ToString("yyyy-MM", CultureInfo.InvariantCulture), Helpers.Money(target), Helpers.Money(collected),
+                        target == 0 ? "" : Helpers.Money(Math.Round(collected * 100 / target, 2))));
                 }
             }
-            return Report(lines, bo._rpt_format);
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         // Per customer: the balance before the range, then delivered orders (debit) and verified collections (credit) by date, with the running balance.
@@ -213,15 +213,15 @@ namespace ErpService
                 List<Entry> entries = Entries(bo._c_code, customer._Code, bo._to_date);
                 decimal balance = entries.Where(e => string.CompareOrdinal(e.Date, bo._fr_date) < 0).Sum(e => e.Debit - e.Credit);
                 lines.Add(customer._Name + " (" + customer._Code + ")");
-                lines.Add(bo._fr_date + "\tOpening balance\t\t\t\t" + Money(balance));
+                lines.Add(bo._fr_date + "\tOpening balance\t\t\t\t" + Helpers.Money(balance));
                 foreach (Entry e in entries.Where(e => string.CompareOrdinal(e.Date, bo._fr_date) >= 0))
                 {
                     balance += e.Debit - e.Credit;
-                    lines.Add(string.Join("\t", e.Date, e.Debit > 0 ? "Sales delivery" : "Collection", e.Ref, Money(e.Debit), Money(e.Credit), Money(balance)));
+                    lines.Add(string.Join("\t", e.Date, e.Debit > 0 ? "Sales delivery" : "Collection", e.Ref, Helpers.Money(e.Debit), Helpers.Money(e.Credit), Helpers.Money(balance)));
                 }
-                lines.Add(bo._to_date + "\tClosing balance\t\t\t\t" + Money(balance));
+                lines.Add(bo._to_date + "\tClosing balance\t\t\t\t" + Helpers.Money(balance));
             }
-            return Report(lines, bo._rpt_format);
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         // Outstanding per customer at the to-date: collections settle the oldest deliveries first; what is left of
@@ -246,9 +246,9 @@ namespace ErpService
                 }
                 decimal total = buckets.Sum() - paid;
                 if (total == 0 && entries.Count == 0) continue;
-                lines.Add(customer._Name + " (" + customer._Code + ")\t" + string.Join("\t", buckets.Select(Money)) + "\t" + Money(total));
+                lines.Add(customer._Name + " (" + customer._Code + ")\t" + string.Join("\t", buckets.Select(Helpers.Money)) + "\t" + Helpers.Money(total));
             }
-            return Report(lines, bo._rpt_format);
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         class Entry { public string Date, Ref; public decimal Debit, Credit; }
@@ -257,7 +257,7 @@ namespace ErpService
         List<Entry> Entries(string c_code, string cid, string to_date)
         {
             IEnumerable<Entry> debits = _db.Data.Sales_Orders.Where(o => o._c_code == c_code && o._cid == cid && o._status_code == "3" && !string.IsNullOrEmpty(o._d_date) && string.CompareOrdinal(o._d_date, to_date) <= 0)
-                .Select(o => new Entry { Date = o._d_date, Ref = o._s_id, Debit = Number(o._amount) });
+                .Select(o => new Entry { Date = o._d_date, Ref = o._s_id, Debit = Helpers.Number(o._amount) });
             IEnumerable<Entry> credits = _db.Data.Collections.Where(c => c._c_code == c_code && c._cid == cid && c._cs_id == Verified && string.CompareOrdinal(c._date, to_date) <= 0)
                 .Select(c => new Entry { Date = c._date, Ref = c._ref_no, Credit = c._amt });
             return debits.Concat(credits).OrderBy(e => e.Date).ToList();
@@ -266,44 +266,11 @@ namespace ErpService
         // The company's customers under the location (_Root_Code), territory (_Parent_Parent_Code) and officer (_Parent_Code) filters.
         List<Master_BO> Customers(Collection_BO bo)
         {
-            return _db.Data.Masters.Where(m => m._c_code == bo._c_code && m._Unique_ID == "25" && All_Or(bo._cid, m._Code)
-                && All_Or(bo._l_id, m._Root_Code) && All_Or(bo._sub_lid, m._Parent_Parent_Code) && All_Or(bo._entry_by, m._Parent_Code))
+            return _db.Data.Masters.Where(m => m._c_code == bo._c_code && m._Unique_ID == "25" && Helpers.Matches(bo._cid, m._Code)
+                && Helpers.Matches(bo._l_id, m._Root_Code) && Helpers.Matches(bo._sub_lid, m._Parent_Parent_Code) && Helpers.Matches(bo._entry_by, m._Parent_Code))
                 .OrderBy(m => m._Name).ToList();
         }
 
-        // Format "1" is a PDF with the lines as text, anything else tab-separated text.
-        internal static Report_BO Report(List<string> lines, string format)
-        {
-            byte[] file = format == "1" ? Pdf(lines) : Encoding.UTF8.GetBytes(string.Join("\n", lines) + "\n");
-            return No_Nulls(new Report_BO { _File_Byte = file, _res_status = true, _res_message = "Report ready." });
-        }
-
-        static byte[] Pdf(List<string> lines)
-        {
-            StringBuilder text = new StringBuilder("BT /F1 9 Tf 11 TL 30 810 Td\n");
-            foreach (string line in lines) text.Append("(" + line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)").Replace("\t", "    ") + ") Tj T*\n");
-            text.Append("ET");
-            string[] objects =
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Courier >>",
-                "<< /Length " + Encoding.Latin1.GetByteCount(text.ToString()) + " >>\nstream\n" + text + "\nendstream",
-            };
-            StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
-            List<int> offsets = new List<int>();
-            for (int i = 0; i < objects.Length; i++)
-            {
-                offsets.Add(Encoding.Latin1.GetByteCount(pdf.ToString()));
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
-            }
-            int xref = Encoding.Latin1.GetByteCount(pdf.ToString());
-            pdf.Append("xref\n0 ").Append(objects.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int offset in offsets) pdf.Append(offset.ToString("D10", CultureInfo.InvariantCulture)).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.Latin1.GetBytes(pdf.ToString());
-        }
 
         #endregion
 
@@ -318,8 +285,6 @@ namespace ErpService
 
         string Officer(string c_code, string user_id) { return Master(c_code, "5", user_id)?._Name ?? user_id; }
 
-        static bool All_Or(string filter, string value) { return string.IsNullOrEmpty(filter) || filter == "0" || filter == value; }
-
         static bool In_Range(string date, string from, string to)
         {
             return (string.IsNullOrEmpty(from) || string.CompareOrdinal(date, from) >= 0) && (string.IsNullOrEmpty(to) || string.CompareOrdinal(date, to) <= 0);
@@ -331,26 +296,8 @@ namespace ErpService
             return DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d) ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : null;
         }
 
-        // The device writes numbers in its own culture, so a decimal comma becomes a point; blank or bad text is 0.
-        internal static decimal Number(string s)
-        {
-            decimal d;
-            return decimal.TryParse((s ?? "").Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0;
-        }
-
-        internal static string Money(decimal d) { return d.ToString("0.00", CultureInfo.InvariantCulture); }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
-
         static Result_BO Done(string reference, string message) { return new Result_BO { _Result = true, _Ref_No = reference, _General_No = "", _Message = message }; }
 
-        // Replies never carry JSON null: unset text members go out as "".
-        internal static T No_Nulls<T>(T o)
-        {
-            foreach (PropertyInfo p in typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite && p.GetValue(o) == null)) p.SetValue(o, "");
-            foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(string) && f.GetValue(o) == null)) f.SetValue(o, "");
-            return o;
-        }
 
         #endregion
     }

@@ -20,9 +20,9 @@ namespace ErpService
         Result_BO Set_Setup(Company_Setup_BO bo)
         {
             User_Row user = _db.User(bo._user_id);
-            if (user == null || user._cc != bo._c_code) return Fail("Unknown user. The setup is not saved.");
-            if (user._isadmin != "1") return Fail("Only an administrator can change the company setup.");
-            if (string.IsNullOrEmpty(bo._option) || string.IsNullOrEmpty(bo._value)) return Fail("Please choose a setup value.");
+            if (user == null || user._cc != bo._c_code) return Helpers.Fail("Unknown user. The setup is not saved.");
+            if (user._isadmin != "1") return Helpers.Fail("Only an administrator can change the company setup.");
+            if (string.IsNullOrEmpty(bo._option) || string.IsNullOrEmpty(bo._value)) return Helpers.Fail("Please choose a setup value.");
             Company_Setup_BO row = _db.Data.Company_Setups.FirstOrDefault(c => c._c_code == user._cc && c._option == bo._option);
             if (row == null) _db.Data.Company_Setups.Add(row = new Company_Setup_BO { _c_code = user._cc, _option = bo._option });
             row._value = bo._value;
@@ -37,7 +37,5 @@ namespace ErpService
             Company_Setup_BO row = _db.Data.Company_Setups.FirstOrDefault(c => c._c_code == bo._c_code && c._option == bo._option);
             return new Company_Setup_BO { _c_code = bo._c_code ?? "", _option = bo._option ?? "", _user_id = row == null ? "" : row._user_id, _value = row == null ? "2" : row._value };
         }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
     }
 }

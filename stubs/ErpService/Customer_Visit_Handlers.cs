@@ -104,12 +104,12 @@ namespace ErpService
         // _cid "0" (or empty) means all customers of the company.
         List<LT_Customer_BO> Customers(LT_Customer_BO bo)
         {
-            return Company_Customers(bo).Select(c => No_Nulls(Copy(c, new LT_Customer_BO()))).ToList();
+            return Company_Customers(bo).Select(c => Helpers.No_Nulls(Copy(c, new LT_Customer_BO()))).ToList();
         }
 
         List<LT_Customer_View_BO> Customers_Short(LT_Customer_BO bo)
         {
-            return Company_Customers(bo).Select(c => No_Nulls(new LT_Customer_View_BO
+            return Company_Customers(bo).Select(c => Helpers.No_Nulls(new LT_Customer_View_BO
             {
                 _cid = c._cid, _cnm = c._cnm, _cad = c._cad, _lat = c._lat, _lng = c._lng, _lnm = c._lnm,
                 _unq_id = c._ref, _ty_nm = c._ctype_nm, _off_nm = c._onm,
@@ -173,14 +173,14 @@ namespace ErpService
             {
                 string day = v._vdt.Substring(0, 10);
                 if (string.CompareOrdinal(day, bo._frd ?? "") < 0 || string.CompareOrdinal(day, bo._tod ?? "") > 0) continue;
-                if (!All(bo._suid) && v._uid != bo._suid) continue;
+                if (!Helpers.Matches(bo._suid, v._uid)) continue;
                 User_Row officer = _db.User(v._uid);
-                if (!All(bo._dept) && officer?._dept != bo._dept) continue;
-                if (!All(bo._loc) && officer?._loc != bo._loc) continue;
+                if (!Helpers.Matches(bo._dept, officer?._dept)) continue;
+                if (!Helpers.Matches(bo._loc, officer?._loc)) continue;
                 LT_Visit_BO row = Copy(v, new LT_Visit_BO());
                 LT_Customer_BO c = _db.Data.Customers.FirstOrDefault(x => x._cc == v._cc && x._cid == v._cid);
                 if (c != null) { row._cnm = c._cnm; row._cmo = c._cmo; row._lnm = c._lnm; }
-                list.Add(No_Nulls(row));
+                list.Add(Helpers.No_Nulls(row));
             }
             return list;
         }
@@ -190,10 +190,8 @@ namespace ErpService
             List<string[]> lines = new List<string[]> { new[] { "Date", "Ref", "User", "Name", "Customer", "Purpose", "Feedback", "Address" } };
             foreach (LT_Visit_BO v in Visits(new LT_Visit_BO { _cc = bo._cc, _frd = bo._from_date, _tod = bo._to_date, _suid = bo._sub_user_id, _dept = bo._dept_code, _loc = bo._loc_code }))
                 lines.Add(new[] { v._vdt, v._ref, v._uid, _db.User(v._uid)?._fn ?? "", v._cnm, v._desc, v._fed, v._add });
-            return Attendance_Vehicle_Handlers.Report("Visit Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Visit Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
-
-        static bool All(string code) { return string.IsNullOrEmpty(code) || code == "0"; }
 
         // The rows are copied member by member, so a reply never hands out a stored object.
         static T Copy<T>(object from, T to)
@@ -201,18 +199,6 @@ namespace ErpService
             foreach (PropertyInfo p in from.GetType().GetProperties().Where(p => p.CanWrite && typeof(T).GetProperty(p.Name) != null)) p.SetValue(to, p.GetValue(from));
             foreach (FieldInfo f in from.GetType().GetFields().Where(f => typeof(T).GetField(f.Name) != null)) f.SetValue(to, f.GetValue(from));
             return to;
-        }
-
-        // Replies carry no JSON null: empty text and an empty image instead.
-        static T No_Nulls<T>(T bo)
-        {
-            foreach (PropertyInfo p in typeof(T).GetProperties().Where(p => p.CanWrite && p.PropertyType == typeof(string) && p.GetValue(bo) == null)) p.SetValue(bo, "");
-            foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.GetValue(bo) == null))
-            {
-                if (f.FieldType == typeof(string)) f.SetValue(bo, "");
-                else if (f.FieldType == typeof(byte[])) f.SetValue(bo, new byte[0]);
-            }
-            return bo;
         }
     }
 }

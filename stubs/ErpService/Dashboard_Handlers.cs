@@ -64,8 +64,6 @@ namespace ErpService
 
         static string Text(decimal n) { return n.ToString(CultureInfo.InvariantCulture); }
 
-        static string Time(string hh_mm_ss) { return DateTime.ParseExact(hh_mm_ss, "HH:mm:ss", CultureInfo.InvariantCulture).ToString("hh:mm tt", CultureInfo.InvariantCulture); }
-
         // _suid is the officer, _frd.._tod the days; _uid the caller, of the same company.
         List<LT_Dashboard_Single_BO> Single(LT_Dashboard_Single_BO bo)
         {
@@ -80,9 +78,9 @@ namespace ErpService
                 _last_add = last == null ? "" : last._add ?? "", _last_time = last == null ? "" : Tracking_Handlers.Time(last._at),
                 _lat_loc = last == null ? "" : last._lat, _lng_loc = last == null ? "" : last._lng,
                 _gps_off = d._gps_off.ToString(), _total_loc = d._points.Count.ToString(),
-                _att_in_time = d._in == null ? "" : Time(d._in._time), _att_in_add = d._in == null ? "" : d._in._address,
+                _att_in_time = d._in == null ? "" : Helpers.Time(d._in._time), _att_in_add = d._in == null ? "" : d._in._address,
                 _lat_in = d._in == null ? "" : d._in._latitude, _lng_in = d._in == null ? "" : d._in._longitude,
-                _att_out_time = d._out == null ? "" : Time(d._out._time), _att_out_add = d._out == null ? "" : d._out._address,
+                _att_out_time = d._out == null ? "" : Helpers.Time(d._out._time), _att_out_add = d._out == null ? "" : d._out._address,
                 _lat_out = d._out == null ? "" : d._out._latitude, _lng_out = d._out == null ? "" : d._out._longitude,
                 _no_of_visit = d._visits.ToString(), _coll_amt = Text(d._coll_amt),
                 _no_of_bill = d._bills.ToString(), _bill_amt = Text(d._bill_amt),
@@ -149,16 +147,10 @@ namespace ErpService
                 User_Row u = d._user;
                 return new LT_Dashboard_Detail_BO
                 {
-                    _id = u._id, _nm = u._fn ?? "", _dp = Master_Name(u._cc, "1", u._dept), _dg = Master_Name(u._cc, "3", u._des), _lo = Master_Name(u._cc, "2", u._loc),
+                    _id = u._id, _nm = u._fn ?? "", _dp = _db.Master_Name(u._cc, "1", u._dept), _dg = _db.Master_Name(u._cc, "3", u._des), _lo = _db.Master_Name(u._cc, "2", u._loc),
                     _mo = u._mob ?? "", _ad = last == null ? "" : last._add ?? "", _tm = last == null ? "" : Tracking_Handlers.Time(last._at), _ha = false,
                 };
             }).ToList();
-        }
-
-        string Master_Name(string cc, string type, string code)
-        {
-            Master_BO m = _db.Data.Masters.FirstOrDefault(x => x._c_code == cc && x._Unique_ID == type && x._Code == code);
-            return m == null ? "" : m._Name ?? "";
         }
     }
 }

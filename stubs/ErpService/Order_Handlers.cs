@@ -60,7 +60,7 @@ namespace ErpService
             }
 
             // 1, 2 and 4 take the order's customer, pay mode and lines as sent
-            Master_BO customer = Master(bo._c_code, "25", bo._cid);
+            Master_BO customer = _db.Master(bo._c_code, "25", bo._cid);
             if (customer == null) return new Result_BO { _Message = "No customer found." };
             List<OR_Product_BO> lines = Lines(bo);
             if (lines.Count == 0) return new Result_BO { _Message = "No product found. please add product first." };
@@ -77,8 +77,8 @@ namespace ErpService
             order._dealer_name = customer._Name;
             order._loc_id = customer._Root_Code ?? "";
             order._sub_loc_id = customer._Parent_Parent_Code ?? "";
-            order._loc_name = Master(bo._c_code, "2", order._loc_id)?._Name ?? "";
-            order._sub_loc_name = Master(bo._c_code, "28", order._sub_loc_id)?._Name ?? "";
+            order._loc_name = _db.Master(bo._c_code, "2", order._loc_id)?._Name ?? "";
+            order._sub_loc_name = _db.Master(bo._c_code, "28", order._sub_loc_id)?._Name ?? "";
             order._paymode_id = bo._paymode_id ?? "0";
             order._inv_type_id = bo._inv_type_id ?? "0";
             order._rmk_order = bo._rmk_order ?? "";
@@ -87,7 +87,7 @@ namespace ErpService
             if (bo._op == 4)
             {
                 order._wh_id = bo._wh_id;
-                order._wh_name = Master(bo._c_code, "21", bo._wh_id)?._Name ?? "";
+                order._wh_name = _db.Master(bo._c_code, "21", bo._wh_id)?._Name ?? "";
                 order._rmk_invoice = bo._rmk_invoice ?? "";
                 order._i_date = string.IsNullOrWhiteSpace(bo._i_date) ? Store.Today : Date(bo._i_date);
                 order._status_code = "2";
@@ -106,15 +106,15 @@ namespace ErpService
             if (root == null) return lines;
             foreach (XElement a in root.Elements())
             {
-                int qty = (int)Number((string)a.Element("sale_qty"));
+                int qty = (int)Helpers.Number((string)a.Element("sale_qty"));
                 string pid = (string)a.Element("pro_id");
                 if (qty <= 0 || string.IsNullOrEmpty(pid)) continue;
                 OR_Product_BO p = _db.Data.Products.FirstOrDefault(x => x._cc == bo._c_code && x._pid == pid) ?? new OR_Product_BO { _pid = pid, _pnm = pid };
                 lines.Add(new OR_Product_BO
                 {
                     _cc = bo._c_code, _pid = pid, _pnm = p._pnm, _tid = p._tid, _tnm = p._tnm, _cid = p._cid, _cnm = p._cnm, _uid = p._uid, _unm = p._unm,
-                    _qty = qty, _rate = Number((string)a.Element("rate")), _vat = Number((string)a.Element("vat")), _bns = Number((string)a.Element("bonus")),
-                    _dis_credit = Number((string)a.Element("discount")), _dis_cash = p._dis_cash, _dis_per = p._dis_per, _st = p._st,
+                    _qty = qty, _rate = Helpers.Number((string)a.Element("rate")), _vat = Helpers.Number((string)a.Element("vat")), _bns = Helpers.Number((string)a.Element("bonus")),
+                    _dis_credit = Helpers.Number((string)a.Element("discount")), _dis_cash = p._dis_cash, _dis_per = p._dis_per, _st = p._st,
                 });
             }
             return lines;
@@ -143,7 +143,7 @@ namespace ErpService
             IEnumerable<Sales_BO> rows = _db.Data.Sales_Orders.Where(o => o._c_code == bo._c_code);
             if (bo._op == 12) rows = rows.Where(o => o._status_code == "1");
             else if (bo._op == 13) rows = rows.Where(o => o._status_code == "2");
-            else if (bo._op == 11) rows = Filter(rows, bo).Where(o => All(bo._status_code) || o._status_code == bo._status_code);
+            else if (bo._op == 11) rows = Filter(rows, bo).Where(o => Helpers.Matches(bo._status_code, o._status_code));
             else return new List<Sales_Order_View_BO>();
             return rows.OrderByDescending(o => o._o_date).ThenByDescending(o => Num(o._s_id)).Select(o => new Sales_Order_View_BO
             {
@@ -157,8 +157,8 @@ namespace ErpService
         {
             return rows.Where(o => (string.IsNullOrEmpty(bo._From_Date) || string.CompareOrdinal(o._o_date, bo._From_Date) >= 0)
                 && (string.IsNullOrEmpty(bo._To_Date) || string.CompareOrdinal(o._o_date, bo._To_Date) <= 0)
-                && (All(bo._cid) || o._cid == bo._cid) && (All(bo._entry_by) || o._order_by_user_id == bo._entry_by)
-                && (All(bo._loc_id) || o._loc_id == bo._loc_id) && (All(bo._sub_loc_id) || o._sub_loc_id == bo._sub_loc_id));
+                && Helpers.Matches(bo._cid, o._cid) && Helpers.Matches(bo._entry_by, o._order_by_user_id)
+                && Helpers.Matches(bo._loc_id, o._loc_id) && Helpers.Matches(bo._sub_loc_id, o._sub_loc_id));
         }
 
         /// <summary>One order with its lines; _s_id null when there is none.</summary>
@@ -184,7 +184,7 @@ namespace ErpService
                 rows.Add(new[] { "Order Date", o._o_date, "Invoice Date", o._i_date ?? "", "Delivery Date", o._d_date ?? "" });
                 rows.Add(new[] { "Product ID", "Product", "Qty", "Rate", "Discount", "Amount" });
                 foreach (OR_Product_BO p in o._product_list)
-                    rows.Add(new[] { p._pid, p._pnm, p._qty.ToString(CultureInfo.InvariantCulture), Money(p._rate), Money(p._dis_amt), Money(p._amt) });
+                    rows.Add(new[] { p._pid, p._pnm, p._qty.ToString(CultureInfo.InvariantCulture), Helpers.Money(p._rate), Helpers.Money(p._dis_amt), Helpers.Money(p._amt) });
                 rows.Add(new[] { "Total", "", "", "", "", o._amount });
             }
             else if (bo._op == 3)
@@ -192,12 +192,12 @@ namespace ErpService
                 title = "Sales Order Report " + bo._From_Date + " to " + bo._To_Date;
                 rows.Add(new[] { "Sales ID", "Order Date", "Customer", "Location", "Order By", "Status", "Amount" });
                 decimal total = 0;
-                foreach (Sales_BO o in Filter(_db.Data.Sales_Orders.Where(x => x._c_code == bo._c_code), bo).Where(x => All(bo._status_code) || x._status_code == bo._status_code).OrderBy(x => x._o_date).ThenBy(x => Num(x._s_id)))
+                foreach (Sales_BO o in Filter(_db.Data.Sales_Orders.Where(x => x._c_code == bo._c_code), bo).Where(x => Helpers.Matches(bo._status_code, x._status_code)).OrderBy(x => x._o_date).ThenBy(x => Num(x._s_id)))
                 {
                     rows.Add(new[] { o._s_id, o._o_date, o._dealer_name, o._loc_name, o._order_by_name, Status_Name(o._status_code), o._amount });
-                    total += Number(o._amount);
+                    total += Helpers.Number(o._amount);
                 }
-                rows.Add(new[] { "Total", "", "", "", "", "", Money(total) });
+                rows.Add(new[] { "Total", "", "", "", "", "", Helpers.Money(total) });
             }
             else if (bo._op == 5)
             {
@@ -208,60 +208,20 @@ namespace ErpService
                 IEnumerable<Sales_BO> orders = _db.Data.Sales_Orders.Where(x => x._c_code == bo._c_code && x._status_code == "3"
                     && (string.IsNullOrEmpty(bo._From_Date) || string.CompareOrdinal(x._d_date, bo._From_Date) >= 0)
                     && (string.IsNullOrEmpty(bo._To_Date) || string.CompareOrdinal(x._d_date, bo._To_Date) <= 0)
-                    && (All(bo._cid) || x._cid == bo._cid) && (All(bo._entry_by) || x._order_by_user_id == bo._entry_by)
-                    && (All(bo._loc_id) || x._loc_id == bo._loc_id) && (All(bo._sub_loc_id) || x._sub_loc_id == bo._sub_loc_id)
-                    && (All(bo._paymode_id) || x._paymode_id == bo._paymode_id));
+                    && Helpers.Matches(bo._cid, x._cid) && Helpers.Matches(bo._entry_by, x._order_by_user_id)
+                    && Helpers.Matches(bo._loc_id, x._loc_id) && Helpers.Matches(bo._sub_loc_id, x._sub_loc_id)
+                    && Helpers.Matches(bo._paymode_id, x._paymode_id));
                 foreach (Sales_BO o in orders.OrderBy(x => x._d_date).ThenBy(x => Num(x._s_id)))
-                    foreach (OR_Product_BO p in o._product_list.Where(p => (All(bo._type_id) || p._tid == bo._type_id) && (All(bo._prdid) || p._pid == bo._prdid)))
+                    foreach (OR_Product_BO p in o._product_list.Where(p => Helpers.Matches(bo._type_id, p._tid) && Helpers.Matches(bo._prdid, p._pid)))
                     {
-                        rows.Add(new[] { o._s_id, o._d_date, o._dealer_name, Master(bo._c_code, "24", o._paymode_id)?._Name ?? o._paymode_id, p._pnm, p._qty.ToString(CultureInfo.InvariantCulture), Money(p._rate), Money(p._amt) });
+                        rows.Add(new[] { o._s_id, o._d_date, o._dealer_name, _db.Master(bo._c_code, "24", o._paymode_id)?._Name ?? o._paymode_id, p._pnm, p._qty.ToString(CultureInfo.InvariantCulture), Helpers.Money(p._rate), Helpers.Money(p._amt) });
                         total += p._amt;
                     }
-                rows.Add(new[] { "Total", "", "", "", "", "", "", Money(total) });
+                rows.Add(new[] { "Total", "", "", "", "", "", "", Helpers.Money(total) });
             }
             else return new Report_BO { _res_message = "Unknown report.", _File_Byte = new byte[0] };
-            byte[] file = bo._Report_Format == "2" ? Tsv(title, rows) : Pdf(title, rows);
+            byte[] file = bo._Report_Format == "2" ? Helpers.Tsv(title, rows) : Helpers.Pdf(title, rows);
             return new Report_BO { _res_status = true, _res_message = title, _File_Byte = file };
-        }
-
-        static byte[] Tsv(string title, List<string[]> rows)
-        {
-            StringBuilder sb = new StringBuilder(title + "\n");
-            foreach (string[] r in rows) sb.Append(string.Join("\t", r.Select(c => (c ?? "").Replace('\t', ' '))) + "\n");
-            return Encoding.UTF8.GetBytes(sb.ToString());
-        }
-
-        /// <summary>A minimal PDF: one Helvetica text line per row, 60 lines a page.</summary>
-        static byte[] Pdf(string title, List<string[]> rows)
-        {
-            List<string> lines = new List<string> { title, "" };
-            lines.AddRange(rows.Select(r => string.Join("  |  ", r)));
-            List<List<string>> pages = new List<List<string>>();
-            for (int i = 0; i < lines.Count; i += 60) pages.Add(lines.Skip(i).Take(60).ToList());
-            List<string> objs = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", "", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
-            List<string> kids = new List<string>();
-            foreach (List<string> page in pages)
-            {
-                StringBuilder c = new StringBuilder("BT /F1 9 Tf 12 TL 36 806 Td\n");
-                foreach (string l in page) c.Append("(" + l.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") Tj T*\n");
-                c.Append("ET");
-                objs.Add("<< /Length " + Encoding.ASCII.GetByteCount(c.ToString()) + " >>\nstream\n" + c + "\nendstream");
-                objs.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents " + objs.Count + " 0 R >>");
-                kids.Add(objs.Count + " 0 R");
-            }
-            objs[1] = "<< /Type /Pages /Kids [" + string.Join(" ", kids) + "] /Count " + kids.Count + " >>";
-            StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
-            List<int> offsets = new List<int>();
-            for (int i = 0; i < objs.Count; i++)
-            {
-                offsets.Add(Encoding.ASCII.GetByteCount(pdf.ToString()));
-                pdf.Append((i + 1) + " 0 obj\n" + objs[i] + "\nendobj\n");
-            }
-            int xref = Encoding.ASCII.GetByteCount(pdf.ToString());
-            pdf.Append("xref\n0 " + (objs.Count + 1) + "\n0000000000 65535 f \n");
-            foreach (int o in offsets) pdf.Append(o.ToString("D10") + " 00000 n \n");
-            pdf.Append("trailer\n<< /Size " + (objs.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-            return Encoding.ASCII.GetBytes(new string(pdf.ToString().Select(ch => ch < 128 ? ch : '?').ToArray()));
         }
 
         Sales_BO Find(string c_code, string s_id)
@@ -269,26 +229,12 @@ namespace ErpService
             return _db.Data.Sales_Orders.FirstOrDefault(o => o._c_code == c_code && o._s_id == (s_id ?? "").Trim());
         }
 
-        Master_BO Master(string c_code, string type, string code)
-        {
-            return _db.Data.Masters.FirstOrDefault(m => m._c_code == c_code && m._Unique_ID == type && m._Code == code);
-        }
-
         static string Status_Name(string code)
         {
             return code == "1" ? "Ordered" : code == "2" ? "Invoiced" : code == "3" ? "Delivered" : code == "4" ? "Cancelled" : code;
         }
 
-        static bool All(string filter) { return string.IsNullOrEmpty(filter) || filter == "0"; }
         static long Num(string s) { long n; return long.TryParse(s, out n) ? n : 0; }
-        static string Money(decimal d) { return d.ToString("0.00", CultureInfo.InvariantCulture); }
         static string Date(string s) { DateTime d; return DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d) ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : s.Trim(); }
-
-        // The device writes numbers in its own culture, so a decimal comma becomes a point.
-        static decimal Number(string s)
-        {
-            decimal d;
-            return decimal.TryParse((s ?? "").Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0;
-        }
     }
 }

@@ -26,12 +26,12 @@ namespace ErpService
         Result_BO Set_Product(OR_Product_BO bo)
         {
             User_Row user = _db.User(bo._userid);
-            if (user == null || user._cc != bo._cc) return Fail("Unknown user. The product is not saved.");
-            if (bo._op != 1 && bo._op != 2) return Fail("Unknown operation.");
-            if (string.IsNullOrWhiteSpace(bo._pnm)) return Fail("Please enter product name.");
-            if (bo._rate <= 0) return Fail("Please enter product rate.");
+            if (user == null || user._cc != bo._cc) return Helpers.Fail("Unknown user. The product is not saved.");
+            if (bo._op != 1 && bo._op != 2) return Helpers.Fail("Unknown operation.");
+            if (string.IsNullOrWhiteSpace(bo._pnm)) return Helpers.Fail("Please enter product name.");
+            if (bo._rate <= 0) return Helpers.Fail("Please enter product rate.");
             Master_BO type = Master(bo._cc, Type_Master, bo._tid), unit = Master(bo._cc, Unit_Master, bo._uid);
-            if (type == null || unit == null) return Fail("Please choose the product type and unit.");
+            if (type == null || unit == null) return Helpers.Fail("Please choose the product type and unit.");
 
             OR_Product_BO row;
             if (bo._op == 1)
@@ -45,7 +45,7 @@ namespace ErpService
             else
             {
                 row = _db.Data.Products.FirstOrDefault(p => p._cc == bo._cc && p._pid == bo._pid);
-                if (row == null) return Fail("Product " + bo._pid + " not found.");
+                if (row == null) return Helpers.Fail("Product " + bo._pid + " not found.");
             }
             row._pnm = bo._pnm.Trim();
             row._rate = bo._rate;
@@ -68,7 +68,5 @@ namespace ErpService
         {
             return _db.Data.Masters.FirstOrDefault(m => m._c_code == c_code && m._Unique_ID == kind && m._Code == code);
         }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
     }
 }

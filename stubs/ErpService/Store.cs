@@ -174,6 +174,14 @@ namespace ErpService
             lock (this) return Data.Companies.FirstOrDefault(c => c._c_code == c_code);
         }
 
+        /// <summary>The company's master row of a type (the lists the sign-in reply carries); null when there is none.</summary>
+        public Master_BO Master(string c_code, string type, string code)
+        {
+            lock (this) return Data.Masters.FirstOrDefault(m => m._c_code == c_code && m._Unique_ID == type && m._Code == code);
+        }
+
+        public string Master_Name(string c_code, string type, string code) { return Master(c_code, type, code)?._Name ?? ""; }
+
         public List<Location_Row> Locations_Of(string user_id)
         {
             lock (this) return Data.Locations.Where(l => l._user_id == user_id).ToList();

@@ -29,12 +29,12 @@ namespace ErpService
         // Op "1" adds a supplier (server id), "2" changes the one with _sid; the name is required.
         Result_BO Set_Supplier(OR_Supplier_BO bo)
         {
-            if (string.IsNullOrWhiteSpace(bo._snm)) return Fail("Please enter supplier name.");
+            if (string.IsNullOrWhiteSpace(bo._snm)) return Helpers.Fail("Please enter supplier name.");
             OR_Supplier_BO row = null;
             if (bo._op == "2")
             {
                 row = Supplier(bo._cc, bo._sid);
-                if (row == null) return Fail("Supplier " + bo._sid + " was not found.");
+                if (row == null) return Helpers.Fail("Supplier " + bo._sid + " was not found.");
             }
             else
             {
@@ -50,15 +50,15 @@ namespace ErpService
 
         List<OR_Supplier_BO> Get_Suppliers(OR_Supplier_BO bo)
         {
-            return _db.Data.Suppliers.Where(s => s._cc == bo._cc).OrderBy(s => s._snm).Select(Collection_Handlers.No_Nulls).ToList();
+            return _db.Data.Suppliers.Where(s => s._cc == bo._cc).OrderBy(s => s._snm).Select(Helpers.No_Nulls).ToList();
         }
 
         // The opening balance of one supplier, replaced by each save.
         Result_BO Set_Opening(OR_Supplier_BO bo)
         {
             OR_Supplier_BO row = Supplier(bo._cc, bo._sid);
-            if (row == null) return Fail("Please select supplier.");
-            row._amt = Collection_Handlers.Money(Collection_Handlers.Number(bo._amt));
+            if (row == null) return Helpers.Fail("Please select supplier.");
+            row._amt = Helpers.Money(Helpers.Number(bo._amt));
             _db.Save();
             return Done(row._sid, "Opening balance of " + row._snm + " saved: " + row._amt + ".");
         }
@@ -69,21 +69,21 @@ namespace ErpService
             if (bo._op == 3)
             {
                 Payment_BO old = _db.Data.Supplier_Payments.FirstOrDefault(p => p._cc == bo._cc && p._ref_no == bo._ref_no);
-                if (old == null) return Fail("Payment " + bo._ref_no + " was not found.");
+                if (old == null) return Helpers.Fail("Payment " + bo._ref_no + " was not found.");
                 _db.Data.Supplier_Payments.Remove(old);
                 _db.Save();
                 return Done(old._ref_no, "Payment " + old._ref_no + " deleted.");
             }
             OR_Supplier_BO supplier = Supplier(bo._cc, bo._sid);
-            if (supplier == null) return Fail("Please select supplier.");
-            decimal amount = Collection_Handlers.Number(bo._amt);
-            if (amount <= 0) return Fail("Please enter amount.");
+            if (supplier == null) return Helpers.Fail("Please select supplier.");
+            decimal amount = Helpers.Number(bo._amt);
+            if (amount <= 0) return Helpers.Fail("Please enter amount.");
             Master_BO mode = _db.Data.Masters.FirstOrDefault(m => m._c_code == bo._cc && m._Unique_ID == "23" && m._Code == bo._mod_id);
-            if (mode == null) return Fail("Please select payment mode.");
+            if (mode == null) return Helpers.Fail("Please select payment mode.");
             Payment_BO row = new Payment_BO
             {
                 _ref_no = _db.Next_Ref(), _cc = bo._cc, _date = Date(bo._date) ?? Store.Today, _sid = supplier._sid, _mod_id = mode._Code,
-                _amt = Collection_Handlers.Money(amount), _rmk = bo._rmk ?? "", _uid = bo._uid ?? "", _entry_by = bo._entry_by ?? "",
+                _amt = Helpers.Money(amount), _rmk = bo._rmk ?? "", _uid = bo._uid ?? "", _entry_by = bo._entry_by ?? "",
             };
             _db.Data.Supplier_Payments.Add(row);
             _db.Save();
@@ -98,7 +98,7 @@ namespace ErpService
         Payment_BO View(Payment_BO p)
         {
             OR_Supplier_BO s = Supplier(p._cc, p._sid);
-            return Collection_Handlers.No_Nulls(new Payment_BO
+            return Helpers.No_Nulls(new Payment_BO
             {
                 _ref_no = p._ref_no, _date = p._date, _sid = p._sid, _snm = s?._snm ?? "", _mod_id = p._mod_id, _mod_nm = Mode(p._cc, p._mod_id), _amt = p._amt,
                 _rmk = p._rmk, _uid = p._uid, _unm = _db.User(p._entry_by)?._fn ?? p._entry_by, _cc = p._cc, _entry_by = _db.User(p._entry_by)?._fn ?? p._entry_by,
@@ -109,7 +109,7 @@ namespace ErpService
         // The company's payments in the date range for the supplier ("0" or blank: all), by date.
         List<Payment_BO> Payments(Payment_BO bo)
         {
-            return _db.Data.Supplier_Payments.Where(p => p._cc == bo._cc && All_Or(bo._sid, p._sid)
+            return _db.Data.Supplier_Payments.Where(p => p._cc == bo._cc && Helpers.Matches(bo._sid, p._sid)
                 && (string.IsNullOrEmpty(bo._fr_date) || string.CompareOrdinal(p._date, bo._fr_date) >= 0) && (string.IsNullOrEmpty(bo._to_date) || string.CompareOrdinal(p._date, bo._to_date) <= 0))
                 .OrderBy(p => p._date).ThenBy(p => int.Parse(p._ref_no)).ToList();
         }
@@ -123,14 +123,14 @@ namespace ErpService
             {
                 lines = new List<string> { "Supplier Opening Balance", "Id\tSupplier\tOpening Balance" };
                 lines.AddRange(suppliers.Select(s => string.Join("\t", s._sid, s._snm, s._amt)));
-                lines.Add("Total\t\t" + Collection_Handlers.Money(suppliers.Sum(s => Collection_Handlers.Number(s._amt))));
+                lines.Add("Total\t\t" + Helpers.Money(suppliers.Sum(s => Helpers.Number(s._amt))));
             }
             else
             {
                 lines = new List<string> { "Supplier Information", "Id\tSupplier\tAddress\tMobile\tEmail\tContact Person\tStatus" };
                 lines.AddRange(suppliers.Select(s => string.Join("\t", s._sid, s._snm, s._add, s._mob, s._email, s._pnm, s._st_a)));
             }
-            return Collection_Handlers.Report(lines, bo._report_format);
+            return Helpers.Report(lines, bo._report_format);
         }
 
         Report_BO Payment_Report(Payment_BO bo)
@@ -138,8 +138,8 @@ namespace ErpService
             List<Payment_BO> rows = Payments(bo).Select(View).ToList();
             List<string> lines = new List<string> { "Supplier Payment " + bo._fr_date + " to " + bo._to_date, "Ref. No.\tDate\tSupplier\tMode\tRemarks\tEntry By\tAmount" };
             lines.AddRange(rows.Select(p => string.Join("\t", p._ref_no, p._date, p._snm, p._mod_nm, p._rmk, p._entry_by, p._amt)));
-            lines.Add("Total\t\t\t\t\t\t" + Collection_Handlers.Money(rows.Sum(p => Collection_Handlers.Number(p._amt))));
-            return Collection_Handlers.Report(lines, bo._rpt_format);
+            lines.Add("Total\t\t\t\t\t\t" + Helpers.Money(rows.Sum(p => Helpers.Number(p._amt))));
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         // Per supplier: the opening balance (what the company owes) less the payments before the range, then each
@@ -147,20 +147,20 @@ namespace ErpService
         Report_BO Ledger_Report(Payment_BO bo)
         {
             List<string> lines = new List<string> { "Supplier Ledger " + bo._fr_date + " to " + bo._to_date, "Date\tParticulars\tRef. No.\tDebit\tCredit\tBalance" };
-            foreach (OR_Supplier_BO s in _db.Data.Suppliers.Where(s => s._cc == bo._cc && All_Or(bo._sid, s._sid)).OrderBy(s => s._snm))
+            foreach (OR_Supplier_BO s in _db.Data.Suppliers.Where(s => s._cc == bo._cc && Helpers.Matches(bo._sid, s._sid)).OrderBy(s => s._snm))
             {
                 List<Payment_BO> paid = Payments(new Payment_BO { _cc = bo._cc, _sid = s._sid, _to_date = bo._to_date });
-                decimal balance = Collection_Handlers.Number(s._amt) - paid.Where(p => string.CompareOrdinal(p._date, bo._fr_date) < 0).Sum(p => Collection_Handlers.Number(p._amt));
+                decimal balance = Helpers.Number(s._amt) - paid.Where(p => string.CompareOrdinal(p._date, bo._fr_date) < 0).Sum(p => Helpers.Number(p._amt));
                 lines.Add(s._snm + " (" + s._sid + ")");
-                lines.Add(bo._fr_date + "\tOpening balance\t\t\t\t" + Collection_Handlers.Money(balance));
+                lines.Add(bo._fr_date + "\tOpening balance\t\t\t\t" + Helpers.Money(balance));
                 foreach (Payment_BO p in paid.Where(p => string.CompareOrdinal(p._date, bo._fr_date) >= 0))
                 {
-                    balance -= Collection_Handlers.Number(p._amt);
-                    lines.Add(string.Join("\t", p._date, "Payment (" + Mode(p._cc, p._mod_id) + ")", p._ref_no, p._amt, "", Collection_Handlers.Money(balance)));
+                    balance -= Helpers.Number(p._amt);
+                    lines.Add(string.Join("\t", p._date, "Payment (" + Mode(p._cc, p._mod_id) + ")", p._ref_no, p._amt, "", Helpers.Money(balance)));
                 }
-                lines.Add(bo._to_date + "\tClosing balance\t\t\t\t" + Collection_Handlers.Money(balance));
+                lines.Add(bo._to_date + "\tClosing balance\t\t\t\t" + Helpers.Money(balance));
             }
-            return Collection_Handlers.Report(lines, bo._rpt_format);
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         OR_Supplier_BO Supplier(string cc, string sid)
@@ -170,15 +170,11 @@ namespace ErpService
 
         string Mode(string cc, string id) { return _db.Data.Masters.FirstOrDefault(m => m._c_code == cc && m._Unique_ID == "23" && m._Code == id)?._Name ?? ""; }
 
-        static bool All_Or(string filter, string value) { return string.IsNullOrEmpty(filter) || filter == "0" || filter == value; }
-
         static string Date(string s)
         {
             DateTime d;
             return DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d) ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : null;
         }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
 
         static Result_BO Done(string reference, string message) { return new Result_BO { _Result = true, _Ref_No = reference, _General_No = "", _Message = message }; }
     }

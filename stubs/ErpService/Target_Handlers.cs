@@ -28,11 +28,11 @@ namespace ErpService
         {
             int year = bo._F_Code != 0 ? bo._F_Code : Current_Year(bo._c_code);
             Master_BO customer = Master(bo._c_code, "25", bo._cid);
-            if (customer == null) return Fail("No customer found.");
+            if (customer == null) return Helpers.Fail("No customer found.");
             Sales_Target_Customer_Row row = _db.Data.Sales_Targets.FirstOrDefault(t => t._c_code == bo._c_code && t._customer_id == customer._Code && t._F_Code == year);
             if (bo._op == 3)
             {
-                if (row == null) return Fail("No sales target found for " + customer._Name + " in " + Year_Name(bo._c_code, year) + ".");
+                if (row == null) return Helpers.Fail("No sales target found for " + customer._Name + " in " + Year_Name(bo._c_code, year) + ".");
                 _db.Data.Sales_Targets.Remove(row);
                 _db.Save();
                 return Done("Sales target of " + customer._Name + " deleted.");
@@ -43,10 +43,10 @@ namespace ErpService
             foreach (XElement a in root?.Elements() ?? Enumerable.Empty<XElement>())
             {
                 OR_Product_BO product = _db.Data.Products.FirstOrDefault(p => p._cc == bo._c_code && p._pid == (string)a.Element("pro_id"));
-                int qty = (int)Collection_Handlers.Number((string)a.Element("sale_qty"));
+                int qty = (int)Helpers.Number((string)a.Element("sale_qty"));
                 if (product != null && qty > 0) lines.Add(new OR_Product_BO { _pid = product._pid, _pnm = product._pnm, _qty = qty, _rate = product._rate });
             }
-            if (lines.Count == 0) return Fail("No product found. please add product first.");
+            if (lines.Count == 0) return Helpers.Fail("No product found. please add product first.");
             if (row != null) _db.Data.Sales_Targets.Remove(row);
             _db.Data.Sales_Targets.Add(new Sales_Target_Customer_Row
             {
@@ -70,8 +70,8 @@ namespace ErpService
             {
                 _customer_id = t._customer_id, _customer_nm = customer?._Name ?? "", _location_id = customer?._Root_Code ?? "", _sub_location_id = customer?._Parent_Parent_Code ?? "",
                 _location_nm = Name(t._c_code, "7", customer?._Root_Code), _sub_location_nm = Name(t._c_code, "28", customer?._Parent_Parent_Code),
-                _total_amt = Collection_Handlers.Money(Total(t._product_list)),
-                _product_list = t._product_list.Select(p => Collection_Handlers.No_Nulls(new OR_Product_BO { _pid = p._pid, _pnm = p._pnm, _qty = p._qty, _rate = p._rate })).ToList(),
+                _total_amt = Helpers.Money(Total(t._product_list)),
+                _product_list = t._product_list.Select(p => Helpers.No_Nulls(new OR_Product_BO { _pid = p._pid, _pnm = p._pnm, _qty = p._qty, _rate = p._rate })).ToList(),
             };
         }
 
@@ -80,17 +80,17 @@ namespace ErpService
         // The year's targets per customer and product; officer filter (_entry_by) is the customer's officer.
         Report_BO Target_Report(Sales_Target_BO bo)
         {
-            int year = (int)Collection_Handlers.Number(bo._year);
+            int year = (int)Helpers.Number(bo._year);
             List<string> lines = new List<string> { "Sales Target " + Year_Name(bo._c_code, year), "Customer\tProduct\tQuantity\tRate\tAmount" };
             decimal total = 0;
             foreach (Sales_Target_Customer_Row t in Targets(bo._c_code, bo._entry_by).Where(t => t._F_Code == year))
             {
                 foreach (OR_Product_BO p in t._product_list)
-                    lines.Add(string.Join("\t", Name(t._c_code, "25", t._customer_id), p._pnm, p._qty.ToString(CultureInfo.InvariantCulture), Collection_Handlers.Money(p._rate), Collection_Handlers.Money(p._qty * p._rate)));
+                    lines.Add(string.Join("\t", Name(t._c_code, "25", t._customer_id), p._pnm, p._qty.ToString(CultureInfo.InvariantCulture), Helpers.Money(p._rate), Helpers.Money(p._qty * p._rate)));
                 total += Total(t._product_list);
             }
-            lines.Add("Total\t\t\t\t" + Collection_Handlers.Money(total));
-            return Collection_Handlers.Report(lines, bo._rpt_format);
+            lines.Add("Total\t\t\t\t" + Helpers.Money(total));
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         // Per customer and product: the targets of the financial years the range starts or ends in, against the
@@ -113,11 +113,11 @@ namespace ErpService
                     decimal t_qty = target_lines.Where(p => p._pid == pid).Sum(p => p._qty), t_amt = target_lines.Where(p => p._pid == pid).Sum(p => p._qty * p._rate);
                     decimal s_qty = sold_lines.Where(p => p._pid == pid).Sum(p => p._qty), s_amt = sold_lines.Where(p => p._pid == pid).Sum(p => p._amt);
                     lines.Add(string.Join("\t", Name(bo._c_code, "25", cid), _db.Data.Products.FirstOrDefault(p => p._cc == bo._c_code && p._pid == pid)?._pnm ?? pid,
-                        t_qty.ToString(CultureInfo.InvariantCulture), Collection_Handlers.Money(t_amt), s_qty.ToString(CultureInfo.InvariantCulture), Collection_Handlers.Money(s_amt),
-                        t_amt == 0 ? "" : Collection_Handlers.Money(Math.Round(s_amt * 100 / t_amt, 2))));
+                        t_qty.ToString(CultureInfo.InvariantCulture), Helpers.Money(t_amt), s_qty.ToString(CultureInfo.InvariantCulture), Helpers.Money(s_amt),
+                        t_amt == 0 ? "" : Helpers.Money(Math.Round(s_amt * 100 / t_amt, 2))));
                 }
             }
-            return Collection_Handlers.Report(lines, bo._rpt_format);
+            return Helpers.Report(lines, bo._rpt_format);
         }
 
         IEnumerable<Sales_Target_Customer_Row> Targets(string c_code, string officer)
@@ -137,7 +137,7 @@ namespace ErpService
             if (!DateTime.TryParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return 0;
             string name = (d.Month >= 7 ? d.Year : d.Year - 1) + "-" + (d.Month >= 7 ? d.Year + 1 : d.Year);
             Master_BO year = _db.Data.Masters.FirstOrDefault(m => m._c_code == c_code && m._Unique_ID == "32" && m._Name == name);
-            return year == null ? 0 : (int)Collection_Handlers.Number(year._Code);
+            return year == null ? 0 : (int)Helpers.Number(year._Code);
         }
 
         int Current_Year(string c_code) { return Year_Of(c_code, Store.Today); }
@@ -150,8 +150,6 @@ namespace ErpService
         }
 
         string Name(string c_code, string type, string code) { return Master(c_code, type, code)?._Name ?? ""; }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
 
         static Result_BO Done(string message) { return new Result_BO { _Result = true, _Ref_No = "", _General_No = "", _Message = message }; }
     }

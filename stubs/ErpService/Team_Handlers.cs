@@ -35,12 +35,12 @@ namespace ErpService
         {
             IEnumerable<User_Row> users = _db.Data.Users.Where(u => u._cc == bo._cc);
             if (bo._op == 5) users = users.Where(u => u._id == bo._id);
-            else users = users.Where(u => Matches(bo._dept, u._dept) && Matches(bo._loc, u._loc));
+            else users = users.Where(u => Helpers.Matches(bo._dept, u._dept) && Helpers.Matches(bo._loc, u._loc));
             return users.OrderBy(u => u._id).Select(u => new LT_User_BO
             {
                 _id = u._id, _nm = u._nm, _fn = u._fn ?? "", _cc = u._cc, _em = u._em ?? "", _mob = u._mob ?? "", _doj = u._doj ?? "", _st = u._st ?? "",
                 _dept = u._dept, _loc = u._loc, _des = u._des, _lc = u._mob ?? "", _pwd = "", _eby = "",
-                _dtn = Master_Name(u._cc, "1", u._dept), _ln = Master_Name(u._cc, "2", u._loc), _dgn = Master_Name(u._cc, "3", u._des),
+                _dtn = _db.Master_Name(u._cc, "1", u._dept), _ln = _db.Master_Name(u._cc, "2", u._loc), _dgn = _db.Master_Name(u._cc, "3", u._des),
             }).ToList();
         }
 
@@ -48,11 +48,11 @@ namespace ErpService
         Result_BO User_Set(LT_User_BO bo)
         {
             User_Row user = _db.User(bo._id);
-            if (user == null || user._cc != bo._cc) return Fail("Unknown user. The information is not saved.");
-            if (bo._op != 5) return Fail("Unknown operation.");
-            if (bo._eby != user._id) return Fail("Only the user himself can change this information.");
-            if (string.IsNullOrWhiteSpace(bo._fn)) return Fail("Please enter full name.");
-            if (string.IsNullOrWhiteSpace(bo._mob)) return Fail("Please enter your mobile number.");
+            if (user == null || user._cc != bo._cc) return Helpers.Fail("Unknown user. The information is not saved.");
+            if (bo._op != 5) return Helpers.Fail("Unknown operation.");
+            if (bo._eby != user._id) return Helpers.Fail("Only the user himself can change this information.");
+            if (string.IsNullOrWhiteSpace(bo._fn)) return Helpers.Fail("Please enter full name.");
+            if (string.IsNullOrWhiteSpace(bo._mob)) return Helpers.Fail("Please enter your mobile number.");
             user._fn = bo._fn.Trim();
             user._em = (bo._em ?? "").Trim();
             user._mob = bo._mob.Trim();
@@ -78,7 +78,7 @@ namespace ErpService
         Result_BO Dept_Permission_Set(LT_User_Location_BO bo)
         {
             string error = Check_Grant(bo);
-            if (error != null) return Fail(error);
+            if (error != null) return Helpers.Fail(error);
             _db.Data.Dept_Grants.RemoveAll(g => g._c_code == bo._c_code && g._user_id == bo._user_id);
             foreach (string dept in Xml_Column(bo._xml_str, "_c").Where(c => Masters(bo._c_code, "1").Any(m => m._Code == c)))
                 _db.Data.Dept_Grants.Add(new LT_User_Location_BO { _c_code = bo._c_code, _user_id = bo._user_id, _dept_uni_code = dept, _entry_by = bo._entry_by });
@@ -89,10 +89,10 @@ namespace ErpService
         // The locations of one department, each flagged from the grantee's location grants.
         List<LT_User_Location_BO> Location_Permission(LT_User_Location_BO bo)
         {
-            return Masters(bo._c_code, "2").Where(l => Matches(bo._dept_uni_code, l._Parent_Code)).Select(l => new LT_User_Location_BO
+            return Masters(bo._c_code, "2").Where(l => Helpers.Matches(bo._dept_uni_code, l._Parent_Code)).Select(l => new LT_User_Location_BO
             {
                 _c_code = bo._c_code, _user_id = bo._user_id, _uni_id = l._Code, _code = l._Code, _name = l._Name, _status = "",
-                _dept_uni_code = l._Parent_Code ?? "", _dept_name = Master_Name(bo._c_code, "1", l._Parent_Code),
+                _dept_uni_code = l._Parent_Code ?? "", _dept_name = _db.Master_Name(bo._c_code, "1", l._Parent_Code),
                 _has_access = _db.Data.Location_Grants.Any(g => g._c_code == bo._c_code && g._user_id == bo._user_id && g._uni_id == l._Code),
             }).ToList();
         }
@@ -101,8 +101,8 @@ namespace ErpService
         Result_BO Location_Permission_Set(LT_User_Location_BO bo)
         {
             string error = Check_Grant(bo);
-            if (error != null) return Fail(error);
-            List<Master_BO> locations = Masters(bo._c_code, "2").Where(l => Matches(bo._dept_uni_code, l._Parent_Code)).ToList();
+            if (error != null) return Helpers.Fail(error);
+            List<Master_BO> locations = Masters(bo._c_code, "2").Where(l => Helpers.Matches(bo._dept_uni_code, l._Parent_Code)).ToList();
             _db.Data.Location_Grants.RemoveAll(g => g._c_code == bo._c_code && g._user_id == bo._user_id && locations.Any(l => l._Code == g._uni_id));
             foreach (Master_BO l in locations.Where(l => Xml_Column(bo._xml_str, "lc").Contains(l._Code)))
                 _db.Data.Location_Grants.Add(new LT_User_Location_BO { _c_code = bo._c_code, _user_id = bo._user_id, _uni_id = l._Code, _dept_uni_code = l._Parent_Code, _entry_by = bo._entry_by });
@@ -114,9 +114,9 @@ namespace ErpService
         List<LT_User_Basic_BO> User_Permission(LT_User_BO bo)
         {
             string code = bo._op == 2 ? "0" : bo._loc ?? "";
-            return _db.Data.Users.Where(u => u._cc == bo._cc && u._id != bo._id && u._st == "A" && Matches(code, u._loc)).OrderBy(u => u._id).Select(u => new LT_User_Basic_BO
+            return _db.Data.Users.Where(u => u._cc == bo._cc && u._id != bo._id && u._st == "A" && Helpers.Matches(code, u._loc)).OrderBy(u => u._id).Select(u => new LT_User_Basic_BO
             {
-                _id = u._id, _nm = u._fn ?? "", _lc = u._mob ?? "", _ln = Master_Name(u._cc, "2", u._loc), _dtn = Master_Name(u._cc, "1", u._dept), _dgn = Master_Name(u._cc, "3", u._des),
+                _id = u._id, _nm = u._fn ?? "", _lc = u._mob ?? "", _ln = _db.Master_Name(u._cc, "2", u._loc), _dtn = _db.Master_Name(u._cc, "1", u._dept), _dgn = _db.Master_Name(u._cc, "3", u._des),
                 _ha = _db.Data.User_Grants.Any(g => g._c_code == bo._cc && g._user_id == bo._id && g._code == code && g._uni_id == u._id),
             }).ToList();
         }
@@ -125,13 +125,13 @@ namespace ErpService
         Result_BO User_Permission_Set(LT_User_Location_BO bo)
         {
             string error = Check_Grant(bo);
-            if (error != null) return Fail(error);
+            if (error != null) return Helpers.Fail(error);
             string code = bo._op == 2 || string.IsNullOrEmpty(bo._code) ? "0" : bo._code;
             _db.Data.User_Grants.RemoveAll(g => g._c_code == bo._c_code && g._user_id == bo._user_id && g._code == code);
             foreach (string id in Xml_Column(bo._xml_str, "uc").Distinct())
             {
                 User_Row u = _db.User(id);
-                if (u == null || u._cc != bo._c_code || u._id == bo._user_id || !Matches(code, u._loc)) continue;
+                if (u == null || u._cc != bo._c_code || u._id == bo._user_id || !Helpers.Matches(code, u._loc)) continue;
                 _db.Data.User_Grants.Add(new LT_User_Location_BO { _c_code = bo._c_code, _user_id = bo._user_id, _code = code, _uni_id = u._id, _entry_by = bo._entry_by });
             }
             _db.Save();
@@ -164,9 +164,9 @@ namespace ErpService
                 foreach (User_Row u in users)
                 {
                     foreach (LT_User_Location_BO g in _db.Data.Dept_Grants.Where(g => g._c_code == u._cc && g._user_id == u._id))
-                        lines.Add(new[] { u._id, u._fn, "Department", g._dept_uni_code, Master_Name(u._cc, "1", g._dept_uni_code) });
+                        lines.Add(new[] { u._id, u._fn, "Department", g._dept_uni_code, _db.Master_Name(u._cc, "1", g._dept_uni_code) });
                     foreach (LT_User_Location_BO g in _db.Data.Location_Grants.Where(g => g._c_code == u._cc && g._user_id == u._id))
-                        lines.Add(new[] { u._id, u._fn, "Location", g._uni_id, Master_Name(u._cc, "2", g._uni_id) });
+                        lines.Add(new[] { u._id, u._fn, "Location", g._uni_id, _db.Master_Name(u._cc, "2", g._uni_id) });
                     foreach (LT_User_Location_BO g in _db.Data.User_Grants.Where(g => g._c_code == u._cc && g._user_id == u._id))
                         lines.Add(new[] { u._id, u._fn, "User", g._uni_id, Name(g._uni_id) });
                 }
@@ -176,9 +176,9 @@ namespace ErpService
                 title = "User Information Report";
                 lines = new List<string[]> { new[] { "User", "Name", "Designation", "Department", "Location", "Mobile", "E-mail", "Status" } };
                 foreach (User_Row u in users)
-                    lines.Add(new[] { u._id, u._fn, Master_Name(u._cc, "3", u._des), Master_Name(u._cc, "1", u._dept), Master_Name(u._cc, "2", u._loc), u._mob, u._em, u._st });
+                    lines.Add(new[] { u._id, u._fn, _db.Master_Name(u._cc, "3", u._des), _db.Master_Name(u._cc, "1", u._dept), _db.Master_Name(u._cc, "2", u._loc), u._mob, u._em, u._st });
             }
-            return Attendance_Vehicle_Handlers.Report(title, lines, bo._report_format);
+            return Helpers.Report(title, lines, bo._report_format);
         }
 
         #endregion
@@ -186,14 +186,6 @@ namespace ErpService
         string Name(string id) { User_Row u = _db.User(id); return u == null ? "" : u._fn ?? ""; }
 
         List<Master_BO> Masters(string cc, string type) { return _db.Data.Masters.Where(m => m._c_code == cc && m._Unique_ID == type).ToList(); }
-
-        string Master_Name(string cc, string type, string code)
-        {
-            Master_BO m = _db.Data.Masters.FirstOrDefault(x => x._c_code == cc && x._Unique_ID == type && x._Code == code);
-            return m == null ? "" : m._Name ?? "";
-        }
-
-        static bool Matches(string filter, string value) { return string.IsNullOrEmpty(filter) || filter == "0" || filter == value; }
 
         // DataTable XML: <root><a><col>value</col></a>...</root>; an empty table is <root />.
         static List<string> Xml_Column(string xml, string column)
@@ -203,7 +195,5 @@ namespace ErpService
         }
 
         static Result_BO Done(string message) { return new Result_BO { _Result = true, _Ref_No = "", _General_No = "", _Message = message }; }
-
-        static Result_BO Fail(string message) { return new Result_BO { _Ref_No = "", _General_No = "", _Message = message }; }
     }
 }

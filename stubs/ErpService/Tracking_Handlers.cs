@@ -120,8 +120,8 @@ namespace ErpService
         /// <summary>The users the caller may see (Store.Visible_Users), active ones, in the department, location and officer filters ("0" all).</summary>
         internal static List<User_Row> Visible(Store db, User_Row me, string dept, string loc, string officer)
         {
-            return db.Visible_Users(me).Where(u => u._st == "A" && Attendance_Vehicle_Handlers.Matches(dept, u._dept)
-                && Attendance_Vehicle_Handlers.Matches(loc, u._loc) && Attendance_Vehicle_Handlers.Matches(officer, u._id)).OrderBy(u => u._id).ToList();
+            return db.Visible_Users(me).Where(u => u._st == "A" && Helpers.Matches(dept, u._dept)
+                && Helpers.Matches(loc, u._loc) && Helpers.Matches(officer, u._id)).OrderBy(u => u._id).ToList();
         }
 
         // _id is the caller, _eby the officer ("0" all), _dept and _loc the filters. The latest point of each user
@@ -137,8 +137,8 @@ namespace ErpService
                 if (p == null && u._id != me._id) continue;
                 list.Add(new LT_User_Location_Info_BO
                 {
-                    _user_id = u._id, _full_name = u._fn ?? "", _dept_name = Master_Name(u._cc, "1", u._dept), _loc_name = Master_Name(u._cc, "2", u._loc),
-                    _desig_name = Master_Name(u._cc, "3", u._des), _lat = p == null ? "0" : p._lat, _lng = p == null ? "0" : p._lng,
+                    _user_id = u._id, _full_name = u._fn ?? "", _dept_name = _db.Master_Name(u._cc, "1", u._dept), _loc_name = _db.Master_Name(u._cc, "2", u._loc),
+                    _desig_name = _db.Master_Name(u._cc, "3", u._des), _lat = p == null ? "0" : p._lat, _lng = p == null ? "0" : p._lng,
                     _add = p == null ? "" : p._add ?? "", _bat = p == null ? "" : p._bat ?? "", _spd = p == null ? "" : p._spd ?? "",
                     _time = p == null ? "" : Time(p._at), _dtype = p == null ? "" : p._type,
                 });
@@ -157,12 +157,6 @@ namespace ErpService
             }).ToList();
         }
 
-        string Master_Name(string cc, string type, string code)
-        {
-            Master_BO m = _db.Data.Masters.FirstOrDefault(x => x._c_code == cc && x._Unique_ID == type && x._Code == code);
-            return m == null ? "" : m._Name ?? "";
-        }
-
         #endregion
 
         #region Location service off
@@ -170,7 +164,7 @@ namespace ErpService
         /// <summary>The off periods that started in the range (_st is "yyyy-MM-dd hh:mm:ss tt"), of _sub_user_id ("0" all).</summary>
         internal static List<Gps_Off_Row> Service_Off_Of(Store db, string cc, string user_id, string fr, string to)
         {
-            return db.Data.Gps_Off.Where(g => g._cc == cc && Attendance_Vehicle_Handlers.Matches(user_id, g._uid) && (g._st ?? "").Length >= 10
+            return db.Data.Gps_Off.Where(g => g._cc == cc && Helpers.Matches(user_id, g._uid) && (g._st ?? "").Length >= 10
                 && string.CompareOrdinal(g._st.Substring(0, 10), fr ?? "") >= 0 && string.CompareOrdinal(g._st.Substring(0, 10), to ?? "") <= 0)
                 .OrderBy(g => int.Parse(g._ref, CultureInfo.InvariantCulture)).ToList();
         }
@@ -183,7 +177,7 @@ namespace ErpService
         {
             List<string[]> lines = new List<string[]> { new[] { "User", "Name", "From", "To", "Duration" } };
             foreach (Gps_Off_Row g in Service_Off_List(bo)) lines.Add(new[] { g._uid, _db.User(g._uid)?._fn ?? "", g._st, g._et, g._dur });
-            return Attendance_Vehicle_Handlers.Report("Location Service Off Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
+            return Helpers.Report("Location Service Off Report " + bo._from_date + " to " + bo._to_date, lines, bo._report_format);
         }
 
         #endregion
