@@ -10,7 +10,8 @@ namespace ERP
 {
     /// <summary>
     /// The admin's attendance photo rule for the company: "0" no photo, "1" photo required. The
-    /// stored sign-in row takes the new rule, so this phone's screens follow it at once.
+    /// stored sign-in row takes the new rule, so this phone's screens follow it at once. The meter
+    /// reading setup is the same screen for its own rule.
     /// </summary>
     [Activity(Label = "", ConfigurationChanges = Android.Content.PM.ConfigChanges.ScreenSize | Android.Content.PM.ConfigChanges.Orientation)]
     public class LT_Attendance_Setup_Activity : Activity
@@ -37,13 +38,22 @@ namespace ERP
         }
         #endregion
 
+        protected virtual string Title => "Attendance photo required";
+        protected virtual MyEnum.CompanySetup Option => MyEnum.CompanySetup.attendance_image;
+        protected virtual void Update_Stored_Rule(string value)
+        {
+            LT_User_Access_BO ubo = new LT_User_Access_BO();
+            ubo._attendance_image = value;
+            new DataBase().LT_User_Access_BO_Update_Attendance_Image(ubo);
+        }
+
         #region FindViews
 
         private void FindViews()
         {
             _me = new DataBase().LT_User_Own_Info_Select();
 
-            FindViewById<TextView>(Resource.Id.tool_title).Text = "Attendance photo required";
+            FindViewById<TextView>(Resource.Id.tool_title).Text = Title;
             spinner_image = FindViewById<Spinner>(Resource.Id.spinner_image);
             btn_save = FindViewById<Button>(Resource.Id.btn_save);
 
@@ -81,7 +91,7 @@ namespace ERP
                 Company_Setup_BO bo = new Company_Setup_BO();
                 bo._c_code = _me._cc;
                 bo._user_id = _me._uid;
-                bo._option = ((int)MyEnum.CompanySetup.attendance_image).ToString();
+                bo._option = ((int)Option).ToString();
 
                 Company_Setup_BO rbo = await new LT_WebService_Access().Get_Company_Setup(bo);
                 int position = list_image.FindIndex(m => m._Code == rbo._value);
@@ -103,7 +113,7 @@ namespace ERP
                 Company_Setup_BO bo = new Company_Setup_BO();
                 bo._c_code = _me._cc;
                 bo._user_id = _me._uid;
-                bo._option = ((int)MyEnum.CompanySetup.attendance_image).ToString();
+                bo._option = ((int)Option).ToString();
                 bo._value = list_image[spinner_image.SelectedItemPosition]._Code;
 
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, "Sending Please wait...");
@@ -113,9 +123,7 @@ namespace ERP
 
                 if (rbo._Result)
                 {
-                    LT_User_Access_BO ubo = new LT_User_Access_BO();
-                    ubo._attendance_image = bo._value;
-                    new DataBase().LT_User_Access_BO_Update_Attendance_Image(ubo);
+                    Update_Stored_Rule(bo._value);
                     new MyMessageForm().Succesfull_Message(this, rbo._Message);
                 }
                 else

@@ -12,7 +12,8 @@ namespace ERP
 {
     /// <summary>
     /// Who may approve invoice: every user of the company with a tick for the grant; save sends the
-    /// ticked ids and the service keeps exactly that set.
+    /// ticked ids and the service keeps exactly that set. The delivery and collection screens are the
+    /// same list with their own title and endpoints.
     /// </summary>
     [Activity(Label = "", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize)]
     public class OR_Permission_Invoice_Activity : Activity
@@ -35,10 +36,14 @@ namespace ERP
             Populate_ListView();
         }
 
+        protected virtual string Title => "Invoice Permission";
+        protected virtual Result_BO Set_Permission(LT_User_Location_BO bo) => new LT_WebService_Access().Set_Permission_Invoice(bo);
+        protected virtual Task<List<LT_User_Basic_BO>> Get_Permission(LT_User_BO bo) => new LT_WebService_Access().Get_Permission_Invoice(bo);
+
         void FindViews()
         {
             _me = new DataBase().LT_User_Own_Info_Select();
-            FindViewById<TextView>(Resource.Id.global_toolbar_name_TV).Text = "Invoice Permission";
+            FindViewById<TextView>(Resource.Id.global_toolbar_name_TV).Text = Title;
             chk_box_all = FindViewById<CheckBox>(Resource.Id.lt_chk_box_all);
             lv_user = FindViewById<ListView>(Resource.Id.lt_lv_user);
             btn_send = FindViewById<Button>(Resource.Id.lt_btn_send);
@@ -75,7 +80,7 @@ namespace ERP
                 _user_bo._entry_by = _me._uid + "";
                 _user_bo._op = 1;
                 _user_bo._xml_str = Get_Xml_String();
-                Result_BO result_bo = new LT_WebService_Access().Set_Permission_Invoice(_user_bo);
+                Result_BO result_bo = Set_Permission(_user_bo);
                 if (result_bo._Result)
                     new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
                 else
@@ -111,7 +116,7 @@ namespace ERP
                 _user_bo._id = _me._uid;
                 _user_bo._cc = "" + _me._cc;
                 _user_bo._op = 1;
-                list_user = await new LT_WebService_Access().Get_Permission_Invoice(_user_bo);
+                list_user = await Get_Permission(_user_bo);
                 if (list_user != null)
                 {
                     adapter_listview = new LT_Adapter_User_Permission(this, Resource.Layout.LT_User_Permission_List_View, list_user, 3);
