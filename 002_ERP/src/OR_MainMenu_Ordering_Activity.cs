@@ -8,8 +8,9 @@ namespace ERP
 {
     /// <summary>
     /// The menu the sign-in lands on. It shows who is signed in and holds one card per screen;
-    /// each screen adds its card here when it joins the build. Sign out closes the menu, so the
-    /// sign-in screen below it shows again.
+    /// each screen adds its card here when it joins the build. The ordering cards are behind the
+    /// sales-ordering licence, as the tracking menu's ordering card is; the home image opens the main
+    /// menu. Sign out closes the menu, so the sign-in screen below it shows again.
     /// </summary>
     [Activity(Label = "Sales Ordering", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize)]
     public class OR_MainMenu_Ordering_Activity : Activity
@@ -21,6 +22,7 @@ namespace ERP
 
         //***Initial Control***
         TextView tv_user_name;
+        ImageView imageButton_home;
         AndroidX.CardView.Widget.CardView cv_sign_out;
         AndroidX.CardView.Widget.CardView cv_sales_order, cv_order_status, cv_order_to_invoice, cv_invoice_to_delivery, cv_order_print, cv_order_report, cv_sales_report;
         AndroidX.CardView.Widget.CardView cv_collection_entry, cv_collection_verify, cv_collection_report, cv_forecast_entry, cv_forecast_report, cv_forecast_vs_collection, cv_customer_ledger, cv_customer_aging;
@@ -45,7 +47,8 @@ namespace ERP
         private void FindViews()
         {
             _me = new DataBase().LT_User_Own_Info_Select();
-            new MyCommon_BLL().Set_Login_User_Image(FindViewById<ImageView>(Resource.Id.imageButton_home));
+            imageButton_home = FindViewById<ImageView>(Resource.Id.imageButton_home);
+            new MyCommon_BLL().Set_Login_User_Image(imageButton_home);
 
             tv_user_name = FindViewById<TextView>(Resource.Id.tv_user_name);
             cv_sign_out = FindViewById<AndroidX.CardView.Widget.CardView>(Resource.Id.cv_sign_out);
@@ -78,27 +81,45 @@ namespace ERP
         private void HandleEvents()
         {
             cv_sign_out.Click += cv_sign_out_Click;
-            cv_sales_order.Click += cv_sales_order_Click;
-            cv_order_status.Click += cv_order_status_Click;
-            cv_order_to_invoice.Click += cv_order_to_invoice_Click;
-            cv_invoice_to_delivery.Click += cv_invoice_to_delivery_Click;
-            cv_order_print.Click += cv_order_print_Click;
-            cv_order_report.Click += cv_order_report_Click;
-            cv_sales_report.Click += cv_sales_report_Click;
-            cv_collection_entry.Click += cv_collection_entry_Click;
-            cv_collection_verify.Click += cv_collection_verify_Click;
-            cv_collection_report.Click += cv_collection_report_Click;
-            cv_forecast_entry.Click += cv_forecast_entry_Click;
-            cv_forecast_report.Click += cv_forecast_report_Click;
-            cv_forecast_vs_collection.Click += cv_forecast_vs_collection_Click;
-            cv_customer_ledger.Click += cv_customer_ledger_Click;
-            cv_customer_aging.Click += cv_customer_aging_Click;
-            cv_product_setup.Click += cv_product_setup_Click;
-            cv_product_info.Click += cv_product_info_Click;
-            cv_sales_target.Click += cv_sales_target_Click;
-            cv_supplier.Click += cv_supplier_Click;
-            cv_permission.Click += cv_permission_Click;
+            cv_sales_order.Click += Ordering_Licensed(cv_sales_order_Click);
+            cv_order_status.Click += Ordering_Licensed(cv_order_status_Click);
+            cv_order_to_invoice.Click += Ordering_Licensed(cv_order_to_invoice_Click);
+            cv_invoice_to_delivery.Click += Ordering_Licensed(cv_invoice_to_delivery_Click);
+            cv_order_print.Click += Ordering_Licensed(cv_order_print_Click);
+            cv_order_report.Click += Ordering_Licensed(cv_order_report_Click);
+            cv_sales_report.Click += Ordering_Licensed(cv_sales_report_Click);
+            cv_collection_entry.Click += Ordering_Licensed(cv_collection_entry_Click);
+            cv_collection_verify.Click += Ordering_Licensed(cv_collection_verify_Click);
+            cv_collection_report.Click += Ordering_Licensed(cv_collection_report_Click);
+            cv_forecast_entry.Click += Ordering_Licensed(cv_forecast_entry_Click);
+            cv_forecast_report.Click += Ordering_Licensed(cv_forecast_report_Click);
+            cv_forecast_vs_collection.Click += Ordering_Licensed(cv_forecast_vs_collection_Click);
+            cv_customer_ledger.Click += Ordering_Licensed(cv_customer_ledger_Click);
+            cv_customer_aging.Click += Ordering_Licensed(cv_customer_aging_Click);
+            cv_product_setup.Click += Ordering_Licensed(cv_product_setup_Click);
+            cv_product_info.Click += Ordering_Licensed(cv_product_info_Click);
+            cv_sales_target.Click += Ordering_Licensed(cv_sales_target_Click);
+            cv_supplier.Click += Ordering_Licensed(cv_supplier_Click);
+            cv_permission.Click += Ordering_Licensed(cv_permission_Click);
             cv_tracking.Click += cv_tracking_Click;
+            imageButton_home.Click += imageButton_home_Click;
+        }
+
+        // Without the sales-ordering licence an ordering card answers as the tracking menu's ordering card does.
+        private EventHandler Ordering_Licensed(EventHandler open)
+        {
+            return delegate (object sender, EventArgs e)
+            {
+                if (_me._has_access_mm == "0")
+                {
+                    MyMessageForm msg = new MyMessageForm();
+                    msg.Information_Message(this, "Your trail period has expired for sales ordering. Expiry date was : " + _me._som_date + ". Please purchase license for sales ordering. Feel free to contact with support@vendor.example");
+                }
+                else
+                {
+                    open(sender, e);
+                }
+            };
         }
 
         private void cv_sign_out_Click(object sender, EventArgs e)
@@ -233,6 +254,12 @@ namespace ERP
         private void cv_tracking_Click(object sender, EventArgs e)
         {
             Intent _objActivity = new Intent(this, typeof(LT_MainMenu_Tracker_Activity));
+            StartActivity(_objActivity);
+        }
+
+        private void imageButton_home_Click(object sender, EventArgs e)
+        {
+            Intent _objActivity = new Intent(this, typeof(LT_MainMenu_Activity));
             StartActivity(_objActivity);
         }
 

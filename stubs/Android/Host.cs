@@ -421,7 +421,13 @@ namespace Android.Hosting
                         var type = app.GetTypes().FirstOrDefault(t => (t.Name == Arg(1) || t.FullName == Arg(1)) && typeof(Activity).IsAssignableFrom(t));
                         if (type == null) return "no activity class " + Arg(1);
                         var intent = new Intent(Application, type);
-                        foreach (var kv in parts.Skip(2)) { var i = kv.IndexOf('='); if (i > 0) intent.PutExtra(kv.Substring(0, i), kv.Substring(i + 1)); }
+                        foreach (var kv in parts.Skip(2))
+                        {
+                            var i = kv.IndexOf('=');
+                            if (i <= 0) continue;
+                            if (kv.Substring(0, i).EndsWith(":int")) intent.PutExtra(kv.Substring(0, i - 4), int.Parse(kv.Substring(i + 1)));
+                            else intent.PutExtra(kv.Substring(0, i), kv.Substring(i + 1));
+                        }
                         StartActivity(intent, Top, -1);
                         return null;
                     }

@@ -8,7 +8,8 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Collections and customer accounts: each job run from the landing menu, then the rules the
+    /// Collections and customer accounts: each job opened with `start` behind the
+    /// sales-ordering licence, then the rules the
     /// service keeps (collection states, ledger and aging arithmetic).
     /// </summary>
     public class CollectionTests : DeviceTest
@@ -17,10 +18,10 @@ namespace ERP.Tests
 
         static readonly string Last_Year = (DateTime.Now.Year - 1).ToString();
 
-        // From the landing menu: a new collection on the date, sent; back at the menu afterwards.
+        // A new collection on the date, sent; back at the menu afterwards.
         string Collect(string date, string branch, string customer, string mode, string amount, string receipt)
         {
-            Run("tap cv_collection_entry", "tap tr_fr_date", "date " + date, "select tr_branch_spinner " + branch,
+            Run("start OR_CollectionEntry_Activity", "tap tr_fr_date", "date " + date, "select tr_branch_spinner " + branch,
                 "select tr_dealer_spinner " + customer, "select tr_paymode_spinner " + mode, "type tr_amt_tv " + amount, "type tr_receipt_tv " + receipt);
             var screen = Run("tap tr_send_btn", "tap qu_yes_btn");
             Run("back", "back", "tap qu_yes_btn");
@@ -29,10 +30,10 @@ namespace ERP.Tests
 
         Collection_BO Stored(string receipt) => Service.Store.Data.Collections.Single(c => c._receipt == receipt);
 
-        // From the landing menu: the verify list of the date, its first row verified or declined.
+        // The verify list of the date, its first row verified or declined.
         string Review_First(string date, string button)
         {
-            Run("tap cv_collection_verify", "tap tv_fr_date", "date " + date, "tap tv_to_date", "date " + date, "tap btn_search", "tap lv_sales_order 0");
+            Run("start OR_Collection_Verify_Activity", "tap tv_fr_date", "date " + date, "tap tv_to_date", "date " + date, "tap btn_search", "tap lv_sales_order 0");
             return Run("tap " + button, "tap qu_yes_btn");
         }
 
@@ -63,7 +64,7 @@ namespace ERP.Tests
             Collect("2025-04-10", "Chittagong", "Port Agro Supply", "Cash", "300", "S-300");
             Collect("2025-04-10", "Chittagong", "Port Agro Supply", "Cash", "400", "S-400");
 
-            Run("tap cv_collection_entry", "tap tr_search_btn", "tap tv_fr_date", "date 2025-04-10", "tap tv_to_date", "date 2025-04-10");
+            Run("start OR_CollectionEntry_Activity", "tap tr_search_btn", "tap tv_fr_date", "date 2025-04-10", "tap tv_to_date", "date 2025-04-10");
             Assert.Contains("lv_sales_order ListView rows=2", Run("tap btn_search"));
             Assert.Contains("tr_ref_no TextView \"" + Stored("S-300")._ref_no + "\"", Run("tap lv_sales_order 0"));
             Run("type tr_amt_tv 350", "tap tr_send_btn", "tap qu_yes_btn", "back");
@@ -91,7 +92,7 @@ namespace ERP.Tests
             Assert.Contains("lv_sales_order ListView rows=0", Run("tap lv_sales_order 0", "tap tr_cancel_btn", "tap qu_yes_btn"));
             Assert.Equal(("2", "3"), (Stored("V-610")._cs_id, Stored("V-620")._cs_id));
 
-            screen = Run("back", "tap cv_collection_entry", "tap tr_search_btn", "tap tv_fr_date", "date 2025-05-20", "tap tv_to_date", "date 2025-05-20", "tap btn_search", "tap lv_sales_order 0");
+            screen = Run("back", "start OR_CollectionEntry_Activity", "tap tr_search_btn", "tap tv_fr_date", "date 2025-05-20", "tap tv_to_date", "date 2025-05-20", "tap btn_search", "tap lv_sales_order 0");
             Assert.Contains("tr_ref_no TextView \"" + Stored("V-610")._ref_no + "\"", screen);
             Assert.DoesNotContain("tr_send_btn", screen);
             Assert.DoesNotContain("tr_delete_btn", screen);
@@ -105,7 +106,7 @@ namespace ERP.Tests
             Collect("2025-06-15", "Dhaka", "Rahman Traders", "Cash", "800", "RP-800");
             Review_First("2025-06-15", "tr_approve_btn");
 
-            var file = Report("back", "tap cv_collection_report", "tap tv_pop4_fr_date", "date 2025-06-15", "tap tv_pop4_to_date", "date 2025-06-15",
+            var file = Report("back", "start OR_Collection_Report_Activity", "tap tv_pop4_fr_date", "date 2025-06-15", "tap tv_pop4_to_date", "date 2025-06-15",
                 "select spinner_pop4_rpt_format Excel", "tap btn_pop4_show_rpt");
 
             Assert.Contains("2025-06-15\tDhaka\tRahman Traders\tCash\tRV-900\tRahim Uddin\t900.00", file);
@@ -117,11 +118,11 @@ namespace ERP.Tests
         public void Monthly_targets_are_entered_loaded_back_and_deleted()
         {
             SignIn("admin", "admin123");
-            Run("tap cv_forecast_entry", "select ore_spinner_officer_list Karim Hossain", "select ore_spinner_year 1",
+            Run("start OR_Collection_Forecast_Entry_Activity", "select ore_spinner_officer_list Karim Hossain", "select ore_spinner_year 1",
                 "type ore_et_january 1000", "type ore_et_june 2000");
             Assert.Contains("\"Collection target saved.\"", Run("tap ore_btn_send", "tap mess_btn_ok"));
 
-            var screen = Run("back", "back", "tap cv_forecast_entry", "select ore_spinner_officer_list Karim Hossain", "select ore_spinner_year 1", "tap ore_btn_search");
+            var screen = Run("back", "back", "start OR_Collection_Forecast_Entry_Activity", "select ore_spinner_officer_list Karim Hossain", "select ore_spinner_year 1", "tap ore_btn_search");
             Assert.Contains("ore_et_january EditText \"1000.00\"", screen);
             Assert.Contains("ore_et_june EditText \"2000.00\"", screen);
             Assert.Contains("ore_btn_undo Button", screen);
@@ -134,17 +135,17 @@ namespace ERP.Tests
         public void The_target_report_and_target_against_collection_hold_the_targets_and_the_verified_amounts()
         {
             SignIn("admin", "admin123");
-            Run("tap cv_forecast_entry", "select ore_spinner_officer_list Demo Admin", "select ore_spinner_year 1",
+            Run("start OR_Collection_Forecast_Entry_Activity", "select ore_spinner_officer_list Demo Admin", "select ore_spinner_year 1",
                 "type ore_et_february 5000", "tap ore_btn_send", "tap mess_btn_ok", "back", "back");
             Collect(Last_Year + "-02-14", "Chittagong", "Port Agro Supply", "Cash", "1250", "T-1250");
             Collect(Last_Year + "-02-15", "Chittagong", "Port Agro Supply", "Cash", "999", "T-999");
             Review_First(Last_Year + "-02-14", "tr_approve_btn");
 
-            var file = Report("back", "tap cv_forecast_report", "select spinner_year 1", "select spinner_officer Demo Admin",
+            var file = Report("back", "start OR_Collection_Forecast_Report_Activity", "select spinner_year 1", "select spinner_officer Demo Admin",
                 "select spinner_rpt_format Excel", "tap btn_show");
             Assert.Contains("Demo Admin\t0.00\t5000.00\t0.00", file);
 
-            file = Report("back", "tap cv_forecast_vs_collection", "tap tv_pop4_fr_date", "date " + Last_Year + "-02-01", "tap tv_pop4_to_date", "date " + Last_Year + "-02-28",
+            file = Report("back", "start OR_Collection_Forecast_VS_Collection_Report_Activity", "tap tv_pop4_fr_date", "date " + Last_Year + "-02-01", "tap tv_pop4_to_date", "date " + Last_Year + "-02-28",
                 "select spinner_pop4_officer Demo Admin", "select spinner_pop4_rpt_format Excel", "tap btn_pop4_show_rpt");
             Assert.Contains("Demo Admin\t" + Last_Year + "-02\t5000.00\t1250.00\t25.00", file);
         }
@@ -157,13 +158,13 @@ namespace ERP.Tests
             Collect("2024-07-05", "Dhaka", "Rahman Traders", "Cash", "1200", "L-1200");
             Review_First("2024-07-05", "tr_approve_btn");
 
-            var file = Report("back", "tap cv_customer_ledger", "tap tv_fr_date", "date 2024-07-01", "tap tv_to_date", "date 2024-07-31",
+            var file = Report("back", "start OR_Customer_Ledger_Activity", "tap tv_fr_date", "date 2024-07-01", "tap tv_to_date", "date 2024-07-31",
                 "select spinner_customer Rahman Traders", "select spinner_rpt_format Excel", "tap btn_show");
             Assert.Contains("2024-07-01\tSales delivery\tSO-L1\t5000.00\t0.00\t5000.00", file);
             Assert.Contains("2024-07-05\tCollection\t" + Stored("L-1200")._ref_no + "\t0.00\t1200.00\t3800.00", file);
             Assert.Contains("2024-07-31\tClosing balance\t\t\t\t3800.00", file);
 
-            file = Report("back", "tap cv_customer_aging", "tap tv_lb_fr_date", "date 2024-07-01", "tap tv_to_date", "date 2024-07-31", "type et_days 30",
+            file = Report("back", "start OR_Customer_Aging_Activity", "tap tv_lb_fr_date", "date 2024-07-01", "tap tv_to_date", "date 2024-07-31", "type et_days 30",
                 "select spinner_customer Rahman Traders", "select spinner_slot 3 Slots", "select spinner_rpt_format Excel", "tap btn_make_order");
             Assert.Contains("Rahman Traders (C001)\t0.00\t3800.00\t0.00\t3800.00", file);
         }

@@ -6,7 +6,7 @@ namespace ERP.Tests
 {
     /// <summary>
     /// Products: create and edit in product setup, the setup's refusals, and a product's details
-    /// ordered into the cart, each job run from the landing menu; then the product rules the
+    /// ordered into the cart, each job opened with `start` behind the sales-ordering licence; then the product rules the
     /// service keeps.
     /// </summary>
     public class ProductTests : DeviceTest
@@ -32,12 +32,12 @@ namespace ERP.Tests
         public void New_product_is_saved_and_shows_in_the_product_list_after_leaving_setup()
         {
             SignIn("admin", "admin123");
-            Run("tap cv_product_setup", "type et_prd_name Coolant Blue 1L", "select Spinner_prd_type Lubricants",
+            Run("start OR_Product_Setup_Activity", "type et_prd_name Coolant Blue 1L", "select Spinner_prd_type Lubricants",
                 "select Spinner_unit Litre", "type et_sales_rate 310", "type et_discount 3", "type et_vat 7.5");
             var screen = Run("tap btn_send", "tap button_add_new_yes");
             Assert.Contains("\"Information has saved successfully.\"", screen);
 
-            screen = Run("back", "back", "back", "tap cv_product_info", "search searchView_prd Coolant Blue");
+            screen = Run("back", "back", "back", "start OR_ProductInfo_Activity option:int=1 mode:int=1", "search searchView_prd Coolant Blue");
 
             var p = Product("Coolant Blue 1L");
             Assert.Contains("_prd_id \"" + p._pid + "\" | _name \"Name : Coolant Blue 1L\" | _typenm \"Type : Lubricants\" | _salesprice \"Rate : 310.00\"", screen);
@@ -51,7 +51,7 @@ namespace ERP.Tests
             Stored_Product("TP101", "Potash Edit Test 25kg", 900);
             SignIn("admin", "admin123");
 
-            var screen = Run("tap cv_product_setup", "tap btn_edit", "search searchView_prd Potash Edit", "tap lv_prd 0");
+            var screen = Run("start OR_Product_Setup_Activity", "tap btn_edit", "search searchView_prd Potash Edit", "tap lv_prd 0");
             Assert.Contains("screen: OR_Product_Setup_Activity", screen);
             Assert.Contains("tv_prd_id TextView \"TP101\"", screen);
             Assert.Contains("et_prd_name EditText \"Potash Edit Test 25kg\"", screen);
@@ -69,7 +69,7 @@ namespace ERP.Tests
         public void Product_without_a_name_or_with_a_zero_rate_is_refused_with_the_screens_message()
         {
             SignIn("admin", "admin123");
-            var screen = Run("tap cv_product_setup", "type et_sales_rate 40", "tap btn_send", "tap button_add_new_yes");
+            var screen = Run("start OR_Product_Setup_Activity", "type et_sales_rate 40", "tap btn_send", "tap button_add_new_yes");
             Assert.Contains("toast: Please enter product name.", screen);
 
             screen = Run("type et_prd_name Zero Rate Test", "type et_sales_rate 0", "tap btn_send", "tap button_add_new_yes");
@@ -83,7 +83,7 @@ namespace ERP.Tests
         {
             Stored_Product("TP102", "Zinc Details Test 1kg", 120);
             SignIn("admin", "admin123");
-            Run("tap cv_sales_order", "tap button_add_product", "search searchView_prd Zinc Details");
+            Run("start OR_SalesOrder_Activity option=new_order", "tap button_add_product", "search searchView_prd Zinc Details");
 
             var screen = Run("tap lv_prd 0");
             Assert.Contains("screen: OR_ProductDetails_Activity", screen);
@@ -104,7 +104,7 @@ namespace ERP.Tests
         {
             Stored_Product("TP103", "Boron Cancel Test 1kg", 75);
             SignIn("admin", "admin123");
-            Run("tap cv_product_info", "search searchView_prd Boron Cancel", "tap lv_prd 0", "type et_sale_qty 2");
+            Run("start OR_ProductInfo_Activity option:int=1 mode:int=1", "search searchView_prd Boron Cancel", "tap lv_prd 0", "type et_sale_qty 2");
             var screen = Run("tap btn_order");
             Assert.Contains("_order_qty \"2\"", screen);
 

@@ -8,8 +8,8 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Sales orders: take, find, invoice, deliver, cancel, print and report, each job run from the
-    /// landing menu; then the order rules the service keeps.
+    /// Sales orders: take, find, invoice, deliver, cancel, print and report, each job opened with
+    /// `start` behind the sales-ordering licence, as the landing menu's card would; then the order rules the service keeps.
     /// </summary>
     public class SalesOrderTests : DeviceTest
     {
@@ -21,7 +21,7 @@ namespace ERP.Tests
         /// and returns its reference; the menu is showing again.</summary>
         string New_Order(string territory, string pay_mode, params (int row, int qty)[] lines)
         {
-            Run("tap cv_sales_order", "select spinner_location Head Office", "select spinner_territory " + territory,
+            Run("start OR_SalesOrder_Activity option=new_order", "select spinner_location Head Office", "select spinner_territory " + territory,
                 "select spinner_pay_mode " + pay_mode, "tap button_add_product");
             foreach (var (row, qty) in lines)
             {
@@ -48,7 +48,7 @@ namespace ERP.Tests
         public void New_order_gets_its_reference_and_shows_in_the_all_orders_list_with_its_amount()
         {
             SignIn("officer1", "officer123");
-            Run("tap cv_sales_order", "select spinner_location Head Office", "select spinner_territory Mirpur",
+            Run("start OR_SalesOrder_Activity option=new_order", "select spinner_location Head Office", "select spinner_territory Mirpur",
                 "select spinner_pay_mode Credit", "tap button_add_product",
                 "tap lv_prd 0 _add_to_cart", "tap lv_prd 0 _plus_button", "tap lv_prd 1 _add_to_cart");
             var screen = Run("tap cart_img");
@@ -60,7 +60,7 @@ namespace ERP.Tests
             Assert.Equal("1254.40", Order(id)._amount);
             Assert.Equal("1", Order(id)._status_code);
 
-            screen = Run("back", "back", "tap Button_yes", "tap cv_order_status", "search sv_search_list " + id);
+            screen = Run("back", "back", "tap Button_yes", "start OR_SalesOrderAll_Activity", "search sv_search_list " + id);
             Assert.Contains("lv_sales_order ListView rows=1", screen);
             Assert.Contains("_sales_id \"Sales ID : " + id + "\"", screen);
             Assert.Contains("_customer \"Customer : Bay Motors\" | _amount \"Amount : 1,254.40\"", screen);
@@ -74,7 +74,7 @@ namespace ERP.Tests
             string gone = New_Order("Gulshan", "Cash", (1, 1));
 
             // after a search the tapped row is the order shown in it
-            var screen = Run("tap cv_order_status", "tap btn_search", "search sv_search_list " + kept, "tap lv_sales_order 0");
+            var screen = Run("start OR_SalesOrderAll_Activity", "tap btn_search", "search sv_search_list " + kept, "tap lv_sales_order 0");
             Assert.Contains("textview_sales_ref_no TextView \"" + kept + "\"", screen);
             screen = Run("tap lsitview_product 0 _plus_button", "tap lsitview_product 0 _plus_button", "tap Button_save", "tap Button_yes");
             Assert.Contains("Sales order " + kept + " updated", screen);
@@ -93,7 +93,7 @@ namespace ERP.Tests
             int before = Service.Store.Data.Sales_Orders.Count;
 
             // the first location has no territory, so no customer to pick
-            var screen = Run("tap cv_sales_order", "tap button_add_product", "tap lv_prd 0 _add_to_cart", "tap cart_img", "tap Button_save", "tap Button_yes");
+            var screen = Run("start OR_SalesOrder_Activity option=new_order", "tap button_add_product", "tap lv_prd 0 _add_to_cart", "tap cart_img", "tap Button_save", "tap Button_yes");
             Assert.Contains("spinner_dealer Spinner selected=-1", screen);
             Assert.Contains("toast: No customer found.", screen);
 
@@ -108,7 +108,7 @@ namespace ERP.Tests
             SignIn("officer1", "officer123");
             string id = New_Order("Mirpur", "Cash", (2, 2));
 
-            var screen = Run("tap cv_sales_order", "tap Button_search", "tap tv_fr_date", "date " + DateTime.Now.AddDays(-3).ToString("yyyy-MM-dd"),
+            var screen = Run("start OR_SalesOrder_Activity option=new_order", "tap Button_search", "tap tv_fr_date", "date " + DateTime.Now.AddDays(-3).ToString("yyyy-MM-dd"),
                 "tap btn_search", "search sv_search_list " + id);
             Assert.Contains("_sales_id \"Sales ID : " + id + "\"", screen);
 
@@ -127,7 +127,7 @@ namespace ERP.Tests
             string a = New_Order("Gulshan", "Cash", (0, 4));
             string b = New_Order("Gulshan", "Cash", (1, 1));
 
-            var screen = Run("tap cv_order_to_invoice", "search sv_search_list " + a, "tap lv_sales_order 0");
+            var screen = Run("start OR_SalesOrder_To_Invoice_Activity", "search sv_search_list " + a, "tap lv_sales_order 0");
             Assert.Contains("Button_approve Button \"Invoice\"", screen);
             Assert.DoesNotContain("Button_deliver", screen);
             screen = Run("select spinner_warehouse Chittagong Depot", "tap Button_approve", "tap Button_yes");
@@ -135,7 +135,7 @@ namespace ERP.Tests
             Assert.DoesNotContain("Sales ID : " + a + "\"", screen);
             Assert.Equal(new[] { "2", "2", Today }, new[] { Order(a)._status_code, Order(a)._wh_id, Order(a)._i_date });
 
-            screen = Run("back", "tap cv_invoice_to_delivery", "search sv_search_list " + a, "tap lv_sales_order 0");
+            screen = Run("back", "start OR_SalesOrder_Inv_To_Delivery_Activity", "search sv_search_list " + a, "tap lv_sales_order 0");
             Assert.Contains("Button_deliver Button \"Deliver\"", screen);
             Assert.Contains("toast: No delivery date found.", Run("tap Button_deliver", "tap Button_yes"));
             screen = Run("tap textview_delivery_date", "date " + Today, "tap Button_deliver", "tap Button_yes");
@@ -143,10 +143,10 @@ namespace ERP.Tests
             Assert.DoesNotContain("Sales ID : " + a + "\"", screen);
             Assert.Equal(new[] { "3", Today }, new[] { Order(a)._status_code, Order(a)._d_date });
 
-            screen = Run("back", "tap cv_order_to_invoice", "search sv_search_list " + b, "tap lv_sales_order 0", "tap Button_cancel", "tap Button_yes");
+            screen = Run("back", "start OR_SalesOrder_To_Invoice_Activity", "search sv_search_list " + b, "tap lv_sales_order 0", "tap Button_cancel", "tap Button_yes");
             Assert.DoesNotContain("Sales ID : " + b + "\"", screen);
             Assert.Equal("4", Order(b)._status_code);
-            Assert.DoesNotContain("Sales ID : " + b + "\"", Run("back", "tap cv_invoice_to_delivery"));
+            Assert.DoesNotContain("Sales ID : " + b + "\"", Run("back", "start OR_SalesOrder_Inv_To_Delivery_Activity"));
         }
 
         [Fact]
@@ -156,7 +156,7 @@ namespace ERP.Tests
             string other = New_Order("Gulshan", "Cash", (2, 1));
             string id = New_Order("Mirpur", "Cash", (0, 1), (1, 3));
 
-            var screen = Run("tap cv_order_print", "tap btn_search", "search SearchView_prdSearch " + id, "tap lv_sales_order 0");
+            var screen = Run("start OR_SalesOrder_Print_Activity", "tap btn_search", "search SearchView_prdSearch " + id, "tap lv_sales_order 0");
             Assert.Contains("type=application/pdf", screen);
             var file = Report_File(screen);
             Assert.StartsWith("%PDF-", file);
@@ -176,11 +176,11 @@ namespace ERP.Tests
             foreach (int op in new[] { 4, 5 })
                 Assert.True(ws.Set_Sales_Order_Customer(Request(delivered, op, "1", ("P002", 2)))._Result);
 
-            var file = Report_File(Run("tap cv_order_report", "tap btn_approve"));
+            var file = Report_File(Run("start OR_SalesOrder_Report_Activity", "tap btn_approve"));
             Assert.Contains("(" + delivered + "  |  " + Today + "  |  Rahman Traders  |  Head Office  |  Rahim Uddin  |  Delivered  |  752.40)", file);
             Assert.Contains("(" + open + "  |  " + Today + "  |  Rahman Traders  |  Head Office  |  Rahim Uddin  |  Ordered  |  1881.00)", file);
 
-            var lines = Report_File(Run("back", "tap cv_sales_report", "select spinner_invr_report_format Excel", "tap btn_invr_show")).Split('\n');
+            var lines = Report_File(Run("back", "start OR_Sales_Report_Activity", "select spinner_invr_report_format Excel", "tap btn_invr_show")).Split('\n');
             Assert.Contains(delivered + "\t" + Today + "\tRahman Traders\tCash\tGear Oil 90 1L\t2\t380.00\t752.40", lines);
             Assert.DoesNotContain(lines, l => l.StartsWith(open + "\t"));
         }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ERP.Tests
@@ -26,6 +27,24 @@ namespace ERP.Tests
             Assert.NotEmpty(db.Product_BO_Select_All());
             var locations = new TempDatabase_Update().Get_Location_List_With_All();
             Assert.Equal(new[] { "0", "All" }, new[] { locations[0]._Code, locations[0]._Name });
+        }
+
+        [Fact]
+        public void The_landing_menus_ordering_cards_answer_the_trial_message_and_tracking_and_home_open_their_menus()
+        {
+            var screen = SignIn("admin", "admin123");
+            string som_date = new DataBase().LT_User_Own_Info_Select()._som_date;
+            var cards = Regex.Matches(screen, @"(cv_\w+) CardView").Select(m => m.Groups[1].Value).Except(new[] { "cv_tracking", "cv_sign_out" }).ToList();
+            Assert.Equal(20, cards.Count);
+            foreach (var card in cards)
+            {
+                screen = Run("tap " + card);
+                Assert.Contains("screen: OR_MainMenu_Ordering_Activity", screen);
+                Assert.Contains("\"Your trail period has expired for sales ordering. Expiry date was : " + som_date + ". Please purchase license", screen);
+                Run("back");
+            }
+            Assert.Contains("screen: LT_MainMenu_Tracker_Activity", Run("tap cv_tracking"));
+            Assert.Contains("screen: LT_MainMenu_Activity", Run("back", "tap imageButton_home"));
         }
 
         [Fact]

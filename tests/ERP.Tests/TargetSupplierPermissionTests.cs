@@ -9,7 +9,7 @@ namespace ERP.Tests
 {
     /// <summary>
     /// The ordering sub-menus: customer yearly sales targets, suppliers and approval permissions, each
-    /// job run from the landing menu; then the rules the service keeps (target totals, supplier ledger).
+    /// job opened with `start` behind the sales-ordering licence; then the rules the service keeps (target totals, supplier ledger).
     /// </summary>
     public class TargetSupplierPermissionTests : DeviceTest
     {
@@ -28,10 +28,10 @@ namespace ERP.Tests
             return File.ReadAllText(path);
         }
 
-        // From the landing menu: a target for the customer with two of product 0 and one of product 1.
+        // A target for the customer with two of product 0 and one of product 1.
         string Enter_Target(string territory, string customer)
         {
-            Run("tap cv_sales_target", "tap cv_target_entry", "select spinner_location Head Office", "select spinner_territory " + territory, "tap button_add_product",
+            Run("start OR_SubMenu_SalesTarget_Activity", "tap cv_target_entry", "select spinner_location Head Office", "select spinner_territory " + territory, "tap button_add_product",
                 "tap lv_product 0 btn_Plus", "tap lv_product 0 btn_Plus", "tap lv_product 1 btn_Plus", "tap cart", "select spinner_dealer " + customer);
             return Run("tap btn_send", "tap btn_yes");
         }
@@ -68,15 +68,15 @@ namespace ERP.Tests
             Assert.Contains("Bay Motors\tGear Oil 90 1L\t1\t380.00\t380.00", file);
 
             // One engine oil for Bay Motors, paid cash (1% off), invoiced and delivered today.
-            var saved = Run("back", "back", "tap cv_sales_order", "select spinner_location Head Office", "select spinner_territory Mirpur", "select spinner_pay_mode Cash",
+            var saved = Run("back", "back", "start OR_SalesOrder_Activity option=new_order", "select spinner_location Head Office", "select spinner_territory Mirpur", "select spinner_pay_mode Cash",
                 "tap button_add_product", "tap lv_prd 0 _add_to_cart", "tap cart_img", "tap Button_save", "tap Button_yes");
             string id = Regex.Match(saved, "Sales order (\\d+) saved").Groups[1].Value;
-            Run("back", "back", "tap Button_yes", "tap cv_order_to_invoice", "search sv_search_list " + id, "tap lv_sales_order 0", "select spinner_warehouse Chittagong Depot",
-                "tap Button_approve", "tap Button_yes", "back", "tap cv_invoice_to_delivery", "search sv_search_list " + id, "tap lv_sales_order 0",
+            Run("back", "back", "tap Button_yes", "start OR_SalesOrder_To_Invoice_Activity", "search sv_search_list " + id, "tap lv_sales_order 0", "select spinner_warehouse Chittagong Depot",
+                "tap Button_approve", "tap Button_yes", "back", "start OR_SalesOrder_Inv_To_Delivery_Activity", "search sv_search_list " + id, "tap lv_sales_order 0",
                 "tap textview_delivery_date", "date " + Today, "tap Button_deliver", "tap Button_yes", "back");
             Assert.Equal("3", Service.Store.Data.Sales_Orders.Single(o => o._s_id == id)._status_code);
 
-            file = Report("tap cv_sales_target", "tap cv_target_vs_sales", "select spinner_invr_report_format Excel", "tap btn_invr_show");
+            file = Report("start OR_SubMenu_SalesTarget_Activity", "tap cv_target_vs_sales", "select spinner_invr_report_format Excel", "tap btn_invr_show");
             Assert.Contains("Bay Motors\tEngine Oil 20W-50 1L\t2\t900.00\t1\t445.50\t49.50", file);
             Assert.Contains("Bay Motors\tGear Oil 90 1L\t1\t380.00\t0\t0.00\t0.00", file);
         }
@@ -86,7 +86,7 @@ namespace ERP.Tests
         {
             SignIn("admin", "admin123");
 
-            Run("tap cv_supplier", "tap cv_supp_entry", "type et_supp_name Padma Oils", "type et_supp_mobile 01811000001", "tap btn_save");
+            Run("start OR_SubMenu_Supplier_Activity", "tap cv_supp_entry", "type et_supp_name Padma Oils", "type et_supp_mobile 01811000001", "tap btn_save");
             var sid = Service.Store.Data.Suppliers.Single(s => s._snm == "Padma Oils")._sid;
             var changed = Run("back", "tap lv_supplier " + Service.Store.Data.Suppliers.OrderBy(s => s._snm).ToList().FindIndex(s => s._sid == sid), "type et_supp_mobile 01811000009", "tap btn_save", "back");
             Assert.Contains("tv_ref \"" + sid + "\"", changed);
@@ -101,7 +101,7 @@ namespace ERP.Tests
         public void A_suppliers_opening_and_payment_are_in_the_opening_payment_and_ledger_reports_and_the_balance_is_their_difference()
         {
             SignIn("admin", "admin123");
-            Run("tap cv_supplier", "tap cv_supp_entry", "type et_supp_name Meghna Lubes", "tap btn_save", "back", "back");
+            Run("start OR_SubMenu_Supplier_Activity", "tap cv_supp_entry", "type et_supp_name Meghna Lubes", "tap btn_save", "back", "back");
             var opening = Run("tap cv_opening", "select spinner_supplier Meghna Lubes", "type et_amount 5000", "tap btn_save");
             Assert.Contains("Opening balance of Meghna Lubes saved: 5000.00.", opening);
             var paid = Run("back", "back", "tap cv_payment_entry", "select spinner_supplier Meghna Lubes", "select spinner_mode Cash", "type et_amount 1200", "type et_remarks first part", "tap btn_save");
@@ -124,7 +124,7 @@ namespace ERP.Tests
             SignIn("admin", "admin123");
 
             // The seed grants the admin only: untick the admin, tick the two officers.
-            Run("tap cv_permission", "tap cv_invoice", "tap lt_lv_user 0 _checkbox1", "tap lt_lv_user 1 _checkbox1", "tap lt_lv_user 2 _checkbox1", "tap lt_btn_send", "back", "back");
+            Run("start OR_SubMenu_Permission_Activity", "tap cv_invoice", "tap lt_lv_user 0 _checkbox1", "tap lt_lv_user 1 _checkbox1", "tap lt_lv_user 2 _checkbox1", "tap lt_btn_send", "back", "back");
             Run("tap cv_delivery", "tap lt_lv_user 2 _checkbox1", "tap lt_btn_send", "back", "back");
             var invoice = Run("tap cv_invoice");
             Assert.Contains("[0] _user_id \"admin\"", invoice);
