@@ -283,7 +283,7 @@ namespace ErpService
 
         string Name(string c_code, string type, string code) { return Master(c_code, type, code)?._Name ?? ""; }
 
-        string Officer(string c_code, string user_id) { return Master(c_code, "5", user_id)?._Name ?? user_id; }
+        string Officer(string c_code, string user_id) { User_Row u = _db.User(user_id); return u != null && u._cc == c_code ? u._fn : user_id; }
 
         static bool In_Range(string date, string from, string to)
         {

@@ -79,7 +79,7 @@ namespace ErpService
             row._lat = bo._lat; row._lng = bo._lng; row._lid = bo._lid; row._oid = bo._oid; row._ctype = bo._ctype; row._st_a = bo._st;
             row._uid = bo._uid;
             row._lnm = Master_Name("7", row._cc, row._lid);
-            row._onm = Master_Name("5", row._cc, row._oid);
+            row._onm = _db.User(row._oid)?._fn ?? "";
             row._ctype_nm = Master_Name("30", row._cc, row._ctype);
         }
 

@@ -58,9 +58,19 @@ namespace ErpService
                 // Licence check: the sales-ordering module is never granted; _som_date is the trial end.
                 _has_access_mm = "0",
                 _som_date = Trial_End(company),
-                _list_master = _db.Data.Masters.Where(m => m._c_code == user._cc).ToList(),
+                _list_master = Masters(_db, user),
                 _list_product = _db.Data.Products.Where(p => p._cc == user._cc).ToList(),
             };
+        }
+
+        /// <summary>The company's master lists with the officer rows (type 5) made from the users the user may see
+        /// (Tracking_Handlers.Visible): location in _Parent_Code, department in _Parent_Parent_Code, designation in _Root_Code.</summary>
+        internal static List<Master_BO> Masters(Store db, User_Row user)
+        {
+            return db.Data.Masters.Where(m => m._c_code == user._cc && m._Unique_ID != "5").Concat(Tracking_Handlers.Visible(db, user, "0", "0", "0").Select(u => new Master_BO
+            {
+                _c_code = u._cc, _Unique_ID = "5", _Code = u._id, _Name = u._fn, _Parent_Code = u._loc, _Parent_Parent_Code = u._dept, _Root_Code = u._des,
+            })).ToList();
         }
 
         static string Trial_End(LT_Company_BO company)
@@ -107,7 +117,6 @@ namespace ErpService
             string full_name = string.IsNullOrWhiteSpace(bo._name) ? user_name : bo._name.Trim();
             _db.Data.Masters.Add(new Master_BO { _c_code = cc, _Unique_ID = "1", _Code = "1", _Name = "General" });
             _db.Data.Masters.Add(new Master_BO { _c_code = cc, _Unique_ID = "2", _Code = "1", _Name = "Head Office", _Parent_Code = "1" });
-            _db.Data.Masters.Add(new Master_BO { _c_code = cc, _Unique_ID = "5", _Code = user_name, _Name = full_name, _Root_Code = "1" });
             _db.Data.Users.Add(new User_Row
             {
                 _id = user_name, _nm = user_name, _pwd = bo._user_pwd, _fn = full_name, _cc = cc, _em = bo._email, _mob = bo._mobile,

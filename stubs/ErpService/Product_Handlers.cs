@@ -18,8 +18,8 @@ namespace ErpService
         {
             s.On<OR_Product_BO, Result_BO>("Set_Product", Set_Product);
             s.On<OR_Product_BO, List<OR_Product_BO>>("Get_Product", bo => _db.Data.Products.Where(p => p._cc == bo._cc).ToList());
-            // The masters as the sign-in reply carries them, so a refresh sees products added since.
-            s.On<Master_BO, List<Master_BO>>("Get_Master_All", bo => _db.Data.Masters.Where(m => m._c_code == bo._c_code).ToList());
+            // The masters as the sign-in reply carries them for the user (_entry_by), so a refresh sees products added since.
+            s.On<Master_BO, List<Master_BO>>("Get_Master_All", bo => _db.User(bo._entry_by) is User_Row me && me._cc == bo._c_code ? Login_Company_Handlers.Masters(_db, me) : new List<Master_BO>());
         }
 
         /// <summary>Ops: 1 new (the server makes the id), 2 edit. _uid is the unit, _userid the user.</summary>
