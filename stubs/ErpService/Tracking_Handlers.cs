@@ -124,8 +124,7 @@ namespace ErpService
                 && Helpers.Matches(loc, u._loc) && Helpers.Matches(officer, u._id)).OrderBy(u => u._id).ToList();
         }
 
-        // _id is the caller, _eby the officer ("0" all), _dept and _loc the filters. The latest point of each user
-        // who has one; the caller, when in the filters, always has a row (coordinates "0" before his first point).
+        // _id is the caller, _eby the officer ("0" all), _dept and _loc the filters. The latest point of each user who has one.
         List<LT_User_Location_Info_BO> Current(LT_User_BO bo)
         {
             User_Row me = _db.User(bo._id);
@@ -134,13 +133,12 @@ namespace ErpService
             foreach (User_Row u in Visible(_db, me, bo._dept, bo._loc, bo._eby))
             {
                 Point p = Points(_db, u._id).LastOrDefault();
-                if (p == null && u._id != me._id) continue;
+                if (p == null) continue;
                 list.Add(new LT_User_Location_Info_BO
                 {
                     _user_id = u._id, _full_name = u._fn ?? "", _dept_name = _db.Master_Name(u._cc, "1", u._dept), _loc_name = _db.Master_Name(u._cc, "2", u._loc),
-                    _desig_name = _db.Master_Name(u._cc, "3", u._des), _lat = p == null ? "0" : p._lat, _lng = p == null ? "0" : p._lng,
-                    _add = p == null ? "" : p._add ?? "", _bat = p == null ? "" : p._bat ?? "", _spd = p == null ? "" : p._spd ?? "",
-                    _time = p == null ? "" : Time(p._at), _dtype = p == null ? "" : p._type,
+                    _desig_name = _db.Master_Name(u._cc, "3", u._des), _lat = p._lat, _lng = p._lng,
+                    _add = p._add ?? "", _bat = p._bat ?? "", _spd = p._spd ?? "", _time = Time(p._at), _dtype = p._type,
                 });
             }
             return list;
