@@ -251,6 +251,7 @@ namespace ERP
                 bo._loc_id = list_location[spinner_location.SelectedItemPosition]._Code;
                 bo._sub_loc_id = list_territory[spinner_territory.SelectedItemPosition]._Code;
                 bo._Report_File_Name = list_report_type[spinner_rpt_type.SelectedItemPosition]._Name_One;
+                bo._Report_Format = new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                 bo._status_code = list_order_status[spinner_status.SelectedItemPosition]._Code;
                 bo._op = 3; // operation;
 

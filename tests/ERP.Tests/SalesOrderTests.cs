@@ -185,6 +185,14 @@ namespace ERP.Tests
             Assert.DoesNotContain(lines, l => l.StartsWith(open + "\t"));
         }
 
+        [Fact]
+        public void Order_report_in_Excel_opens_the_tab_separated_file()
+        {
+            SignIn("officer1", "officer123");
+            var screen = Run("start OR_SalesOrder_Report_Activity", "select spinner_rpt_format Excel", "tap btn_approve");
+            Assert.Contains("/PG_Report.Xls type=application/msword", screen);
+        }
+
         /// <summary>The order screen's request for an op on an order, lines as (product, quantity).</summary>
         static Sales_BO Request(string id, int op, string pay_mode, params (string pid, int qty)[] lines)
         {
