@@ -923,9 +923,10 @@ namespace ERP
             }
             else
             {
+                new DataBase().Product_BO_Reset_For_New_Cart();
                 foreach (OR_Product_BO ii in _obj_sales_information._product_list)
                 {
-                    // The cart was reset earlier, so the loaded order's quantities are written
+                    // The cart was reset just above, so the loaded order's quantities are written
                     // over it item by item.
                     new DataBase().Product_BO_Update_Cart_Items(ii._pid, ii._qty.ToString());
                 }

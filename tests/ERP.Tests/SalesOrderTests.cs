@@ -121,6 +121,18 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void A_second_order_loaded_through_search_is_sent_with_its_own_lines_only()
+        {
+            SignIn("officer1", "officer123");
+            New_Order("Gulshan", "Cash", (2, 5));
+            string b = New_Order("Mirpur", "Cash", (0, 1));
+            // the search lists the newest first: b, then the first order
+            Run("start OR_SalesOrder_Activity option=new_order", "tap Button_search", "tap lv_sales_order 1", "tap Button_search", "tap lv_sales_order 0", "tap Button_save", "tap Button_yes");
+            Assert.Equal(new[] { "P001" }, Order(b)._product_list.Select(p => p._pid));
+            Assert.Equal("445.50", Order(b)._amount);
+        }
+
+        [Fact]
         public void Invoice_then_deliver_from_the_pending_lists_and_cancel_a_third_order()
         {
             SignIn("officer1", "officer123");
