@@ -318,6 +318,7 @@ namespace ERP
                     if (bo._Result)
                     {
                         new MyMessageForm().Succesfull_Message(this, bo._Message);
+                        SetResult(Result.Ok);
                         // On success the form is cleared for the next order; on failure it is kept
                         // so the user can retry.
                         Clear_View();
@@ -667,6 +668,7 @@ namespace ERP
                     if (bo._Result)
                     {
                         new MyMessageForm().Succesfull_Message(this, bo._Message);
+                        SetResult(Result.Ok);
                         Clear_View();
                     }
                     else

@@ -87,6 +87,16 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void Order_status_no_longer_lists_an_order_deleted_from_it()
+        {
+            SignIn("officer1", "officer123");
+            string id = New_Order("Gulshan", "Cash", (0, 1));
+            var screen = Run("start OR_SalesOrderAll_Activity", "search sv_search_list " + id, "tap lv_sales_order 0", "tap Button_delete", "tap Button_yes", "back", "back");
+            Assert.Contains("screen: OR_SalesOrderAll_Activity", screen);
+            Assert.DoesNotContain("Sales ID : " + id + "\"", screen);
+        }
+
+        [Fact]
         public void An_empty_cart_or_a_missing_customer_is_refused_with_the_screens_message()
         {
             SignIn("officer1", "officer123");
