@@ -31,6 +31,7 @@ namespace ERP
         private string _from_option = "";
         private string _sales_id = "0";
         private string _cid = "";
+        private string _sub_loc_id = "";
         private int _f_code = 0;
         private BO.Sales_Target_Customer_BO _st_bo = new BO.Sales_Target_Customer_BO();
 
@@ -343,6 +344,10 @@ namespace ERP
 
             _sbo = new BO.Sales_Target_Customer_BO();
             _sbo = _alist[0];
+            // Stored so Load_Territory and Load_Customer can reselect this territory and customer
+            // when later spinner events rebuild their lists.
+            _cid = _sbo._customer_id;
+            _sub_loc_id = _sbo._sub_location_id;
 
             try
             {
@@ -362,7 +367,8 @@ namespace ERP
             {
                 // list_territory comes from Load_Territory, which runs when the location spinner
                 // fires ItemSelected. The Android event is posted, not immediate, so this may
-                // still match against the previous location's territories.
+                // still match against the previous location's territories; Load_Territory then
+                // reselects it.
                 for (int i = 0; i < list_territory.Count; i++)
                 {
                     if (_sbo._sub_location_id.Equals(list_territory[i]._Code))
@@ -613,6 +619,9 @@ namespace ERP
                 string _loc_code = list_location[spinner_location.SelectedItemPosition]._Code;
                 list_territory = new MyCommon_BLL().Get_Territory_Under_Location(_loc_code);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_territory, list_territory);
+                // The loaded target's territory is reselected, as its customer is in Load_Customer.
+                int _t = list_territory.FindIndex(x => x._Code == _sub_loc_id);
+                if (_t >= 0) spinner_territory.SetSelection(_t);
 
                 // The territory spinner's ItemSelected also loads customers, so on a location
                 // change the customer list can be built twice.
@@ -629,7 +638,7 @@ namespace ERP
                 string _ter_code = list_territory[spinner_territory.SelectedItemPosition]._Code;
                 list_customer = new MyCommon_BLL().Get_Customer_Under_Location_Territory_Active(_loc_code, _ter_code);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_dealer, list_customer);
-                // _cid is never set away from "" in this class, so this reselect block never runs.
+                // The loaded target's customer is kept selected when present in the new list.
                 if (_cid != "")
                 {
                     try

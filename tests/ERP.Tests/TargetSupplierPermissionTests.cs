@@ -56,6 +56,18 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void A_target_loaded_from_its_search_keeps_its_own_customer_and_delete_removes_that_target()
+        {
+            SignIn("admin", "admin123");
+            Enter_Target("Mirpur", "Bay Motors");
+            var loaded = Run("start OR_SalesTarget_Entry_Officer_Activity", "tap btn_search", "select spinner_year " + This_Year, "tap btn_search", "tap lv_sales_order 0");
+            Assert.Contains("spinner_territory Spinner selected=1 \"Mirpur\"", loaded);
+            Assert.Contains("spinner_dealer Spinner selected=0 \"Bay Motors\"", loaded);
+            Run("tap btn_delete", "tap btn_yes");
+            Assert.DoesNotContain(Service.Store.Data.Sales_Targets, t => t._customer_id == "C002");
+        }
+
+        [Fact]
         public void The_target_report_holds_the_targets_and_the_target_vs_sales_report_the_delivered_sales_against_them()
         {
             SignIn("admin", "admin123");
