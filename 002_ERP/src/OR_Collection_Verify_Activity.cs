@@ -222,9 +222,11 @@ namespace ERP
                     try
                     {
                         // Right after a load, the current list and the full list are the same
-                        // object, so this removal also changes the full list; once a search has
-                        // run they are separate lists.
+                        // object; once a search has run they are separate lists, so the row is
+                        // removed from the full one too.
+                        Collection_View_BO _bo = _list_collection_current[_row_index];
                         _list_collection_current.RemoveAt(_row_index);
+                        _list_collection.Remove(_bo);
                         adapter_listview = new OR_Adapter_Collection(this, Resource.Layout.OR_Listview_Collection_Verify_Item_Layout, _list_collection_current, 1);
                         lv_sales_order.Adapter = adapter_listview;
 

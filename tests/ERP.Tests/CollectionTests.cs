@@ -98,6 +98,17 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void A_collection_verified_after_a_search_stays_off_the_list_when_the_search_is_cleared()
+        {
+            SignIn("officer1", "officer123");
+            Collect("2025-07-17", "Dhaka", "Bay Motors", "Cash", "700", "SV-700");
+            var screen = Run("start OR_Collection_Verify_Activity", "tap tv_fr_date", "date 2025-07-17", "tap tv_to_date", "date 2025-07-17", "tap btn_search",
+                "search sv_search_list bay", "tap lv_sales_order 0", "tap tr_approve_btn", "tap qu_yes_btn", "search sv_search_list");
+            Assert.Equal("2", Stored("SV-700")._cs_id);
+            Assert.DoesNotContain("SV-700", screen);
+        }
+
+        [Fact]
         public void The_collection_report_holds_the_verified_collections_only()
         {
             SignIn("officer1", "officer123");
