@@ -318,6 +318,7 @@ namespace ERP
                     if (bo._Result)
                     {
                         new MyMessageForm().Succesfull_Message(this, bo._Message);
+                        SetResult(Result.Ok);
                         // On success the form is cleared for the next order; on failure it is kept
                         // so the user can retry.
                         Clear_View();
@@ -667,6 +668,7 @@ namespace ERP
                     if (bo._Result)
                     {
                         new MyMessageForm().Succesfull_Message(this, bo._Message);
+                        SetResult(Result.Ok);
                         Clear_View();
                     }
                     else
@@ -923,9 +925,10 @@ namespace ERP
             }
             else
             {
+                new DataBase().Product_BO_Reset_For_New_Cart();
                 foreach (OR_Product_BO ii in _obj_sales_information._product_list)
                 {
-                    // The cart was reset earlier, so the loaded order's quantities are written
+                    // The cart was reset just above, so the loaded order's quantities are written
                     // over it item by item.
                     new DataBase().Product_BO_Update_Cart_Items(ii._pid, ii._qty.ToString());
                 }

@@ -87,6 +87,16 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void Order_status_no_longer_lists_an_order_deleted_from_it()
+        {
+            SignIn("officer1", "officer123");
+            string id = New_Order("Gulshan", "Cash", (0, 1));
+            var screen = Run("start OR_SalesOrderAll_Activity", "search sv_search_list " + id, "tap lv_sales_order 0", "tap Button_delete", "tap Button_yes", "back", "back");
+            Assert.Contains("screen: OR_SalesOrderAll_Activity", screen);
+            Assert.DoesNotContain("Sales ID : " + id + "\"", screen);
+        }
+
+        [Fact]
         public void An_empty_cart_or_a_missing_customer_is_refused_with_the_screens_message()
         {
             SignIn("officer1", "officer123");
@@ -118,6 +128,18 @@ namespace ERP.Tests
             Assert.Contains("spinner_dealer Spinner selected=0 \"Bay Motors\"", screen);
             Assert.Contains("_prd_id \"P003\"", screen);
             Assert.Contains("textview_grand_total TextView \"Amount : 2,376.00\"", screen);
+        }
+
+        [Fact]
+        public void A_second_order_loaded_through_search_is_sent_with_its_own_lines_only()
+        {
+            SignIn("officer1", "officer123");
+            New_Order("Gulshan", "Cash", (2, 5));
+            string b = New_Order("Mirpur", "Cash", (0, 1));
+            // the search lists the newest first: b, then the first order
+            Run("start OR_SalesOrder_Activity option=new_order", "tap Button_search", "tap lv_sales_order 1", "tap Button_search", "tap lv_sales_order 0", "tap Button_save", "tap Button_yes");
+            Assert.Equal(new[] { "P001" }, Order(b)._product_list.Select(p => p._pid));
+            Assert.Equal("445.50", Order(b)._amount);
         }
 
         [Fact]
@@ -183,6 +205,14 @@ namespace ERP.Tests
             var lines = Report_File(Run("back", "start OR_Sales_Report_Activity", "select spinner_invr_report_format Excel", "tap btn_invr_show")).Split('\n');
             Assert.Contains(delivered + "\t" + Today + "\tRahman Traders\tCash\tGear Oil 90 1L\t2\t380.00\t752.40", lines);
             Assert.DoesNotContain(lines, l => l.StartsWith(open + "\t"));
+        }
+
+        [Fact]
+        public void Order_report_in_Excel_opens_the_tab_separated_file()
+        {
+            SignIn("officer1", "officer123");
+            var screen = Run("start OR_SalesOrder_Report_Activity", "select spinner_rpt_format Excel", "tap btn_approve");
+            Assert.Contains("/PG_Report.Xls type=application/msword", screen);
         }
 
         /// <summary>The order screen's request for an op on an order, lines as (product, quantity).</summary>
