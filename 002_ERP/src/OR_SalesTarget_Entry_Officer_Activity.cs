@@ -401,6 +401,7 @@ namespace ERP
             btn_undo.Visibility = ViewStates.Visible;
             btn_delete.Visibility = ViewStates.Visible;
             list_product = new List<BO.OR_Product_BO>();
+            new DataBase().Product_BO_Reset_For_New_Cart();
             // The saved quantities are written into the local cart by product id, and the cart
             // then feeds the list below. A product missing from the local table cannot be shown.
             for (int i1 = 0; i1 < _sbo._product_list.Count; i1++)

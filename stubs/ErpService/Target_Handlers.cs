@@ -69,7 +69,7 @@ namespace ErpService
             return new Sales_Target_Customer_BO
             {
                 _customer_id = t._customer_id, _customer_nm = customer?._Name ?? "", _location_id = customer?._Root_Code ?? "", _sub_location_id = customer?._Parent_Parent_Code ?? "",
-                _location_nm = Name(t._c_code, "7", customer?._Root_Code), _sub_location_nm = Name(t._c_code, "28", customer?._Parent_Parent_Code),
+                _location_nm = Name(t._c_code, "2", customer?._Root_Code), _sub_location_nm = Name(t._c_code, "28", customer?._Parent_Parent_Code),
                 _total_amt = Helpers.Money(Total(t._product_list)),
                 _product_list = t._product_list.Select(p => Helpers.No_Nulls(new OR_Product_BO { _pid = p._pid, _pnm = p._pnm, _qty = p._qty, _rate = p._rate })).ToList(),
             };

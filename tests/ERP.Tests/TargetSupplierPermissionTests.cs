@@ -43,7 +43,7 @@ namespace ERP.Tests
 
             Enter_Target("Gulshan", "Rahman Traders");
             var list = Run("tap btn_search", "select spinner_year " + This_Year, "tap btn_search");
-            var row = Regex.Match(list, @"\[(\d+)\] LOrder_Ho_Txt_Location ""Location : Dhaka"" \| LOrder_Ho_Txt_cust ""Customer : Rahman Traders"" \| LOrder_Ho_Txt_Amt ""Amount : 1,280.00""");
+            var row = Regex.Match(list, @"\[(\d+)\] LOrder_Ho_Txt_Location ""Location : Head Office"" \| LOrder_Ho_Txt_cust ""Customer : Rahman Traders"" \| LOrder_Ho_Txt_Amt ""Amount : 1,280.00""");
             Assert.True(row.Success, list);
 
             var loaded = Run("tap lv_sales_order " + row.Groups[1].Value);
@@ -65,6 +65,22 @@ namespace ERP.Tests
             Assert.Contains("spinner_dealer Spinner selected=0 \"Bay Motors\"", loaded);
             Run("tap btn_delete", "tap btn_yes");
             Assert.DoesNotContain(Service.Store.Data.Sales_Targets, t => t._customer_id == "C002");
+        }
+
+        [Fact]
+        public void A_second_target_loaded_from_the_search_replaces_the_first_targets_lines()
+        {
+            SignIn("admin", "admin123");
+            Enter_Target("Mirpur", "Bay Motors");
+            new LT_WebService_Access().Set_Sales_Target_Customer_Yearly(new Sales_BO { _cid = "C003", _xml_str = Target_Lines(("P003", 3)) });
+            string Search() => Run("tap btn_search", "select spinner_year " + This_Year, "tap btn_search");
+            string Row(string list, string customer) => Regex.Match(list, @"\[(\d+)\] [^\n]*""Customer : " + customer + @"""").Groups[1].Value;
+            Run("start OR_SalesTarget_Entry_Officer_Activity");
+            Run("tap lv_sales_order " + Row(Search(), "Bay Motors"));
+            var loaded = Run("tap lv_sales_order " + Row(Search(), "Port Agro Supply"));
+            Assert.Contains("spinner_dealer Spinner selected=0 \"Port Agro Supply\"", loaded);
+            Assert.Contains("textview_total_items TextView \"Total Items : 1\"", loaded);
+            Assert.Contains("tv_prdid \"P003\"", loaded);
         }
 
         [Fact]
