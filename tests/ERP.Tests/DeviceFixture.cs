@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Android.Hosting;
 using ErpService;
 using Xunit;
@@ -48,5 +50,19 @@ namespace ERP.Tests
         }
         protected string SignIn(string user, string password) =>
             Run("type et_lt_username " + user, "type et_lt_password " + password, "tap btnlt_next");
+        /// <summary>Runs the commands while the service cannot be reached, as when the company's server is down
+        /// (a closed loopback port, over https so that HTTP_PROXY does not carry it), and returns the last screen.</summary>
+        protected string Run_Service_Down(params string[] commands)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string down = "https://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/LORVARA.svc/";
+            listener.Stop();
+            string url = MyStatic_Class._WebService_URL;
+            MyStatic_Class._WebService_URL = down;
+            Environment.SetEnvironmentVariable("ERP_SERVICE_URL", down);
+            try { return Run(commands); }
+            finally { MyStatic_Class._WebService_URL = url; Environment.SetEnvironmentVariable("ERP_SERVICE_URL", url); }
+        }
     }
 }
