@@ -13,8 +13,8 @@ namespace ERP
     public partial class LT_WebService_Access
     {
         /// <summary>
-        /// Posts a product as JSON to the "Set_Stock_Opening" endpoint. Errors are swallowed and a
-        /// default Result_BO is returned.
+        /// Posts a product as JSON to the "Set_Stock_Opening" endpoint. On an error a failed
+        /// Result_BO carrying the error's message is returned.
         /// </summary>
         public async Task<Result_BO> Set_Stock_Opening(OR_Product_BO bo)
         {
@@ -32,7 +32,7 @@ namespace ERP
                     serializer = new DataContractJsonSerializer(typeof(Result_BO));
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
                 finally { }
             }
             return ret_obj;
@@ -159,7 +159,7 @@ namespace ERP
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>

@@ -16,13 +16,12 @@ namespace ERP
         /// <summary>
         /// Posts the attendance record as JSON to Set_LT_User_Attendance_Ins_Upd_Del and returns
         /// the service's Result_BO. If any step throws, the exception is caught and the caller gets
-        /// the fresh Result_BO created on the next line, so a default object can mean the call
-        /// failed.
+        /// the fresh Result_BO created on the next line, failed, with the exception's message.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_User_Attendance_Ins_Upd_Del(BO.LT_Location_BO bo)
         {
-            // Created before the try so the method always has something to return. It stays the
-            // default instance unless the response deserializes.
+            // Created before the try so the method always has something to return. It stays
+            // failed unless the response deserializes.
             BO.Result_BO ret_obj = new BO.Result_BO();
             WebClient webclient = new WebClient();
             try
@@ -47,10 +46,10 @@ namespace ERP
                 // with the request serializer would fail or produce the wrong type.
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 // The "as" cast returns null rather than throwing if the result is not a
-                // Result_BO, so callers can receive null as well as a default instance.
+                // Result_BO, so callers can receive null as well as a failed instance.
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 // Runs on success and on failure, so the client is disposed even when the upload
@@ -118,8 +117,8 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
-            // Returns the default Result_BO if any step threw.
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
+            // Returns the failed Result_BO with the error's message if any step threw.
             return ret_obj;
         }
 
@@ -172,7 +171,7 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
 
@@ -221,7 +220,7 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
 
@@ -407,8 +406,8 @@ namespace ERP
         }
 
         /// <summary>
-        /// Inserts, updates or deletes a location, with the same swallow-and-default behaviour as
-        /// the other setters.
+        /// Inserts, updates or deletes a location, with the same failed result carrying the error's
+        /// message as the other setters.
         /// </summary>
         public BO.Result_BO Set_Lt_Location_Ins_Upd_Del(BO.LT_User_Location_BO bo)
         {
@@ -426,13 +425,13 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
 
         /// <summary>
         /// Inserts, updates or deletes a user. Callers should check the returned Result_BO, since a
-        /// default instance comes back when the request failed.
+        /// failed instance with the error's message comes back when the request failed.
         /// </summary>
         public BO.Result_BO Set_Lt_User_Ins_Upd_Del(BO.LT_User_BO bo)
         {
@@ -450,7 +449,7 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -542,7 +541,7 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -565,7 +564,7 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -588,7 +587,7 @@ namespace ERP
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = ser.ReadObject(stream2) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
 

@@ -13,7 +13,7 @@ namespace ERP
     public partial class LT_WebService_Access
     {
         /// <summary>
-        /// Saves theme settings; returns a default Result_BO on any failure.
+        /// Saves theme settings; on any failure returns a failed Result_BO with the error's message.
         /// </summary>
         public async Task<Result_BO> Set_Theme_Information(Theme_BO bo)
         {
@@ -31,7 +31,7 @@ namespace ERP
                     serializer = new DataContractJsonSerializer(typeof(Result_BO));
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
                 finally { }
             }
             return ret_obj;

@@ -112,9 +112,9 @@ namespace ERP
             BO.Report_BO ret_obj = new BO.Report_BO();
             try
             {
-                // This client is created outside any using block and is not disposed in this
-                // method.
-                WebClient webclient = new WebClient();
+                // The client is disposed when the try block ends, whether the call succeeds or
+                // throws.
+                using WebClient webclient = new WebClient();
                 webclient.Headers["Content-type"] = "application/json";
                 webclient.Encoding = Encoding.UTF8;
                 MemoryStream memoryStream1 = new MemoryStream();
@@ -203,7 +203,7 @@ namespace ERP
                     Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Travelling_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
             }
             return ret_obj;
         }
@@ -256,7 +256,7 @@ namespace ERP
         #region Task
         /// <summary>
         /// Assigns tasks through a single insert/update/delete endpoint. The result reflects only
-        /// what the service returns, or the default Result_BO on any failure.
+        /// what the service returns, or a failed Result_BO with the error's message on any failure.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_Task_Assign_Ins_Upd_Del(BO.LT_Task_BO bo)
         {
@@ -273,7 +273,7 @@ namespace ERP
                     Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Assign_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
             }
             return ret_obj;
         }
@@ -319,7 +319,7 @@ namespace ERP
                     Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Feedback_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
             }
             return ret_obj;
         }
@@ -433,7 +433,7 @@ namespace ERP
                     Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Own_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
             }
             return ret_obj;
         }
@@ -467,7 +467,7 @@ namespace ERP
         #region Company
         /// <summary>
         /// Company assignment writes go through one insert/update/delete endpoint. A failure
-        /// returns the default Result_BO.
+        /// returns a failed Result_BO with the error's message.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_Company_Assign_Ins_Upd_Del(BO.LT_Company_BO bo)
         {
@@ -484,7 +484,7 @@ namespace ERP
                     Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Company_Assign_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
             }
             return ret_obj;
         }
@@ -511,7 +511,7 @@ namespace ERP
                     Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Support_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
             }
             return ret_obj;
         }

@@ -35,13 +35,14 @@ namespace ERP
                     serializer = new DataContractJsonSerializer(typeof(Result_BO));
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
                 finally { }
             }
             return ret_obj;
         }
         /// <summary>
-        /// Returns an empty list on failure, or null if the body is not a list.
+        /// Returns null on failure, as when the body is not a list, so a failure does not read as
+        /// having no leave records.
         /// </summary>
         public async Task<System.Collections.Generic.List<Leave_BO>> Get_LT_Leave_Info(Leave_BO bo)
         {
@@ -59,7 +60,7 @@ namespace ERP
                     serializer = new DataContractJsonSerializer(typeof(System.Collections.Generic.List<Leave_BO>));
                     ret_obj = serializer.ReadObject(js) as System.Collections.Generic.List<Leave_BO>;
                 }
-                catch { }
+                catch { ret_obj = null; }
                 finally { }
             }
             return ret_obj;

@@ -15,10 +15,10 @@ namespace ERP
         /// Every call in this class follows one shape. It serializes the request object to JSON,
         /// POSTs it to the base service URL plus the endpoint name, and deserializes the reply into
         /// the return type. Any exception, whether from the network, an HTTP error status or
-        /// malformed JSON, is caught and discarded. The caller then gets the object that was
-        /// created before the try block. So an empty list or a default result object can mean
-        /// either "nothing found" or "the call failed". Callers cannot tell the two apart from the
-        /// return value.
+        /// malformed JSON, is caught. The caller then gets the object that was created before the
+        /// try block; a save's Result_BO stays failed and carries the exception's message. So an
+        /// empty list can mean either "nothing found" or "the call failed". Callers cannot tell the
+        /// two apart from the return value.
         /// </summary>
         public BO.Result_BO Get_LT_Mst_Apps_Link()
         {
@@ -106,7 +106,7 @@ namespace ERP
         }
         /// <summary>
         /// The purchase record is sent as Billing_BO. The service's Result_BO reply is returned, or
-        /// a default Result_BO if anything fails.
+        /// a failed Result_BO with the error's message if anything fails.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_Purchase_Update(BO.Billing_BO bo)
         {
@@ -125,7 +125,7 @@ namespace ERP
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Set_LT_Purchase_Update";
                 // A faulted upload task rethrows at this await, inside the try block, so network
-                // and HTTP errors are swallowed just as in the synchronous methods.
+                // and HTTP errors are caught just as in the synchronous methods.
                 byte[] byteArrayResult = await webclient.UploadDataTaskAsync(url_to_call_web_service, "POST", stream1.ToArray());
                 Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
@@ -134,7 +134,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 // The null check cannot fail here, because the client is assigned before the try
@@ -211,7 +211,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 if (webclient != null)
@@ -319,7 +319,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 if (webclient != null)
@@ -425,8 +425,8 @@ namespace ERP
             return ret_obj;
         }
         /// <summary>
-        /// Tour records go through a combined insert, update and delete endpoint. A default
-        /// Result_BO is returned on any failure.
+        /// Tour records go through a combined insert, update and delete endpoint. A failed
+        /// Result_BO with the error's message is returned on any failure.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_Tour_Ins_Upd_Del(BO.LT_Tour_BO bo)
         {
@@ -449,7 +449,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 if (webclient != null)
@@ -524,8 +524,8 @@ namespace ERP
             return ret_obj;
         }
         /// <summary>
-        /// Bill records go through a combined insert, update and delete endpoint. A default
-        /// Result_BO is returned on failure.
+        /// Bill records go through a combined insert, update and delete endpoint. A failed
+        /// Result_BO with the error's message is returned on failure.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_Bill_Ins_Upd_Del(BO.LT_Bill_BO bo)
         {
@@ -548,7 +548,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 if (webclient != null)
@@ -651,7 +651,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 if (webclient != null)
@@ -730,8 +730,8 @@ namespace ERP
             return ret_obj;
         }
         /// <summary>
-        /// Collection records go through a combined insert, update and delete endpoint. A default
-        /// Result_BO is returned on any failure.
+        /// Collection records go through a combined insert, update and delete endpoint. A failed
+        /// Result_BO with the error's message is returned on any failure.
         /// </summary>
         public async Task<BO.Result_BO> Set_LT_Collection_Ins_Upd_Del(BO.LT_Collection_BO bo)
         {
@@ -747,7 +747,7 @@ namespace ERP
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Set_LT_Collection_Ins_Upd_Del";
                 // Awaiting here keeps the calling thread free while the upload runs. Errors
-                // surface at this point and are swallowed by the catch below.
+                // surface at this point and the catch below puts their message in the result.
                 byte[] byteArrayResult = await webclient.UploadDataTaskAsync(url_to_call_web_service, "POST", stream1.ToArray());
                 Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
@@ -756,7 +756,7 @@ namespace ERP
 
             }
             catch (Exception execp)
-            { }
+            { ret_obj._Message = execp.Message; }
             finally
             {
                 if (webclient != null)

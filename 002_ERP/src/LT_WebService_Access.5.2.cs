@@ -32,12 +32,12 @@ namespace ERP
                     serializer.WriteObject(stream_obj, bo);
                     Stream js = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_OR_Dashboard_All_Detail", "POST", stream_obj.ToArray()));
                     serializer = new DataContractJsonSerializer(typeof(System.Collections.Generic.List<OR_Dashboard_Detail_BO>));
-                    // Yields an empty list when the call fails, or null when the service returns a
-                    // JSON null.
+                    // Yields null when the call fails (see the catch) or the service returns a JSON
+                    // null, so a failure does not read as an empty dashboard.
                     ret_obj = serializer.ReadObject(js) as System.Collections.Generic.List<OR_Dashboard_Detail_BO>;
 
                 }
-                catch { }
+                catch { ret_obj = null; }
                 finally { }
             }
             return ret_obj;

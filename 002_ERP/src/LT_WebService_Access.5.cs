@@ -128,8 +128,8 @@ namespace ERP
         }
         /// <summary>
         /// Sends the notification in bo to Set_Lt_Notification_Info. On any failure the caller gets
-        /// a new Result_BO with default values, so its fields must be checked rather than assuming
-        /// the save happened.
+        /// a new, failed Result_BO with the error's message, so its fields must be checked rather
+        /// than assuming the save happened.
         /// </summary>
         public async System.Threading.Tasks.Task<Result_BO> Set_Lt_Notification_Info(LT_Notification_BO bo)
         {
@@ -150,8 +150,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -400,9 +401,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
-
+                ret_obj._Message = ex.Message;
             }
             return ret_obj;
         }
@@ -445,8 +446,8 @@ namespace ERP
             return ret_obj;
         }
         /// <summary>
-        /// Same save pattern as Set_Product_Type, posted to Set_Warehouse. A default Result_BO is
-        /// returned on any failure.
+        /// Same save pattern as Set_Product_Type, posted to Set_Warehouse. A failed Result_BO with the
+        /// error's message is returned on any failure.
         /// </summary>
         public Result_BO Set_Warehouse(Master_BO bo)
         {
@@ -465,9 +466,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
-
+                ret_obj._Message = ex.Message;
             }
             return ret_obj;
         }
@@ -572,9 +573,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
-
+                ret_obj._Message = ex.Message;
             }
             return ret_obj;
         }
@@ -582,8 +583,8 @@ namespace ERP
         #region "Permission"
         /// <summary>
         /// Posts the user-location assignment in bo to Set_Permission_Invoice. The caller must set
-        /// every field the service needs; nothing is filled in here. Failure returns a default
-        /// Result_BO.
+        /// every field the service needs; nothing is filled in here. Failure returns a failed
+        /// Result_BO with the error's message.
         /// </summary>
         public Result_BO Set_Permission_Invoice(LT_User_Location_BO bo)
         {
@@ -602,9 +603,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
-
+                ret_obj._Message = ex.Message;
             }
             return ret_obj;
         }
@@ -663,9 +664,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
-
+                ret_obj._Message = ex.Message;
             }
             return ret_obj;
         }
@@ -725,9 +726,9 @@ namespace ERP
                 _json_serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = _json_serializer.ReadObject(_mem_stream) as Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
-
+                ret_obj._Message = ex.Message;
             }
             return ret_obj;
         }

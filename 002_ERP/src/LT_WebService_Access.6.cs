@@ -67,7 +67,7 @@ namespace ERP
         /// <summary>
         /// Synchronous call. It blocks the calling thread until the service replies, so calling it
         /// on the UI thread freezes the screen for the whole round trip. Any failure returns a new,
-        /// empty Result_BO.
+        /// failed Result_BO with the error's message.
         /// </summary>
         public Result_BO Set_Product(OR_Product_BO bo)
         {
@@ -81,16 +81,15 @@ namespace ERP
                 MemoryStream memStm = new MemoryStream();
                 var serializer = new DataContractJsonSerializer(typeof(OR_Product_BO));
                 serializer.WriteObject(memStm, bo);
-                // UploadData throws a WebException on a non-success HTTP status. The empty catch
-                // below turns that into the default result, so a server error looks the same as an
-                // empty reply.
+                // UploadData throws a WebException on a non-success HTTP status. The catch below
+                // turns that into a failed result carrying the exception's message.
                 var resStream = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Set_Product", "POST", memStm.ToArray()));
                 serializer = new DataContractJsonSerializer(typeof(Result_BO));
-                // A failed call leaves the empty Result_BO from above. A JSON null reply instead
-                // replaces it with null, so the caller can get either one.
+                // A failed call leaves the Result_BO from above, failed, with the message. A JSON
+                // null reply instead replaces it with null, so the caller can get either one.
                 ret_obj = serializer.ReadObject(resStream) as Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -169,7 +168,7 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = serializer.ReadObject(resStream) as Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -224,8 +223,8 @@ namespace ERP
 
         #region Collection Customer
         /// <summary>
-        /// Posts a customer collection. The exception variable is caught but not used, so the
-        /// outcome matches the other bare catch blocks.
+        /// Posts a customer collection. On failure the exception's message goes into the
+        /// failed Result_BO.
         /// </summary>
         public Result_BO Set_Collection_Customer(Collection_BO bo)
         {
@@ -242,7 +241,7 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = serializer.ReadObject(resStream) as Result_BO;
             }
-            catch (Exception e) { }
+            catch (Exception e) { ret_obj._Message = e.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -367,7 +366,7 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = serializer.ReadObject(resStream) as Result_BO;
             }
-            catch (Exception e) { }
+            catch (Exception e) { ret_obj._Message = e.Message; }
             return ret_obj;
         }
         public Sales_Target_BO Get_Collection_Target_Customer_Single(Sales_Target_BO bo)
@@ -470,13 +469,13 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = serializer.ReadObject(resStream) as Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
 
         /// <summary>
-        /// Saves a sales target. On failure, the default Result_BO is returned, so callers must
-        /// read its fields to tell success from failure.
+        /// Saves a sales target. On failure, a failed Result_BO with the error's message is
+        /// returned, so callers must read its fields to tell success from failure.
         /// </summary>
         public Result_BO Set_Sales_Target(Sales_Target_BO bo)
         {
@@ -493,7 +492,7 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = serializer.ReadObject(resStream) as Result_BO;
             }
-            catch (Exception e) { }
+            catch (Exception e) { ret_obj._Message = e.Message; }
             return ret_obj;
         }
         public Sales_Target_BO Get_Sales_Target_Single(Sales_Target_BO bo)

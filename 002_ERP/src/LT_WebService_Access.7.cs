@@ -14,13 +14,13 @@ namespace ERP
     {
         /// <summary>
         /// Posts the supplier as JSON to the "Set_Supplier" endpoint and returns the service's
-        /// Result_BO. Any failure (network, HTTP status, bad JSON) is swallowed, so callers get a
-        /// default Result_BO rather than an exception.
+        /// Result_BO. Any failure (network, HTTP status, bad JSON) is caught, so callers get a
+        /// failed Result_BO with the error's message rather than an exception.
         /// </summary>
         public async Task<Result_BO> Set_Supplier(OR_Supplier_BO bo)
         {
-            // Pre-built default so a failed call still returns a non-null object; callers cannot
-            // tell a failure from an empty success by this alone.
+            // Pre-built default so a failed call still returns a non-null object, failed, with the
+            // error's message.
             Result_BO ret_obj = new Result_BO();
             using (WebClient webclient = new WebClient())
             {
@@ -37,14 +37,14 @@ namespace ERP
                     // type.
                     serializer.WriteObject(stream_obj, bo);
                     // The whole response is buffered into memory before parsing; a non-success
-                    // status throws here and lands in the empty catch.
+                    // status throws here and its message lands in the result.
                     Stream js = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_Supplier", "POST", stream_obj.ToArray()));
                     serializer = new DataContractJsonSerializer(typeof(Result_BO));
                     // "as" yields null if the body parses to something else, so this method can
                     // return null even though it starts with a default.
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
                 finally { }
             }
             return ret_obj;
@@ -95,7 +95,7 @@ namespace ERP
                     serializer = new DataContractJsonSerializer(typeof(Result_BO));
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
-                catch { }
+                catch (Exception ex) { ret_obj._Message = ex.Message; }
                 finally { }
             }
             return ret_obj;
@@ -136,7 +136,7 @@ namespace ERP
             try
             {
                 // Here the try wraps the using, so an exception from creating or disposing the
-                // client is also swallowed, unlike the async methods above.
+                // client is also caught, unlike the async methods above.
                 using (WebClient webclient = new WebClient())
                 {
                     webclient.Headers["Content-type"] = "application/json";
@@ -149,7 +149,7 @@ namespace ERP
                     ret_obj = serializer.ReadObject(js) as Result_BO;
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { ret_obj._Message = e.Message; }
             return ret_obj;
         }
         /// <summary>

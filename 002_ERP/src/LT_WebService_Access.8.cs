@@ -19,8 +19,8 @@ namespace ERP
         #region " Leave Info "
         #region " Holiday Information "
         /// <summary>
-        /// Returns an empty Result_BO when the call, the network or the parsing fails, because
-        /// every exception is swallowed; callers cannot tell a failure from an empty answer.
+        /// Returns a failed Result_BO with the error's message when the call, the network or the
+        /// parsing fails.
         /// </summary>
         public async Task<Result_BO> Set_LT_Holiday_Info(LT_Holiday_BO bo)
         {
@@ -45,7 +45,7 @@ namespace ERP
                 // possible as well as an empty one.
                 ret_obj = serializerData.ReadObject(data) as Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null)
@@ -122,7 +122,7 @@ namespace ERP
                 ret_obj = _serializerData.ReadObject(_data) as BO.Report_BO;
 
             }
-            catch { }
+            catch (Exception ex) { ret_obj._res_message = ex.Message; }
 
             return ret_obj;
         }
@@ -130,8 +130,8 @@ namespace ERP
         #region " Weekend Information "
         #region " Web Service "
         /// <summary>
-        /// Same pattern as the holiday setter: an empty Result_BO on failure, null if the reply
-        /// cannot be cast.
+        /// Same pattern as the holiday setter: a failed Result_BO with the error's message on
+        /// failure, null if the reply cannot be cast.
         /// </summary>
         public async Task<Result_BO> Set_LT_Weekend_Info(LT_Weekend_BO bo)
         {
@@ -152,7 +152,7 @@ namespace ERP
                 serializerData = new DataContractJsonSerializer(typeof(Result_BO));
                 ret_obj = serializerData.ReadObject(data) as Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null)

@@ -10,10 +10,12 @@ namespace ERP
 {
     /// <summary>
     /// Client for the JSON web service. Every public call catches all exceptions and returns the
-    /// default it created first: an empty list, a new BO, or "0" for the health check. A failed
-    /// call therefore looks like an empty answer. If the service replies with JSON null, or with a
-    /// body that is not the expected type, ReadObject or the "as" cast yields null and the caller
-    /// gets null instead of that default.
+    /// default it created first: an empty list, a new BO, or "0" for the health check; a save's
+    /// Result_BO stays failed and carries the exception's message, and the ordering dashboard
+    /// detail and leave lists come back null. Any other failed read therefore looks like an empty
+    /// answer. If the service replies with JSON null, or with a body that is not the expected
+    /// type, ReadObject or the "as" cast yields null and the caller gets null instead of that
+    /// default.
     /// </summary>
     public partial class LT_WebService_Access
     {
@@ -41,8 +43,8 @@ namespace ERP
             catch (Exception) { }
         }
         /// <summary>
-        /// Posts the company setup and returns the service's Result_BO. Returns a new Result_BO on
-        /// any network or parse failure.
+        /// Posts the company setup and returns the service's Result_BO. Returns a new, failed Result_BO
+        /// with the error's message on any network or parse failure.
         /// </summary>
         public async Task<Result_BO> Set_Company_Setup(Company_Setup_BO bo)
         {
@@ -65,7 +67,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 // The client is disposed only after the await completes, so it is still alive
@@ -101,8 +103,8 @@ namespace ERP
             return ret_obj;
         }
         /// <summary>
-        /// Posts company extension data and returns the service result, or a new Result_BO on
-        /// failure.
+        /// Posts company extension data and returns the service result, or a new, failed Result_BO
+        /// with the error's message on failure.
         /// </summary>
         public async Task<BO.Result_BO> Set_Company_Extension(BO.LT_Company_BO bo)
         {
@@ -119,7 +121,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (_webClient != null) { _webClient.Dispose(); _webClient = null; }
@@ -543,8 +545,9 @@ namespace ERP
             return _user;
         }
         /// <summary>
-        /// Posts the whole LT_User_Access_BO as JSON. A new Result_BO comes back on failure, so
-        /// callers must read the result fields rather than rely on an exception.
+        /// Posts the whole LT_User_Access_BO as JSON. A new, failed Result_BO with the error's
+        /// message comes back on failure, so callers must read the result fields rather than rely
+        /// on an exception.
         /// </summary>
         public Result_BO Set_User_Password(LT_User_Access_BO bo)
         {
@@ -561,7 +564,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             return ret_obj;
         }
         /// <summary>
@@ -598,7 +601,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (_webClient != null) { _webClient.Dispose(); _webClient = null; }
@@ -620,7 +623,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (_webClient != null) { _webClient.Dispose(); _webClient = null; }
@@ -642,7 +645,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(outStream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (_webClient != null) { _webClient.Dispose(); _webClient = null; }
