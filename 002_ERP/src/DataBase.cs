@@ -175,19 +175,18 @@ namespace ERP
             }
         }
         /// <summary>
-        /// Returns the first stored row. With no rows, indexing the empty list throws
-        /// ArgumentOutOfRangeException, which the SQLiteException handler does not catch. Only a
-        /// SQLite error returns the blank object made first.
+        /// Returns the first stored row. With no rows, or after a SQLite error, it returns the
+        /// blank object made first.
         /// </summary>
         public LT_User_Access_BO LT_User_Own_Info_Select()
         {
-            // This blank object is what callers get back after a SQLite error, not null.
+            // Callers get this blank object back, not null, with no row or after a SQLite error.
             LT_User_Access_BO bo = new LT_User_Access_BO();
             try
             {
                 using (var connection = new SQLiteConnection(System.IO.Path.Combine(db_path, "LT_User_Access_BO.db"), true))
                 {
-                    bo = connection.Table<LT_User_Access_BO>().ToList()[0];
+                    bo = connection.Table<LT_User_Access_BO>().FirstOrDefault() ?? bo;
                     return bo;
                 }
             }
@@ -934,8 +933,8 @@ namespace ERP
             }
         }
         /// <summary>
-        /// Works like LT_User_Own_Info_Select: it returns the first row or a blank Theme_BO after a
-        /// SQLite error. An empty table throws ArgumentOutOfRangeException, which is not caught.
+        /// Works like LT_User_Own_Info_Select: it returns the first row, or a blank Theme_BO when the
+        /// table is empty or after a SQLite error.
         /// </summary>
         public Theme_BO Theme_BO_Select()
         {
@@ -944,7 +943,7 @@ namespace ERP
             {
                 using (var connection = new SQLiteConnection(System.IO.Path.Combine(db_path, "Theme_BO.db"), true))
                 {
-                    bo = connection.Table<Theme_BO>().ToList()[0];
+                    bo = connection.Table<Theme_BO>().FirstOrDefault() ?? bo;
                     return bo;
                 }
             }
@@ -1116,9 +1115,8 @@ namespace ERP
             }
         }
         /// <summary>
-        /// Returns the first product with the given _pid. With no match, indexing the empty result
-        /// throws ArgumentOutOfRangeException, which this handler does not catch. After a SQLite
-        /// error it returns a blank OR_Product_BO.
+        /// Returns the first product with the given _pid. With no match, or after a SQLite error,
+        /// it returns a blank OR_Product_BO.
         /// </summary>
         public OR_Product_BO Product_BO_Select_Single(string _prdid)
         {
@@ -1130,7 +1128,7 @@ namespace ERP
                 using (var connection = new SQLiteConnection(System.IO.Path.Combine(db_path, "OR_Product_BO.db"), true))
                 {
 
-                    bo = connection.Query<OR_Product_BO>(commandText, _prdid)[0];
+                    bo = connection.Query<OR_Product_BO>(commandText, _prdid).FirstOrDefault() ?? bo;
 
 
                 }
