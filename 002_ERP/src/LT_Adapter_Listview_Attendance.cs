@@ -122,10 +122,10 @@ namespace ERP
             return _view;
         }
         /// <summary>
-        /// Downloads the in photo synchronously on the calling thread, then shows it in a dialog. A
+        /// Downloads the in photo without blocking the UI thread, then shows it in a dialog. A
         /// failed download or decode leaves the dialog unopened because the catch swallows it.
         /// </summary>
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -136,7 +136,7 @@ namespace ERP
                 string url_in = new MyCommon_BLL().Get_Attendance_Image_URL(s._ref_in);
                 using (WebClient webClient = new WebClient())
                 {
-                    byte[] bytes = webClient.DownloadData(url_in);
+                    byte[] bytes = await webClient.DownloadDataTaskAsync(url_in);
                     // An empty response leaves the bitmap null, so the dialog opens with no image.
                     if (bytes != null && bytes.Length > 0)
                     {
@@ -154,7 +154,7 @@ namespace ERP
                 // still works.
                 btn.Click += delegate
                 {
-                    alert.Hide();
+                    alert.Dismiss();
                 };
             }
             catch (System.Exception ex)
@@ -165,7 +165,7 @@ namespace ERP
         /// <summary>
         /// Same flow as the in photo, using the out punch reference.
         /// </summary>
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -176,7 +176,7 @@ namespace ERP
                 string url_in = new MyCommon_BLL().Get_Attendance_Image_URL(s._ref_out);
                 using (WebClient webClient = new WebClient())
                 {
-                    byte[] bytes = webClient.DownloadData(url_in);
+                    byte[] bytes = await webClient.DownloadDataTaskAsync(url_in);
                     if (bytes != null && bytes.Length > 0)
                     {
                         bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
@@ -191,7 +191,7 @@ namespace ERP
                 alert.Show();
                 btn.Click += delegate
                 {
-                    alert.Hide();
+                    alert.Dismiss();
                 };
             }
             catch (System.Exception ex)

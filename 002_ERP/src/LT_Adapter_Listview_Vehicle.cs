@@ -118,7 +118,7 @@ namespace ERP
         /// Downloads the start photo and shows it in a dialog. Any failure, including the download,
         /// is swallowed and then no dialog appears.
         /// </summary>
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -129,11 +129,11 @@ namespace ERP
                 Bitmap imageBitmap = null;
                 string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_s);
 
-                // The download blocks the calling thread until it finishes; this runs from a
-                // click, so that is the UI thread.
+                // The download is awaited, so the UI thread is not blocked; the dialog is built
+                // back on it when the bytes arrive.
                 using (WebClient webClient = new WebClient())
                 {
-                    byte[] imageBytes = webClient.DownloadData(ImageURL);
+                    byte[] imageBytes = await webClient.DownloadDataTaskAsync(ImageURL);
                     // If the download returns no bytes, the bitmap stays null and the dialog opens
                     // with an empty image.
                     if (imageBytes != null && imageBytes.Length > 0)
@@ -156,10 +156,10 @@ namespace ERP
                 AlertDialog dialog = dialogBuilder.Create();
                 dialog.Show();
 
-                // The close button only hides the dialog and does not dismiss it.
+                // The close button dismisses the dialog.
                 btn_Close.Click += (object s, EventArgs ev) =>
                 {
-                    dialog.Hide();
+                    dialog.Dismiss();
                 };
             }
             catch { }
@@ -168,7 +168,7 @@ namespace ERP
         /// <summary>
         /// Same as the start-photo handler, but it uses the end-reading reference _ref_e.
         /// </summary>
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -181,7 +181,7 @@ namespace ERP
 
                 using (WebClient webClient = new WebClient())
                 {
-                    byte[] imageBytes = webClient.DownloadData(ImageURL);
+                    byte[] imageBytes = await webClient.DownloadDataTaskAsync(ImageURL);
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
@@ -202,7 +202,7 @@ namespace ERP
 
                 btn_Close.Click += (object s, EventArgs ev) =>
                 {
-                    dialog.Hide();
+                    dialog.Dismiss();
                 };
             }
             catch { }

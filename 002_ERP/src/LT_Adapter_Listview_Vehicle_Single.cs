@@ -82,9 +82,8 @@ namespace ERP
                     _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.img_1).Tag = position;
                     _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.img_1).Click -= Layout_IN_Clicked;
                     _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.img_1).Click += Layout_IN_Clicked;
-                    // Here only option 1 uses the start image, while the click handler uses the
-                    // end image only for option 2. The two agree only when Option is 1 or 2.
-                    if (_Option == 1)
+                    // As in the click handler, only option 2 uses the end image.
+                    if (_Option != 2)
                     {
                         new ImageHelper().Load_Image(new MyCommon_BLL().Get_Vehicle_Image_URL(_ft._ref_s), _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.img_1));
                     }
@@ -99,10 +98,10 @@ namespace ERP
         }
 
         /// <summary>
-        /// Opens the full-size photo in a dialog. The bytes are downloaded synchronously in the
-        /// click handler, so the UI waits until the download finishes.
+        /// Opens the full-size photo in a dialog. The bytes are downloaded without blocking the UI
+        /// thread, and the dialog opens when they arrive.
         /// </summary>
-        void Layout_IN_Clicked(object sender, EventArgs e)
+        async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -118,7 +117,7 @@ namespace ERP
                 }
                 using (WebClient webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(new System.Uri(_img));
+                    var imageBytes = await webClient.DownloadDataTaskAsync(new System.Uri(_img));
                     // If the download is empty, imageBitmap stays null and the dialog shows no
                     // picture.
                     if (imageBytes != null && imageBytes.Length > 0)
@@ -136,10 +135,10 @@ namespace ERP
                 AlertDialog dialog = dialogBuilder.Create();
                 dialog.Show();
 
-                // The close button hides the dialog.
+                // The close button dismisses the dialog.
                 b1.Click += (s, ar) =>
                 {
-                    dialog.Hide();
+                    dialog.Dismiss();
                 };
             }
             catch (Exception) { }

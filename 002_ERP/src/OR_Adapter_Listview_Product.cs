@@ -205,10 +205,10 @@ namespace ERP
             }
         }
         /// <summary>
-        /// Downloads the full-size image and shows it in a dialog. The download runs synchronously
-        /// on the calling thread.
+        /// Downloads the full-size image and shows it in a dialog. The download is awaited, so it
+        /// does not block the UI thread.
         /// </summary>
-        private void ImageView_Clicked(object sender, EventArgs e)
+        private async void ImageView_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -222,7 +222,7 @@ namespace ERP
                 Bitmap bitmap = null;
                 using (WebClient webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(_full_img_url);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(_full_img_url);
                     // An empty download leaves bitmap null, so the dialog opens with no image.
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
@@ -239,10 +239,10 @@ namespace ERP
                 AlertDialog _aldlg = _dialog.Create();
                 _aldlg.Show();
 
-                // The OK handler is attached after Show; the dialog is hidden, not dismissed.
+                // The OK handler is attached after Show; it dismisses the dialog.
                 _ok.Click += (object sender1, EventArgs e1) =>
                 {
-                    _aldlg.Hide();
+                    _aldlg.Dismiss();
                 };
             }
             catch (System.Exception ex)

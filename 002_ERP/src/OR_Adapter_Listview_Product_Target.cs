@@ -152,10 +152,10 @@ namespace ERP
         }
 
         /// <summary>
-        /// Downloads the full product image synchronously and shows it in a dialog. A null bitmap
-        /// shows an empty image.
+        /// Downloads the full product image without blocking the UI thread and shows it in a
+        /// dialog. A null bitmap shows an empty image.
         /// </summary>
-        private void ImageView_Clicked(object sender, EventArgs e)
+        private async void ImageView_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -167,7 +167,7 @@ namespace ERP
                 string _img = new MyCommon_BLL().Get_Product_Image_URL(_ft._pid);
                 using (WebClient webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(new System.Uri(_img));
+                    var imageBytes = await webClient.DownloadDataTaskAsync(new System.Uri(_img));
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
@@ -185,7 +185,7 @@ namespace ERP
 
                 b1.Click += (s, ar) =>
                 {
-                    dialog.Hide();
+                    dialog.Dismiss();
                 };
 
             }
