@@ -97,6 +97,9 @@ namespace ERP
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Cheq);
 
             LT_Task_BO _profile = _list[position];
+            holder._lout_user.Visibility = ViewStates.Visible;
+            holder._feedback.Visibility = ViewStates.Visible;
+            holder._assign_by.Visibility = ViewStates.Visible;
 
             // Own single task: only the task and time show, and the user block, feedback and
             // assigned-by are hidden.
@@ -108,7 +111,7 @@ namespace ERP
                 holder._task.Text = "Task : " + _profile._tm;
                 holder._time.Text = "Time : " + _profile._td;
             }
-            else if (Option == MyEnum.LT_Activity_Options.task_single_assign.ToString() && _profile._sid == _me._uid)
+            else if (Option == MyEnum.LT_Activity_Options.task_single_assign.ToString())
             {
                 holder._lout_user.Visibility = ViewStates.Gone;
                 holder._task.Text = "Task : " + _profile._tm;
@@ -123,8 +126,7 @@ namespace ERP
             }
 
             // In assign mode, feedback and assigned-by are always hidden, even after the branch
-            // above filled them. Items in this mode whose _sid is not the user get no text set at
-            // all, so a recycled row keeps its old text.
+            // above filled them.
             if (Option == MyEnum.LT_Activity_Options.task_single_assign.ToString())
             {
                 holder._feedback.Visibility = ViewStates.Gone;
@@ -150,8 +152,7 @@ namespace ERP
                 holder._checkbox.Click -= CheckBox_Checked_Changed;
                 holder._checkbox.Click += CheckBox_Checked_Changed;
 
-                // Nothing here sets Visible again, so once feedback is hidden on a view it stays
-                // hidden after recycling.
+                // Feedback was made visible at the top of the bind, so only an empty one is hidden.
                 if (_profile._fm == "")
                 {
                     holder._feedback.Visibility = ViewStates.Gone;

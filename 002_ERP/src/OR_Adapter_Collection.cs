@@ -76,9 +76,9 @@ namespace ERP
             holder._by.Text = "Collection By : " + orderR._unm;
             holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(orderR._amt).ToString("N2");
             holder._st.Text = "Status : " + orderR._st;
-            // Status "2" and "3" each get their own colour. Any other status leaves whatever
-            // colour the view already had, and on a recycled row that can be the colour from a row
-            // shown before.
+            // Status "2" and "3" each get their own colour; any other status is shown in black,
+            // also on a recycled row that showed another status before.
+            holder._st.SetTextColor(Android.Graphics.Color.ParseColor("#000000"));
             if (orderR._st == "2")
             {
                 holder._st.SetTextColor(Android.Graphics.Color.ParseColor("#0099ff"));

@@ -72,9 +72,12 @@ public class OR_Adapter_Sales_Order : ArrayAdapter
         _vh._amount.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(_bo._amt).ToString("N2");
         _vh._status.Text = "Status : " + _bo._st.ToString();
 
-        // Status "2" shows the invoice date and status "3" also shows the delivery date. Other
-        // statuses set no colour or visibility, so a recycled row keeps what its previous order
-        // set.
+        // Status "2" shows the invoice date and status "3" also shows the delivery date. The
+        // colour and both dates are cleared first, so a recycled row keeps nothing of its
+        // previous order.
+        _vh._status.SetTextColor(Color.ParseColor("#000000"));
+        _vh._inv_date.Text = "";
+        _vh._del_date.Text = "";
         if (_bo._st == "2")
         {
             _vh._status.SetTextColor(Color.ParseColor("#0099ff"));
