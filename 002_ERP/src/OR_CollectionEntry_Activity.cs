@@ -628,10 +628,12 @@ namespace ERP
                 for (int i = 0; i < list_branch.Count; i++)
                 {
                     // If no branch code matches, the spinner keeps its current branch, and the
-                    // customer may then not be found in that branch's list.
+                    // customer may then not be found in that branch's list. A branch already
+                    // selected raises no event, so its customers are reloaded here as well.
                     if (_pao_bo._l_id.Equals(list_branch[i]._Code))
                     {
                         spinner_branch.SetSelection(i);
+                        Load_Customer(list_branch[i]._Code);
                         break;
                     }
                 }
