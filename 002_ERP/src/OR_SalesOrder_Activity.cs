@@ -184,6 +184,7 @@ namespace ERP
 
                 lv_product.Enabled = true;
                 button_add_product.Enabled = true;
+                button_add_product.Visibility = ViewStates.Visible;
 
                 lout_invoice.Visibility = ViewStates.Gone;
                 lout_delivery.Visibility = ViewStates.Gone;
