@@ -230,5 +230,18 @@ namespace ERP.Tests
             new LT_WebService_Access().Set_Collection_Customer(new Collection_BO { _op = 4, _c_code = "1001", _ref_no = ref_no });
 
         static string Text(Report_BO report) => System.Text.Encoding.UTF8.GetString(report._File_Byte);
+
+        [Fact]
+        public void A_collection_found_by_search_in_the_branch_already_shown_keeps_its_customer()
+        {
+            SignIn("officer1", "officer123");
+            Collect("2025-08-09", "Dhaka", "Rahman Traders", "Cash", "990", "BR-990");
+
+            var screen = Run("start OR_CollectionEntry_Activity", "select tr_branch_spinner Dhaka", "tap tr_search_btn", "tap tv_fr_date", "date 2025-08-09",
+                "tap tv_to_date", "date 2025-08-09", "tap btn_search", "tap lv_sales_order 0");
+            Assert.Contains("tr_dealer_spinner Spinner selected=1 \"Rahman Traders\"", screen);
+            Run("type tr_amt_tv 995", "tap tr_send_btn", "tap qu_yes_btn");
+            Assert.Equal(("C001", 995m), (Stored("BR-990")._cid, Stored("BR-990")._amt));
+        }
     }
 }

@@ -44,6 +44,14 @@ namespace ERP.Tests
             return File.ReadAllText(path);
         }
 
+        /// <summary>The row of the shown list that holds the order.</summary>
+        static string Row_Of(string screen, string id)
+        {
+            var row = Regex.Match(screen, "\\[(\\d+)\\] _sales_id \"Sales ID : " + id + "\"").Groups[1].Value;
+            Assert.NotEqual("", row);
+            return row;
+        }
+
         [Fact]
         public void New_order_gets_its_reference_and_shows_in_the_all_orders_list_with_its_amount()
         {
@@ -281,6 +289,40 @@ namespace ERP.Tests
             Assert.Equal(new[] { credit, "C001", "1", "1", "1" }, new[] { found._s_id, found._cid, found._loc_id, found._sub_loc_id, found._status_code });
             Assert.Equal(new[] { "P001", "P003" }, found._product_list.Select(p => p._pid));
             Assert.Null(ws.Get_Sales_Order_Customer_Single(new Sales_BO { _c_code = "1001", _s_id = "999999", _op = 1 })._s_id);
+        }
+
+        [Fact]
+        public void A_row_tapped_in_a_searched_delivery_or_print_list_opens_that_order()
+        {
+            SignIn("officer1", "officer123");
+            string a = New_Order("Gulshan", "Cash", (0, 1));
+            string b = New_Order("Gulshan", "Cash", (1, 1));
+            var ws = new LT_WebService_Access();
+            Assert.True(ws.Set_Sales_Order_Customer(Request(a, 4, "1", ("P001", 1)))._Result);
+            Assert.True(ws.Set_Sales_Order_Customer(Request(b, 4, "1", ("P002", 1)))._Result);
+
+            // b is newer, so it comes before a in the full lists and the search leaves it out
+            var screen = Run("start OR_SalesOrder_Inv_To_Delivery_Activity", "search sv_search_list " + a);
+            Assert.Contains("textview_sales_ref_no TextView \"" + a + "\"", Run("tap lv_sales_order " + Row_Of(screen, a)));
+
+            screen = Run("back", "back", "start OR_SalesOrder_Print_Activity", "tap btn_search", "search SearchView_prdSearch " + a);
+            Assert.Contains("(Invoice / Challan " + a + ")", Report_File(Run("tap lv_sales_order " + Row_Of(screen, a))));
+        }
+
+        [Fact]
+        public void Undo_after_a_delivered_order_starts_a_new_order_that_takes_products()
+        {
+            SignIn("officer1", "officer123");
+            string id = New_Order("Gulshan", "Cash", (0, 1));
+            var ws = new LT_WebService_Access();
+            foreach (int op in new[] { 4, 5 })
+                Assert.True(ws.Set_Sales_Order_Customer(Request(id, op, "1", ("P001", 1)))._Result);
+
+            var screen = Run("start OR_SalesOrder_Activity option=new_order", "tap Button_search", "search sv_search_list " + id);
+            Assert.DoesNotContain("button_add_product", Run("tap lv_sales_order " + Row_Of(screen, id)));
+            screen = Run("tap Button_undo", "tap button_add_product", "tap lv_prd 1 _add_to_cart", "tap cart_img");
+            Assert.Contains("_prd_id \"P002\"", screen);
+            Assert.Contains("textview_grand_total TextView \"Amount : 376.20\"", screen);
         }
     }
 }
