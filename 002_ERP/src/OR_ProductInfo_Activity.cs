@@ -336,9 +336,10 @@ namespace ERP
                 _list_order = new List<BO.OR_Product_BO>();
                 try
                 {
-                    // The badge counts distinct products with a positive quantity, not the sum of
+                    // The badge counts distinct products with a positive quantity in the stored cart
+                    // (what plus, minus and edit write, also after a search), not the sum of
                     // quantities: qty 3 and 2 on two products shows 2.
-                    _list_order = _list_all.Where(i => i._qty > 0).ToList();
+                    _list_order = new DataBase().Product_BO_Select_Cart_Items();
                 }
                 catch
                 {

@@ -205,9 +205,9 @@ namespace ERP
 
                         if (item._pid == button.Tag.ToString())
                         {
-                            // No lower bound is enforced here, so repeated presses can drive the
-                            // quantity below zero.
-                            item._qty -= 1;
+                            // The quantity stops at zero, as in the product list, where minus
+                            // is not offered at zero.
+                            item._qty = Math.Max(item._qty - 1, 0);
                             new DataBase().Product_BO_Update_Cart_Items(item._pid, item._qty.ToString());
                             break;
                         }
@@ -293,8 +293,9 @@ namespace ERP
                 _list_order = new List<OR_Product_BO>();
                 try
                 {
-                    // Only products with a positive quantity count toward the badge.
-                    _list_order = _list_all.Where(i => i._qty > 0).ToList();
+                    // Only products with a positive quantity in the stored cart count toward the
+                    // badge, so a change made after a search counts too.
+                    _list_order = new DataBase().Product_BO_Select_Cart_Items();
                 }
                 catch
                 {

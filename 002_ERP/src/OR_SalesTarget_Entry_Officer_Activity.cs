@@ -502,8 +502,9 @@ namespace ERP
                     {
                         if (bo._pid == _btn.Tag.ToString())
                         {
-                            // Quantity has no lower bound here and can go to zero or below.
-                            bo._qty = bo._qty - 1;
+                            // The quantity stops at zero, as in the product list, where minus
+                            // is not offered at zero.
+                            bo._qty = Math.Max(bo._qty - 1, 0);
                             new DataBase().Product_BO_Update_Cart_Items(bo._pid, bo._qty.ToString());
                             break;
                         }

@@ -137,5 +137,16 @@ namespace ERP.Tests
             Assert.Equal(new[] { "Service Rule Test", "Agro", "Pcs" }, new[] { stored._pnm, stored._tnm, stored._unm });
             Assert.Contains(new TempDatabase_Update().Get_Product_List(), m => m._Code == result._Ref_No && m._Name == "Service Rule Test");
         }
+
+        [Fact]
+        public void After_a_search_plus_and_minus_on_a_found_product_count_in_the_cart_badge()
+        {
+            SignIn("admin", "admin123");
+            int Badge() => ((Android.App.Activity)Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity).FindViewById<RU.Nikartm.Support.ImageBadgeView>(Resource.Id.cart_img).BadgeValue;
+            Run("start OR_ProductInfo_Activity option:int=1 mode:int=1", "tap lv_prd 0 _add_to_cart", "search searchView_prd Gear Oil", "tap lv_prd 0 _add_to_cart");
+            Assert.Equal(2, Badge());
+            Run("tap lv_prd 0 _minus_button");
+            Assert.Equal(1, Badge());
+        }
     }
 }

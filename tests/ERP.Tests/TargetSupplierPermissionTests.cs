@@ -219,5 +219,24 @@ namespace ERP.Tests
             Assert.Matches(@"^2024-02-20\tPayment \(Cheque\)\t\d+\t500.00\t\t6000.00$", ledger[5]);
             Assert.Equal("2024-02-29\tClosing balance\t\t\t\t6000.00", ledger[6]);
         }
+
+        [Fact]
+        public void In_the_target_product_lists_a_product_added_after_a_search_counts_in_the_badge_and_minus_stops_at_zero()
+        {
+            SignIn("admin", "admin123");
+            int Badge() => ((Android.App.Activity)Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity).FindViewById<RU.Nikartm.Support.ImageBadgeView>(Resource.Id.cart).BadgeValue;
+            Run("start OR_SubMenu_SalesTarget_Activity", "tap cv_target_entry", "select spinner_location Head Office", "select spinner_territory Mirpur", "tap button_add_product",
+                "tap lv_product 0 btn_Plus", "search sv_prd Gear Oil", "tap lv_product 0 btn_Plus");
+            Assert.Equal(2, Badge());
+
+            var list = Run("tap lv_product 0 btn_Minus", "tap lv_product 0 btn_Minus");
+            Assert.Contains("tv_prdid \"P002\" | p_customer_name \"Name : Gear Oil 90 1L\" | Type \"Type : Lubricants\" | p_price \"Rate : 380.00\" | btn_Minus \"-\" | etOrderQty \"0\"", list);
+            Assert.Equal(0, new DataBase().Product_BO_Select_Single("P002")._qty);
+
+            var entry = Run("search sv_prd", "tap cart", "tap listview_product 0 btn_Minus", "tap listview_product 0 btn_Minus");
+            Assert.Contains("etOrderQty \"0\"", entry);
+            Assert.Contains("textview_grand_total TextView \"Amount : 0.00\"", entry);
+            Assert.Equal(0, new DataBase().Product_BO_Select_Single("P001")._qty);
+        }
     }
 }
