@@ -348,6 +348,8 @@ namespace ERP
             // when later spinner events rebuild their lists.
             _cid = _sbo._customer_id;
             _sub_loc_id = _sbo._sub_location_id;
+            // The loaded target's reference is its customer, so a send updates it (op 2).
+            tv_ref_no.Text = _sbo._customer_id;
 
             try
             {

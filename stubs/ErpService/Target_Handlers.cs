@@ -48,6 +48,8 @@ namespace ErpService
             }
             if (lines.Count == 0) return Helpers.Fail("No product found. please add product first.");
             if (row != null) _db.Data.Sales_Targets.Remove(row);
+            // An update (op 2) names the loaded target by its reference (_s_id, the customer it was loaded for): it is replaced too.
+            if (bo._op == 2) _db.Data.Sales_Targets.RemoveAll(t => t._c_code == bo._c_code && t._customer_id == bo._s_id && t._F_Code == year);
             _db.Data.Sales_Targets.Add(new Sales_Target_Customer_Row
             {
                 _c_code = bo._c_code, _F_Code = year, _entry_by = bo._User_Id ?? "", _customer_id = customer._Code, _product_list = lines,

@@ -238,5 +238,20 @@ namespace ERP.Tests
             Assert.Contains("textview_grand_total TextView \"Amount : 0.00\"", entry);
             Assert.Equal(0, new DataBase().Product_BO_Select_Single("P001")._qty);
         }
+
+        [Fact]
+        public void A_loaded_target_changed_and_sent_updates_that_target_instead_of_adding_a_second()
+        {
+            SignIn("admin", "admin123");
+            Enter_Target("Mirpur", "Bay Motors");
+            var list = Run("tap btn_search", "select spinner_year " + This_Year, "tap btn_search");
+            var loaded = Run("tap lv_sales_order " + Regex.Match(list, @"\[(\d+)\] [^\n]*""Customer : Bay Motors""").Groups[1].Value);
+            Assert.Contains("tv_ref_no TextView \"C002\"", loaded);
+
+            var sent = Run("select spinner_territory Gulshan", "tap listview_product 0 btn_Plus", "tap btn_send", "tap btn_yes");
+            Assert.Contains("Sales target of Rahman Traders for " + This_Year + " saved.", sent);
+            Assert.DoesNotContain(Service.Store.Data.Sales_Targets, t => t._customer_id == "C002");
+            Assert.Equal(new[] { "P001:3", "P002:1" }, Service.Store.Data.Sales_Targets.Single(t => t._customer_id == "C001")._product_list.Select(p => p._pid + ":" + p._qty));
+        }
     }
 }
