@@ -295,10 +295,11 @@ namespace ERP
                 BO.Sales_Target_BO _result = new BO.Sales_Target_BO();
 
                 _result = new LT_WebService_Access().Get_Collection_Target_Customer_Single(_obj);
-                // An empty user id in the reply is read as no record for that officer and year,
-                // and delete is hidden again.
+                // An empty user id in the reply is read as no record for that officer and year:
+                // the form is cleared as on undo, so an earlier officer's months are not kept.
                 if (_result._user_id == "")
                 {
+                    Clear_View();
                     btn_delete.Visibility =  ViewStates.Gone  ;
                     new MyMessageForm().Information_Message(this, "No record found.");
                 }
