@@ -140,9 +140,9 @@ namespace ERP
             BO.Sales_BO bo = new BO.Sales_BO();
             bo._c_code = _me._cc;
             bo._User_Id = _me._uid;
-            // This needs list_year to be non-empty and a valid spinner position. With an empty
-            // year list the index throws before the dialog is shown, and the outer catch does not
-            // cover these lines.
+            // This needs list_year to be non-empty and a valid spinner position; with no financial
+            // year stored there is no year to search, and the list stays empty.
+            if (list_year == null || list_year.Count == 0) return;
             bo._F_Code = new MyCommon_BLL().Convert_Integer_Value(list_year[spinner_year.SelectedItemPosition]._Code);
             bo._empid = _me._empid;
             // Op 1 asks the service for the list of targets for the year; the entry screen uses op
