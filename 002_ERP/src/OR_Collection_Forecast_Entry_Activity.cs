@@ -145,7 +145,7 @@ namespace ERP
             btn_ok.Click += delegate
             {
                
-                _aD.Hide();
+                _aD.Dismiss();
 
                 bool _success = true;
                 BO.Result_BO _result = new BO.Result_BO();
@@ -199,7 +199,7 @@ namespace ERP
 
             btn_cancel.Click += delegate
               {
-                  _aD.Hide();
+                  _aD.Dismiss();
               };
         }
 
@@ -232,7 +232,7 @@ namespace ERP
 
             btn_ok.Click += delegate
             {
-                _aD.Hide();
+                _aD.Dismiss();
 
                 bool _success = true;
                 BO.Result_BO _result = new BO.Result_BO();
@@ -273,7 +273,7 @@ namespace ERP
 
             btn_cancel.Click += delegate
               {
-                  _aD.Hide();
+                  _aD.Dismiss();
               };
         }
 

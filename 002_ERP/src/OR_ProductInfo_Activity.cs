@@ -289,7 +289,7 @@ namespace ERP
                             // is what is shown and stored, so the two can differ for fractional
                             // input.
                             _list_all.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
-                            _aD.Hide();
+                            _aD.Dismiss();
                             tv.Text = et_input.Text;
                             new DataBase().Product_BO_Update_Cart_Items(_sid, et_input.Text);
                             _adapter_prd.NotifyDataSetChanged();
@@ -298,7 +298,7 @@ namespace ERP
 
                         btn_cancel.Click += delegate
                         {
-                            _aD.Hide();
+                            _aD.Dismiss();
                         };
                     }
                     catch (Exception)

@@ -252,7 +252,7 @@ namespace ERP
                             // carries that id, and the assignment then throws inside the click
                             // handler.
                             _list_all.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
-                            ad.Hide();
+                            ad.Dismiss();
                             b.Text = et_input.Text;
                             // The stored cart gets the raw dialog text, while the in-memory
                             // quantity gets its integer conversion.
@@ -263,7 +263,7 @@ namespace ERP
 
                         btn_cancel.Click += (a, c) =>
                         {
-                            ad.Hide();
+                            ad.Dismiss();
                         };
                     }
                     catch (Exception)

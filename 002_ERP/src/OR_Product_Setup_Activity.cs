@@ -259,7 +259,7 @@ namespace ERP
                 // web call.
                 button_yes.Click += (a, b) =>
                 {
-                    dialog1.Hide();
+                    dialog1.Dismiss();
                     var isValid = true;
                     var r_BO = new BO.Result_BO();
 
@@ -303,7 +303,7 @@ namespace ERP
                 };
                 button_no.Click += (a, b) =>
                 {
-                    dialog1.Hide();
+                    dialog1.Dismiss();
                 };
             }
             catch (Exception) { }

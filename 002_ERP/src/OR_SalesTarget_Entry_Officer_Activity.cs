@@ -162,7 +162,7 @@ namespace ERP
 
             btn_yes.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
 
                 bool _n = true;
                 BO.Result_BO bro = new BO.Result_BO();
@@ -205,7 +205,7 @@ namespace ERP
 
             btn_no.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
             };
         }
 
@@ -238,7 +238,7 @@ namespace ERP
 
             btn_yes.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
 
                 bool _n = true;
                 BO.Result_BO bro = new BO.Result_BO();
@@ -279,7 +279,7 @@ namespace ERP
 
             btn_no.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
             };
         }
 
@@ -549,7 +549,7 @@ namespace ERP
                         // This throws if no product has that id. The outer try only guards the
                         // dialog setup, not this click.
                         list_product.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
-                            ad.Hide();
+                            ad.Dismiss();
                             _tv.Text = et_input.Text;
                             new DataBase().Product_BO_Update_Cart_Items(_sid, et_input.Text);
                             _adapter_prd.NotifyDataSetChanged();
@@ -558,7 +558,7 @@ namespace ERP
 
                         btn_no.Click += (a, b) =>
                         {
-                            ad.Hide();
+                            ad.Dismiss();
                         };
                     }
                     catch (Exception ex) { }
