@@ -289,7 +289,7 @@ namespace ERP
                             // is what is shown and stored, so the two can differ for fractional
                             // input.
                             _list_all.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
-                            _aD.Hide();
+                            _aD.Dismiss();
                             tv.Text = et_input.Text;
                             new DataBase().Product_BO_Update_Cart_Items(_sid, et_input.Text);
                             _adapter_prd.NotifyDataSetChanged();
@@ -298,7 +298,7 @@ namespace ERP
 
                         btn_cancel.Click += delegate
                         {
-                            _aD.Hide();
+                            _aD.Dismiss();
                         };
                     }
                     catch (Exception)
@@ -336,9 +336,10 @@ namespace ERP
                 _list_order = new List<BO.OR_Product_BO>();
                 try
                 {
-                    // The badge counts distinct products with a positive quantity, not the sum of
+                    // The badge counts distinct products with a positive quantity in the stored cart
+                    // (what plus, minus and edit write, also after a search), not the sum of
                     // quantities: qty 3 and 2 on two products shows 2.
-                    _list_order = _list_all.Where(i => i._qty > 0).ToList();
+                    _list_order = new DataBase().Product_BO_Select_Cart_Items();
                 }
                 catch
                 {

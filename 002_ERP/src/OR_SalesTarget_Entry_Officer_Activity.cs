@@ -162,7 +162,7 @@ namespace ERP
 
             btn_yes.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
 
                 bool _n = true;
                 BO.Result_BO bro = new BO.Result_BO();
@@ -205,7 +205,7 @@ namespace ERP
 
             btn_no.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
             };
         }
 
@@ -238,7 +238,7 @@ namespace ERP
 
             btn_yes.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
 
                 bool _n = true;
                 BO.Result_BO bro = new BO.Result_BO();
@@ -279,7 +279,7 @@ namespace ERP
 
             btn_no.Click += (a, b) =>
             {
-                ad.Hide();
+                ad.Dismiss();
             };
         }
 
@@ -348,6 +348,8 @@ namespace ERP
             // when later spinner events rebuild their lists.
             _cid = _sbo._customer_id;
             _sub_loc_id = _sbo._sub_location_id;
+            // The loaded target's reference is its customer, so a send updates it (op 2).
+            tv_ref_no.Text = _sbo._customer_id;
 
             try
             {
@@ -502,8 +504,9 @@ namespace ERP
                     {
                         if (bo._pid == _btn.Tag.ToString())
                         {
-                            // Quantity has no lower bound here and can go to zero or below.
-                            bo._qty = bo._qty - 1;
+                            // The quantity stops at zero, as in the product list, where minus
+                            // is not offered at zero.
+                            bo._qty = Math.Max(bo._qty - 1, 0);
                             new DataBase().Product_BO_Update_Cart_Items(bo._pid, bo._qty.ToString());
                             break;
                         }
@@ -546,7 +549,7 @@ namespace ERP
                         // This throws if no product has that id. The outer try only guards the
                         // dialog setup, not this click.
                         list_product.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
-                            ad.Hide();
+                            ad.Dismiss();
                             _tv.Text = et_input.Text;
                             new DataBase().Product_BO_Update_Cart_Items(_sid, et_input.Text);
                             _adapter_prd.NotifyDataSetChanged();
@@ -555,7 +558,7 @@ namespace ERP
 
                         btn_no.Click += (a, b) =>
                         {
-                            ad.Hide();
+                            ad.Dismiss();
                         };
                     }
                     catch (Exception ex) { }
