@@ -1014,16 +1014,12 @@ namespace ERP
             {
                 try
                 {
-                    // If write permission is missing, this asks for it with request code 1 and
-                    // returns _Result true without opening anything, so the caller must call again
-                    // once it is granted.
+                    // If write permission is missing, this asks for it with request code 1 and goes
+                    // on: the file goes into the app's own folder, which needs no permission.
                     if (ContextCompat.CheckSelfPermission(Android.App.Application.Context, Android.Manifest.Permission.WriteExternalStorage) != Permission.Granted)
                     {
                         ActivityCompat.RequestPermissions
                         (activity, new string[] { Android.Manifest.Permission.WriteExternalStorage }, 1);
-
-                        _result._Result = true;
-                        return _result;
                     }
 
 

@@ -18,7 +18,7 @@ namespace ERP
     {
         /// <summary>
         /// report_format "1" gives a PDF, anything else an Xls file; the result is true when the
-        /// viewer was launched or permission was requested.
+        /// viewer was launched.
         /// </summary>
         public Result_BO Show_Report(byte[] bytes, string file_name, string report_format)
         {
@@ -33,19 +33,17 @@ namespace ERP
                                                       new String[] { Android.Manifest.Permission.WriteExternalStorage },
                                                       1);
 
-                        // When permission is missing it is requested and the method returns true
-                        // without opening anything, so the caller must retry later.
-                        _result._Result = true;
-                        return _result;
+                        // When permission is missing it is requested and the report still goes on:
+                        // the app's own folder below needs no permission.
                     }
                 }
                 catch (Exception e) { }
                 Intent objIntent = new Intent(Intent.ActionView);
                 objIntent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
-                string location = "";
+                string location = Application.Context.GetExternalFilesDir(Android.OS.Environment.DirectoryPictures)?.ToString();
 
-                // With location empty the path is the file name under the root, for example
-                // "/Sales.PDF" for file "Sales" and format "1".
+                // The file goes into the app's own external Pictures folder, for example
+                // ".../Pictures/Sales.PDF" for file "Sales" and format "1".
                 string files = location + "/" + file_name + "." + (report_format == "1" ? "PDF" : "Xls");
                 System.IO.File.WriteAllBytes(files, bytes);
                 var file = new Java.IO.File(files);
@@ -64,9 +62,9 @@ namespace ERP
                     {
                         uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Application.Context, Application.Context.ApplicationContext.PackageName + ".provider", file);
                     }
-                    // SetFlags replaces the earlier NewTask and ClearWhenTaskReset flags rather
-                    // than adding to them.
-                    objIntent.SetFlags(ActivityFlags.GrantReadUriPermission);
+                    // Added to the NewTask and ClearWhenTaskReset flags, which starting from the
+                    // application context needs.
+                    objIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
                 }
                 catch (Exception ex)
                 {
