@@ -1077,7 +1077,7 @@ namespace ERP
                 }
                 else if (report_format == "2")
                 {
-                    intent.SetDataAndType(uri, "application/msword");
+                    intent.SetDataAndType(uri, "application/vnd.ms-excel");
                 }
                 // Throws when no installed app can view the file type, which ends up in the catch
                 // below.

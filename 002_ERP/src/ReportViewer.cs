@@ -78,7 +78,7 @@ namespace ERP
                 }
                 else if (report_format == "2")
                 {
-                    objIntent.SetDataAndType(uri, "application/msword");
+                    objIntent.SetDataAndType(uri, "application/vnd.ms-excel");
                 }
                 Application.Context.StartActivity(objIntent);
                 _result._Result = true;

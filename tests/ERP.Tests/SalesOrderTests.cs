@@ -212,7 +212,7 @@ namespace ERP.Tests
         {
             SignIn("officer1", "officer123");
             var screen = Run("start OR_SalesOrder_Report_Activity", "select spinner_rpt_format Excel", "tap btn_approve");
-            Assert.Contains("/PG_Report.Xls type=application/msword", screen);
+            Assert.Contains("/PG_Report.Xls type=application/vnd.ms-excel", screen);
         }
 
         /// <summary>The order screen's request for an op on an order, lines as (product, quantity).</summary>

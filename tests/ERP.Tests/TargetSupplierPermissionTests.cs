@@ -24,7 +24,7 @@ namespace ERP.Tests
         string Report(params string[] commands)
         {
             var screen = Run(commands);
-            var path = Regex.Match(screen, @"data=content://[^/]+(/\S+\.Xls) type=application/msword").Groups[1].Value;
+            var path = Regex.Match(screen, @"data=content://[^/]+(/\S+\.Xls) type=application/vnd\.ms-excel").Groups[1].Value;
             return File.ReadAllText(path);
         }
 
