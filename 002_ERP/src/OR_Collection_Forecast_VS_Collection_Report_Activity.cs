@@ -248,7 +248,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
-
+                        RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show());
                     }
                     // Dismiss runs after both success and a caught exception, so the progress
                     // dialog always closes.

@@ -255,7 +255,7 @@ namespace ERP
                 }
                 catch (Exception ex)
                 {
-
+                    throw;
                 }
 
                 ProgressDialog dialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
@@ -277,7 +277,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
-
+                        RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show());
                     }
                     // Dismiss runs after both success and a caught exception, so the progress
                     // dialog does not stay open when the call fails.

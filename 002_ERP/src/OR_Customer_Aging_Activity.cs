@@ -250,7 +250,7 @@ namespace ERP
                 }
                 catch (Exception)
                 {
-
+                    throw;
                 }
 
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
@@ -268,12 +268,12 @@ namespace ERP
                         sbo = new MyCommon_BLL().Show_Report(rbo._File_Byte, MyStatic_Class._Report_Name, bo._rpt_format, this);
                         if (!sbo._Result)
                         {
-                            Toast.MakeText(this, sbo._Message, ToastLength.Long).Show();
+                            RunOnUiThread(() => Toast.MakeText(this, sbo._Message, ToastLength.Long).Show());
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-
+                        RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show());
                     }
                     // Reached whether or not the fetch succeeded, so the progress dialog is always
                     // closed after the attempt.

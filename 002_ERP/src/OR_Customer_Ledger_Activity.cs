@@ -229,8 +229,8 @@ namespace ERP
                 Report_BO rbo = new Report_BO();
                 Collection_BO bo = new Collection_BO();
 
-                // Any parse or index failure here is swallowed, so the request is still sent with
-                // whatever fields were set before the failure.
+                // Any parse or index failure here goes on to the toast below, and no request is
+                // sent.
                 try
                 {
                     bo._c_code = _me._cc;
@@ -259,7 +259,7 @@ namespace ERP
                     bo._rpt_format = new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                     bo._op = 1;
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
 
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
@@ -279,9 +279,9 @@ namespace ERP
                         }
 
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { RunOnUiThread(() => { Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); }); }
                     // Dismiss is reached on both success and failure because the catch above
-                    // swallows errors.
+                    // does not rethrow.
                     prodialog.Dismiss();
                 });
                 thread.Start();

@@ -148,7 +148,7 @@ namespace ERP
                     bo._user_id = _me._uid;
                     // Each value is the spinner position used as an index into its parallel list,
                     // so the list order must match the adapter order. If one lookup throws, the
-                    // fields after it stay unset and the request is still sent.
+                    // toast below shows it and no request is sent.
                     bo._year = list_year[spinner_year.SelectedItemPosition]._Code;
                     bo._entry_by = list_officer[spinner_officer.SelectedItemPosition]._Code;
                     bo._rpt_file_name = list_report_type[spinner_rpt_type.SelectedItemPosition]._Name_One;
@@ -158,7 +158,7 @@ namespace ERP
                     bo._op = 1;
                 }
                 catch (Exception ex)
-                { }
+                { throw; }
 
                 // Show Progress Dialog
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
@@ -180,9 +180,9 @@ namespace ERP
 
                     }
                     catch (Exception ex)
-                    {}
+                    { RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show()); }
                     // This runs whether the fetch succeeded or threw, because the catch above
-                    // swallows errors, so the dialog is always closed.
+                    // does not rethrow, so the dialog is always closed.
                     prodialog.Dismiss();
                 });
                 thread.Start();

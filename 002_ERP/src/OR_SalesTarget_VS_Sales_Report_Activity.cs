@@ -246,6 +246,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
+                        this.RunOnUiThread(() => { Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); });
                     }
                     prodialog.Dismiss();
                 }).Start();

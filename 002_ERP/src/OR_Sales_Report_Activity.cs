@@ -281,6 +281,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
+                        this.RunOnUiThread(() => { new MyMessageForm().Information_Message(this, ex.Message); });
                     }
                     prodialog.Dismiss();
                 }).Start();
