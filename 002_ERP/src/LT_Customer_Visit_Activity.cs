@@ -843,13 +843,14 @@ namespace ERP
 
                            }
                        });
-
-                        prodialog.Dismiss();
                     }
                     catch (Exception ex)
                     {
-
+                        RunOnUiThread(() => new MyMessageForm().Information_Message(this, "No Location Found. Please try again."));
                     }
+                    // Reached whether the location call succeeded or threw, so the progress
+                    // dialog always closes.
+                    prodialog.Dismiss();
                 })).Start();
 
             }

@@ -122,6 +122,8 @@ namespace ERP
                         _item._ha = chk_box_all.Checked;
                     }
                     _list_user_current = _user_un_assigned;
+                    // The unassigned list is shown whole, so a search's paging must not append to it.
+                    _can_load_more_items = false;
                     adapter_listview = new LT_Adapter_User_Search_Assign(this, Resource.Layout.LT_Item_Adapter_User_Search_Assign, _user_un_assigned, 1);
                     lv_user.Adapter = adapter_listview;
                 }
