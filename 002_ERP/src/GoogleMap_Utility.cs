@@ -198,6 +198,8 @@ namespace ERP
             catch (Exception)
             {
             }
+            // Listening was only needed for this fix, so it is stopped to spare the GPS.
+            finally { await CrossGeolocator.Current.StopListeningAsync(); }
 
             return bo;
         }
@@ -262,6 +264,8 @@ namespace ERP
             catch (Exception)
             {
             }
+            // Listening was only needed for this fix, so it is stopped to spare the GPS.
+            finally { await CrossGeolocator.Current.StopListeningAsync(); }
 
             return bo;
         }
@@ -327,6 +331,8 @@ namespace ERP
             {
                 new MyMessageForm().Information_Message(_c, ex.Message);
             }
+            // Listening was only needed for this fix, so it is stopped to spare the GPS.
+            finally { await CrossGeolocator.Current.StopListeningAsync(); }
 
             return bo;
         }
@@ -626,10 +632,9 @@ namespace ERP
 
                     double dist = Math.Sin(deg2rad(lat1)) * Math.Sin(deg2rad(lat2)) + Math.Cos(deg2rad(lat1)) * Math.Cos(deg2rad(lat2)) * Math.Cos(deg2rad(theta));
 
-                    // Floating rounding can push dist slightly above 1 for very close points; Acos
-                    // then returns NaN, and NaN rounds to NaN without throwing, so the catch does
-                    // not help.
-                    dist = Math.Acos(dist);
+                    // Floating rounding can push dist slightly above 1 for very close points; it is
+                    // capped at 1 so Acos gives 0 there instead of NaN.
+                    dist = Math.Acos(Math.Min(dist, 1));
                     dist = rad2deg(dist);
                     dist = dist * 60 * 1.1515;
                     if (unit == 'K')

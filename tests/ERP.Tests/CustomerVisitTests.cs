@@ -180,5 +180,18 @@ namespace ERP.Tests
             Assert.Contains("\"Customer Locked Rules Shop is locked. Please unlock it first.\"", Run("back", "tap btn_delete", "tap btn_yes_cmd_dialog"));
             Assert.Equal("", Customer("Locked Rules Shop")._rem);
         }
+
+        [Fact]
+        public void A_visit_a_hair_from_the_customers_point_is_zero_kilometres_away()
+        {
+            SignIn("officer1", "officer123");
+            Run("gps 23.7089 90.4176", "start LT_Customer_Entry_Activity", "tap btn_new", "type et_customer_name Next Door Mart",
+                "tap btn_send", "tap btn_yes_cmd_dialog");
+            Assert.Equal("23.7089", Customer("Next Door Mart")._lat);
+
+            var screen = Run("back", "start LT_Customer_Visit_Activity", "gps 23.7089 90.4176001", "tap btn_loc",
+                "tap btn_add", "search SearchView01 Next Door", "tap lv_list 0");
+            Assert.Contains("et_distance EditText \"0\"", screen);
+        }
     }
 }
