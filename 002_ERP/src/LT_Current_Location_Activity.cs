@@ -342,8 +342,8 @@ namespace ERP
                                 if (new MyCommon_BLL().URLExists(_image_url))
                                 {
                                     // An exception in the download or decode is swallowed by the
-                                    // inner catch, and the marker is still added with whatever
-                                    // icon the shared options currently hold.
+                                    // inner catch, and the marker is still added with the default
+                                    // user_marker icon.
                                     byte[] _bytes = await webClient.DownloadDataTaskAsync(new Uri(_image_url));
                                     if (_bytes != null && _bytes.Length != 0)
                                     {
@@ -361,6 +361,7 @@ namespace ERP
                         }
                         catch
                         {
+                            markerOptions.SetIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.user_marker));
                         }
 
                         _myMap.AddMarker(markerOptions);
@@ -415,7 +416,7 @@ namespace ERP
                             {
                                 // Unlike UpdateMapView, there is no existence check here. A failed
                                 // download goes to the inner catch, and the marker is added with
-                                // the options' current icon.
+                                // the default user_marker icon.
                                 byte[] _bytes = await webClient.DownloadDataTaskAsync(new Uri(_image_url));
                                 if (_bytes != null && _bytes.Length != 0)
                                 {
@@ -430,6 +431,7 @@ namespace ERP
                         }
                         catch
                         {
+                            markerOptions.SetIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.user_marker));
                         }
                         _myMap.AddMarker(markerOptions);
                     }

@@ -15,6 +15,10 @@ public class TimePickerFragment : DialogFragment
     int minute;
     readonly TimePickerDialog.IOnTimeSetListener listener;
 
+    // The system recreates the fragment through this constructor, e.g. after a rotation; the
+    // dialog then takes the activity as its context and listener.
+    public TimePickerFragment() { }
+
     public TimePickerFragment(Context context, int hour, int minute , TimePickerDialog.IOnTimeSetListener listener)
     {
         this.context = context;
@@ -26,7 +30,7 @@ public class TimePickerFragment : DialogFragment
     public override Dialog OnCreateDialog(Bundle savedState)
     {
         // false selects a 12-hour clock; hour is still expected as 0–23.
-        return new TimePickerDialog(context, listener, hour, minute, false);
+        return new TimePickerDialog(context ?? Activity, listener ?? Activity as TimePickerDialog.IOnTimeSetListener, hour, minute, false);
     }
 }
 }

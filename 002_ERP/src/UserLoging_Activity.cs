@@ -440,13 +440,13 @@ namespace ERP
 
         private void Btn_eye_Click(object sender, EventArgs e)
         {
-            if (et_password.InputType == InputTypes.TextVariationVisiblePassword)
+            if (et_password.InputType == (InputTypes.ClassText | InputTypes.TextVariationVisiblePassword))
             {
-                et_password.InputType = InputTypes.TextVariationPassword;
+                et_password.InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
             }
             else
             {
-                et_password.InputType = InputTypes.TextVariationVisiblePassword;
+                et_password.InputType = InputTypes.ClassText | InputTypes.TextVariationVisiblePassword;
             }
         }
 
