@@ -101,8 +101,8 @@ namespace ERP
                 _user_image.SetImageResource(Resource.Drawable.user_default_icon);
                 btn_send.Visibility = ViewStates.Visible;
                 tv_user_id.Text = _me._uid;
-                // Makes a blocking web request and then a HEAD request on the UI thread; any
-                // failure, including an empty result list, leaves the cleared fields as they are.
+                // Makes a web request and then a HEAD request on a worker thread; any failure,
+                // including an empty result list, leaves the cleared fields as they are.
                 Populate_User_Information();
             }
             catch (Exception) { }
@@ -195,30 +195,32 @@ namespace ERP
                         rbo = new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(bo);
                         if (rbo._Result == true)
                         {
-                            // On success the user's image is fetched again and the local user
-                            // table is wiped and rewritten with _me, so the toolbar picture
-                            // follows the new photo. A failed download skips that refresh but the
-                            // success message still shows.
-                            this.RunOnUiThread(() => {
-                                try
+                            // On success the user's image is fetched again, on this thread, and
+                            // the local user table is wiped and rewritten with _me, so the toolbar
+                            // picture follows the new photo. A failed download skips that refresh
+                            // but the success message still shows.
+                            try
+                            {
+                                using (var webClient = new System.Net.WebClient())
                                 {
-                                    using (var webClient = new System.Net.WebClient())
-                                    {
-                                        byte[] imageBytes = webClient.DownloadData(new Uri(new MyCommon_BLL().Get_User_Image_URL(_me)));
-                                        _me._user_image = imageBytes;
-                                        new DataBase().LT_User_Access_BO_Delete_All();
-                                        new DataBase().LT_User_Access_BO_Insert(_me);
-                                    }
+                                    byte[] imageBytes = webClient.DownloadData(new Uri(new MyCommon_BLL().Get_User_Image_URL(_me)));
+                                    _me._user_image = imageBytes;
+                                    new DataBase().LT_User_Access_BO_Delete_All();
+                                    new DataBase().LT_User_Access_BO_Insert(_me);
                                 }
-                                catch { }
+                            }
+                            catch { }
+                            this.RunOnUiThread(() => {
                                 new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
                             });
                         }
                         else
                         {
+                            // A failed call answers a default result with no message, so the
+                            // user is told the information was not saved.
                             this.RunOnUiThread(() =>
                             {
-                                new MyMessageForm().Information_Message(this, rbo._Message);
+                                new MyMessageForm().Information_Message(this, rbo._Message == "" ? "Information not saved. Please check your internet connection and try again." : rbo._Message);
                             });
                         }
                     }
@@ -332,27 +334,45 @@ namespace ERP
         }
         void Populate_User_Information()
         {
+            var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, "Loading...");
             try
             {
-                var x_bo = new List<BO.LT_User_BO>(); var b_bo = new BO.LT_User_BO();
-                b_bo._cc = _me._cc.ToString();
-                b_bo._dept = "0"; b_bo._loc = "0";
-                // Operation code 5 with department and location "0" asks the service for this one
-                // user; only the first result row is used.
-                b_bo._id = _me._uid; b_bo._op = 5;
-                x_bo = new LT_WebService_Access().Get_Lt_User_Info(b_bo);
-                tv_user_id.Text = x_bo[0]._id;
-                et_f_name.Text = x_bo[0]._fn;
-                et_email.Text = x_bo[0]._em;
-                et_mobile.Text = x_bo[0]._mob;
-
-                var imgFullPath = new MyCommon_BLL().Get_User_Image_URL_UserId(b_bo._id, b_bo._cc);
-                // The HEAD probe keeps the default icon when the server has no image for this
-                // user.
-                if (URLExists(imgFullPath))
+                prodialog.Show();
+                // The lookup and the HEAD probe run off the UI thread; the views are set back on
+                // it through RunOnUiThread.
+                new Thread(new ThreadStart(() =>
                 {
-                    new ImageHelper().Set_Image_FromUrl_Async(imgFullPath, _user_image);
-                }
+                    try
+                    {
+                        var x_bo = new List<BO.LT_User_BO>(); var b_bo = new BO.LT_User_BO();
+                        b_bo._cc = _me._cc.ToString();
+                        b_bo._dept = "0"; b_bo._loc = "0";
+                        // Operation code 5 with department and location "0" asks the service for
+                        // this one user; only the first result row is used.
+                        b_bo._id = _me._uid; b_bo._op = 5;
+                        x_bo = new LT_WebService_Access().Get_Lt_User_Info(b_bo);
+                        var _user = x_bo[0];
+                        RunOnUiThread(() =>
+                        {
+                            tv_user_id.Text = _user._id;
+                            et_f_name.Text = _user._fn;
+                            et_email.Text = _user._em;
+                            et_mobile.Text = _user._mob;
+                        });
+
+                        var imgFullPath = new MyCommon_BLL().Get_User_Image_URL_UserId(b_bo._id, b_bo._cc);
+                        // The HEAD probe keeps the default icon when the server has no image for
+                        // this user.
+                        if (URLExists(imgFullPath))
+                        {
+                            RunOnUiThread(() => new ImageHelper().Set_Image_FromUrl_Async(imgFullPath, _user_image));
+                        }
+                    }
+                    catch (Exception) { }
+                    // Reached whether the lookup succeeded or threw, so the progress dialog always
+                    // closes.
+                    prodialog.Dismiss();
+                })).Start();
             }
             catch (Exception) { }
         }
