@@ -209,6 +209,11 @@ namespace ERP
                         new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                         return;
                     }
+                    if (list_location == null || list_location.Count == 0)
+                    {
+                        new MyMessageForm().Failure_Message(this, "Department list is not loaded. Information not saved.");
+                        return;
+                    }
 
                     int check = 1;
                     Result_BO result_bo = new Result_BO();

@@ -211,6 +211,11 @@ namespace ERP
                 btn_yes_internet.Click += (se, ev) =>
                 {
                     ad_internet.Hide();
+                    if (list_location == null || list_location.Count == 0)
+                    {
+                        new MyMessageForm().Failure_Message(this, "Location list is not loaded. Information not saved.");
+                        return;
+                    }
 
                     int check = 1;
                     Result_BO result_bo = new Result_BO();

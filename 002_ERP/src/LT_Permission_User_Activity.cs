@@ -217,6 +217,11 @@ namespace ERP
                 btn_yes_internet.Click += (se, ev) =>
                 {
                     ad_internet.Hide();
+                    if (list_user == null || list_user.Count == 0)
+                    {
+                        new MyMessageForm().Failure_Message(this, "User list is not loaded. Information not saved.");
+                        return;
+                    }
 
                     Result_BO result_bo = new Result_BO();
                     LT_User_Location_BO _user_bo = new LT_User_Location_BO();

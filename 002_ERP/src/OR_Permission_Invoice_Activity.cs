@@ -75,6 +75,11 @@ namespace ERP
         {
             try
             {
+                if (list_user == null || list_user.Count == 0)
+                {
+                    new MyMessageForm().Failure_Message(this, "User list is not loaded. Information not saved.");
+                    return;
+                }
                 LT_User_Location_BO _user_bo = new LT_User_Location_BO();
                 _user_bo._c_code = _me._cc;
                 _user_bo._entry_by = _me._uid + "";

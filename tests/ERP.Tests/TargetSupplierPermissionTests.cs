@@ -162,6 +162,13 @@ namespace ERP.Tests
             Assert.Equal(new[] { "0", "1", "1" }, Service.Store.Data.Users.Where(u => u._cc == "1001").OrderBy(u => u._id).Take(3).Select(u => u._invoice_permission));
             var delivery = Run("back", "tap cv_delivery");
             Assert.Matches(@"\[2\] _user_id ""officer2""[^\n]*\bchecked", delivery);
+
+            // Opened while the service is down, the list is empty: a save then would clear every grant.
+            var granted = Service.Store.Data.Users.Where(u => u._cc == "1001").Select(u => u._invoice_permission).ToArray();
+            Run("back");
+            Run_Service_Down("tap cv_invoice");
+            Assert.Contains("\"User list is not loaded. Information not saved.\"", Run("tap lt_btn_send"));
+            Assert.Equal(granted, Service.Store.Data.Users.Where(u => u._cc == "1001").Select(u => u._invoice_permission));
         }
 
         static string Text(Report_BO report) => System.Text.Encoding.UTF8.GetString(report._File_Byte);
