@@ -627,11 +627,11 @@ namespace ERP
                             {
                                 RunOnUiThread(() =>
                                 {
-                                    new MyMessageForm().Information_Message(this, rbo._Message);
+                                    new MyMessageForm().Information_Message(this, rbo._Message == "" ? "Not sent to server. Please try again." : rbo._Message);
                                 });
                             }
                         }
-                        catch (Exception e) { }
+                        catch (Exception e) { RunOnUiThread(() => new MyMessageForm().Information_Message(this, "Not sent to server. Please try again.")); }
                         prodialog.Dismiss();
                     })).Start();
                 }
