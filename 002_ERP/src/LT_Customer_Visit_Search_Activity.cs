@@ -72,8 +72,8 @@ namespace ERP
 
             HandleEvents();
 
-            // Runs after HandleEvents, so both date fields start at the login date and the first
-            // load happens without a tap.
+            // Runs after HandleEvents, so both date fields start at the passed dates (the login
+            // date when none is passed) and the first load happens without a tap.
             Initial_View();
         }
 
@@ -144,8 +144,8 @@ namespace ERP
         {
             try
             {
-                tv_fr_date.Text = _me._login_date;
-                tv_to_date.Text = _me._login_date;
+                tv_fr_date.Text = fr_date ?? _me._login_date;
+                tv_to_date.Text = to_date ?? _me._login_date;
                 Populate_ListView();
             }
             catch (Exception ex)

@@ -148,8 +148,8 @@ namespace ERP
         {
             try
             {
-                tv_fr_date.Text = _me._login_date;
-                tv_to_date.Text = _me._login_date;
+                tv_fr_date.Text = fr_date ?? _me._login_date;
+                tv_to_date.Text = to_date ?? _me._login_date;
 
                 if (_option == 1)
                 {

@@ -152,6 +152,9 @@ namespace ERP.Tests
             Assert.Contains("\"Please enter visit purpose. Length minimum 5 character.\"", Run("type et_desc Hi", "tap btn_send", "tap btn_yes"));
             Assert.Contains("\"Visit " + v._ref + " is deleted.\"", Run("back", "type et_desc Collect the order", "tap btn_delete", "tap btn_yes"));
             Assert.DoesNotContain(Service.Store.Data.Visits, x => x._ref == v._ref);
+
+            // Opened with a range in its intent, as the visit menu opens it, the search shows that range.
+            Assert.Contains("tv_to_date TextView \"2025-01-02\"", Run("back", "start LT_Customer_Visit_Search_Activity option:int=1 LT_User_BO={\"_id\":\"officer1\"} fr_date=2025-01-02 to_date=2025-01-02"));
         }
 
         [Fact]
