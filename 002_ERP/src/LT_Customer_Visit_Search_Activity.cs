@@ -345,7 +345,7 @@ namespace ERP
                          LT_WebService_Access access = new LT_WebService_Access();
                          List<LT_Visit_BO> list = await access.Get_Lt_Customer_Visit_Info(lT_Visit_BO);
 
-                         _list_all = list;
+                         _list_all = list ?? new List<LT_Visit_BO>();
                          // Resetting the filtered list keeps item clicks matching the freshly
                          // loaded rows.
                          _list_current = _list_all;

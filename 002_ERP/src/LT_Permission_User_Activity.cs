@@ -207,10 +207,11 @@ namespace ERP
                 alert_internet.SetView(view_internet);
                 Android.App.AlertDialog ad_internet = alert_internet.Create();
                 ad_internet.Show();
-                // This check runs as soon as the dialog is shown. When offline it returns before
-                // the Yes and No handlers are attached.
+                // This check runs as soon as the dialog is shown. When offline the dialog is closed
+                // again, since it returns before the Yes and No handlers are attached.
                 if (!new MyCommon_BLL().isInternetAviable(this))
                 {
+                    ad_internet.Hide();
                     new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                     return;
                 }

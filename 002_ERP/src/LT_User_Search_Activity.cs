@@ -250,7 +250,7 @@ namespace ERP
                             // Op 3 is the option the service uses for the full dropdown list, with
                             // department and location "0".
                             _search_adv._op = 3;//all dropdown list
-                            this._list_user = new LT_WebService_Access().Get_Lt_User_Info(_search_adv);
+                            this._list_user = new LT_WebService_Access().Get_Lt_User_Info(_search_adv) ?? new List<LT_User_BO>();
                             RunOnUiThread(() =>
                             {
                                 try
