@@ -207,16 +207,22 @@ namespace ERP
                 alert_internet.SetView(view_internet);
                 Android.App.AlertDialog ad_internet = alert_internet.Create();
                 ad_internet.Show();
-                // This check runs as soon as the dialog is shown. When offline it returns before
-                // the Yes and No handlers are attached.
+                // This check runs as soon as the dialog is shown. When offline the dialog is closed
+                // again, since it returns before the Yes and No handlers are attached.
                 if (!new MyCommon_BLL().isInternetAviable(this))
                 {
+                    ad_internet.Hide();
                     new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                     return;
                 }
                 btn_yes_internet.Click += (se, ev) =>
                 {
                     ad_internet.Hide();
+                    if (list_user == null || list_user.Count == 0)
+                    {
+                        new MyMessageForm().Failure_Message(this, "User list is not loaded. Information not saved.");
+                        return;
+                    }
 
                     Result_BO result_bo = new Result_BO();
                     LT_User_Location_BO _user_bo = new LT_User_Location_BO();
