@@ -216,11 +216,9 @@ namespace ERP
                         }
                         else
                         {
-                            // A failed call answers a default result with no message, so the
-                            // user is told the information was not saved.
                             this.RunOnUiThread(() =>
                             {
-                                new MyMessageForm().Information_Message(this, rbo._Message == "" ? "Information not saved. Please check your internet connection and try again." : rbo._Message);
+                                new MyMessageForm().Information_Message(this, rbo._Message);
                             });
                         }
                     }

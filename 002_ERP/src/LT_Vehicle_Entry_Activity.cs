@@ -627,7 +627,7 @@ namespace ERP
                             {
                                 RunOnUiThread(() =>
                                 {
-                                    new MyMessageForm().Information_Message(this, rbo._Message == "" ? "Not sent to server. Please try again." : rbo._Message);
+                                    new MyMessageForm().Information_Message(this, rbo._Message);
                                 });
                             }
                         }
