@@ -15,6 +15,10 @@ public class DatePickerFragment : DialogFragment
     DateTime date;
     readonly DatePickerDialog.IOnDateSetListener listener;
 
+    // The system recreates the fragment through this constructor, e.g. after a rotation; the
+    // dialog then starts on today and takes the activity as its context and listener.
+    public DatePickerFragment() { date = DateTime.Today; }
+
     public DatePickerFragment(Context context, DateTime date, DatePickerDialog.IOnDateSetListener listener)
     {
         this.context = context;
@@ -26,7 +30,7 @@ public class DatePickerFragment : DialogFragment
     {
         // The dialog takes months starting at 0 while DateTime starts at 1, so March (3) is passed
         // as 2.
-        return new DatePickerDialog(context, listener, date.Year, date.Month - 1, date.Day);
+        return new DatePickerDialog(context ?? Activity, listener ?? Activity as DatePickerDialog.IOnDateSetListener, date.Year, date.Month - 1, date.Day);
     }
 }
 }

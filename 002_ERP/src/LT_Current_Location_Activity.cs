@@ -449,7 +449,7 @@ namespace ERP
             {
             }
         }
-        private void _myMap_MarkerClick(object sender, GoogleMap.MarkerClickEventArgs e)
+        private async void _myMap_MarkerClick(object sender, GoogleMap.MarkerClickEventArgs e)
         {
             try
             {
@@ -475,9 +475,9 @@ namespace ERP
 
                         String _image_url = new MyCommon_BLL().Get_User_Image_URL_UserId(_obj._user_id, _me._cc);
 
-                        // When no bitmap comes back, the dialog falls back to the bundled user
-                        // image.
-                        var bitmap = ImageHelper.GetImageBitmapFromUrl(_image_url);
+                        // The download runs off the UI thread. When no bitmap comes back, the
+                        // dialog falls back to the bundled user image.
+                        var bitmap = await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(_image_url));
                         if (bitmap != null)
                         {
                             dialogView.FindViewById<ImageView>(Resource.Id.img_emp).SetImageBitmap(bitmap);

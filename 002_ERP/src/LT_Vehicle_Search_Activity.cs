@@ -69,7 +69,7 @@ namespace ERP
             Initial_View();
 
             // Initial_View has already loaded the list, so this click loads it a second time with
-            // the same dates. The passed fr_date and to_date are never applied to the fields.
+            // the same dates.
             btn_edit.PerformClick();
         }
         #endregion
@@ -128,9 +128,10 @@ namespace ERP
         {
             try
             {
-                // Both ends of the range default to the login date, which gives a one-day search.
-                tv_fr_date.Text = _me._login_date;
-                tv_to_date.Text = _me._login_date;
+                // The passed range is used; without one both ends default to the login date, which
+                // gives a one-day search.
+                tv_fr_date.Text = fr_date ?? _me._login_date;
+                tv_to_date.Text = to_date ?? _me._login_date;
                 Populate_ListView();
             }
             catch (Exception ex)

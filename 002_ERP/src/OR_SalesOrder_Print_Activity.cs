@@ -294,7 +294,7 @@ namespace ERP
                             }
                         }
                         catch (Exception ex)
-                        { }
+                        { RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show()); }
                         prodialog.Dismiss();
                     });
                     thread.Start();

@@ -278,7 +278,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
-
+                        RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show());
                     }
                     // Dismiss runs after the catch, so the progress dialog closes whether the
                     // fetch succeeded or threw.

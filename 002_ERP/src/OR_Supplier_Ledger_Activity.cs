@@ -122,7 +122,7 @@ namespace ERP
                             RunOnUiThread(() => Toast.MakeText(this, sbo._Message, ToastLength.Long).Show());
                         }
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Long).Show()); }
                     prodialog.Dismiss();
                 }).Start();
             }
