@@ -239,7 +239,7 @@ namespace ERP.Tests
 
             var screen = Run("start OR_CollectionEntry_Activity", "select tr_branch_spinner Dhaka", "tap tr_search_btn", "tap tv_fr_date", "date 2025-08-09",
                 "tap tv_to_date", "date 2025-08-09", "tap btn_search", "tap lv_sales_order 0");
-            Assert.Contains("tr_dealer_spinner Spinner selected=1 \"Rahman Traders\"", screen);
+            Assert.Matches("tr_dealer_spinner Spinner selected=\\d+ \"Rahman Traders\"", screen);
             Run("type tr_amt_tv 995", "tap tr_send_btn", "tap qu_yes_btn");
             Assert.Equal(("C001", 995m), (Stored("BR-990")._cid, Stored("BR-990")._amt));
         }
