@@ -211,7 +211,7 @@ namespace ERP
                 // again, since it returns before the Yes and No handlers are attached.
                 if (!new MyCommon_BLL().isInternetAviable(this))
                 {
-                    ad_internet.Hide();
+                    ad_internet.Dismiss();
                     new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                     return;
                 }
