@@ -1,8 +1,8 @@
 namespace BO
 {
     /// <summary>
-    /// Base type carrying _user_id for several setup objects.
-    /// Base for the data containers; the result fields start as failure with an empty message.
+    /// Base for the data containers: the user, option and company fields of a request and the
+    /// result fields of its answer, which start as failure with an empty message.
     /// </summary>
     public class DB_Access_BO
     {
