@@ -55,8 +55,8 @@ namespace ERP
                 // This blocks the calling thread until the whole response arrives or the request
                 // fails. ToArray copies the full buffer regardless of the stream's current
                 // position, which sits at the end after WriteObject.
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 // A new serializer is needed because the reply type differs from the request type.
                 // One serializer instance is bound to a single root type.
                 ser = new DataContractJsonSerializer(typeof(BO.Result_BO));
@@ -91,8 +91,8 @@ namespace ERP
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Report_Get_User_Access_Report";
                 // The call blocks until the service replies. A non-success HTTP status raises a
                 // WebException here, which ends up in the empty catch.
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Report_BO));
                 // Returns null if the reply body is JSON null or a different shape.
                 ret_obj = ser.ReadObject(stream3) as BO.Report_BO;
@@ -382,8 +382,8 @@ namespace ERP
                 DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Get_Lt_Customer_Visit_Report";
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Report_BO));
                 ret_obj = ser.ReadObject(stream3) as BO.Report_BO;
 
@@ -412,8 +412,8 @@ namespace ERP
                 DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Get_Lt_Customer_Report";
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Report_BO));
                 ret_obj = ser.ReadObject(stream3) as BO.Report_BO;
 
@@ -511,8 +511,8 @@ namespace ERP
                 DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Get_Lt_Tour_Report";
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Report_BO));
                 ret_obj = ser.ReadObject(stream3) as BO.Report_BO;
 
@@ -611,8 +611,8 @@ namespace ERP
                 DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Get_Lt_Bill_Report";
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Report_BO));
                 ret_obj = ser.ReadObject(stream3) as BO.Report_BO;
 
@@ -717,8 +717,8 @@ namespace ERP
                 DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
                 ser.WriteObject(stream1, bo);
                 string url_to_call_web_service = MyStatic_Class._WebService_URL + "Get_Lt_Vehicle_Report";
-                byte[] stream2 = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
-                Stream stream3 = new MemoryStream(stream2);
+                byte[] byteArrayResult = webclient.UploadData(url_to_call_web_service, "POST", stream1.ToArray());
+                Stream stream3 = new MemoryStream(byteArrayResult);
                 ser = new DataContractJsonSerializer(typeof(BO.Report_BO));
                 ret_obj = ser.ReadObject(stream3) as BO.Report_BO;
 
