@@ -33,17 +33,17 @@ namespace ERP
                     // the raw bytes from the serializer, which DataContractJsonSerializer already
                     // writes as UTF-8.
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     // The JSON keys come from the data-contract member names of the request type.
                     // Renaming a member changes the wire format unless its DataMember name is
                     // fixed.
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_User_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
                     // The endpoint name is appended to the base URL as-is, so it has to match the
                     // service method name exactly, including case. An unknown name comes back as
                     // an HTTP error, which the catch below swallows, so the caller just sees an
                     // empty list.
-                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_User_Location_History_Single", "POST", memoryStream1.ToArray()));
+                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_User_Location_History_Single", "POST", memoryStream.ToArray()));
                     // The response bytes are wrapped in a fresh stream positioned at zero, so
                     // ReadObject reads from the start. If the response is not a JSON array of the
                     // expected shape, this throws and the method falls back to the empty list.
@@ -67,10 +67,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_User_Attendance_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_User_Attendance_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_User_Attendance_BO>)).ReadObject(output) as List<BO.LT_User_Attendance_BO>;
                 }
                 catch { }
@@ -91,10 +91,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Location_Service_OFF_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Location_Service_OFF_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_GPS_Info_BO>)).ReadObject(output) as List<BO.LT_GPS_Info_BO>;
                 }
                 catch { }
@@ -117,10 +117,10 @@ namespace ERP
                 using WebClient webclient = new WebClient();
                 webclient.Headers["Content-type"] = "application/json";
                 webclient.Encoding = Encoding.UTF8;
-                MemoryStream memoryStream1 = new MemoryStream();
+                MemoryStream memoryStream = new MemoryStream();
                 DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Location_Service_OFF_Report", "POST", memoryStream1.ToArray()));
+                dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Location_Service_OFF_Report", "POST", memoryStream.ToArray()));
                 // A JSON null body makes the "as" cast return null, and that null is returned
                 // instead of the default report.
                 ret_obj = new DataContractJsonSerializer(typeof(BO.Report_BO)).ReadObject(output) as BO.Report_BO;
@@ -142,10 +142,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.FTP_Server_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_FTP_Server_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_FTP_Server_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.FTP_Server_BO>)).ReadObject(output) as List<BO.FTP_Server_BO>;
                 }
                 catch { }
@@ -169,10 +169,10 @@ namespace ERP
                 WebClient webclient = new WebClient();
                 webclient.Headers["Content-type"] = "application/json";
                 webclient.Encoding = Encoding.UTF8;
-                MemoryStream memoryStream1 = new MemoryStream();
+                MemoryStream memoryStream = new MemoryStream();
                 DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_User_Location_BO));
-                dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_LT_User_Info_List_BasedOnAccess", "POST", memoryStream1.ToArray()));
+                dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_LT_User_Info_List_BasedOnAccess", "POST", memoryStream.ToArray()));
                 // The serializer variable is reused for the response type. The request serializer
                 // is not needed past this point.
                 dataContractJsonSerializer = new DataContractJsonSerializer(typeof(List<BO.LT_User_Basic_BO>));
@@ -197,10 +197,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Travelling_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Travelling_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Travelling_Ins_Upd_Del", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
                 catch (Exception ex) { ret_obj._Message = ex.Message; }
@@ -220,10 +220,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_User_Travelling_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_User_Travelling_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_Travelling_BO>)).ReadObject(output) as List<BO.LT_Travelling_BO>;
                 }
                 catch { }
@@ -242,10 +242,10 @@ namespace ERP
                 WebClient webclient = new WebClient();
                 webclient.Headers["Content-type"] = "application/json";
                 webclient.Encoding = Encoding.UTF8;
-                MemoryStream memoryStream1 = new MemoryStream();
+                MemoryStream memoryStream = new MemoryStream();
                 DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Travelling_Report", "POST", memoryStream1.ToArray()));
+                dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Travelling_Report", "POST", memoryStream.ToArray()));
                 ret_obj = new DataContractJsonSerializer(typeof(BO.Report_BO)).ReadObject(output) as BO.Report_BO;
             }
             catch { }
@@ -267,10 +267,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Task_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Assign_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Assign_Ins_Upd_Del", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
                 catch (Exception ex) { ret_obj._Message = ex.Message; }
@@ -290,10 +290,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Assigned_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Assigned_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_Task_BO>)).ReadObject(output) as List<BO.LT_Task_BO>;
                 }
                 catch { }
@@ -313,10 +313,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Task_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Feedback_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Feedback_Ins_Upd_Del", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
                 catch (Exception ex) { ret_obj._Message = ex.Message; }
@@ -336,10 +336,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Feedback_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Feedback_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_Task_Feedback_BO>)).ReadObject(output) as List<BO.LT_Task_Feedback_BO>;
                 }
                 catch { }
@@ -360,10 +360,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Feedback_View_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Feedback_View_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_Task_View_BO>)).ReadObject(output) as List<BO.LT_Task_View_BO>;
                 }
                 catch { }
@@ -381,10 +381,10 @@ namespace ERP
                 WebClient webclient = new WebClient();
                 webclient.Headers["Content-type"] = "application/json";
                 webclient.Encoding = Encoding.UTF8;
-                MemoryStream memoryStream1 = new MemoryStream();
+                MemoryStream memoryStream = new MemoryStream();
                 DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Task_Report", "POST", memoryStream1.ToArray()));
+                dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Task_Report", "POST", memoryStream.ToArray()));
                 ret_obj = new DataContractJsonSerializer(typeof(BO.Report_BO)).ReadObject(output) as BO.Report_BO;
             }
             catch { }
@@ -405,10 +405,10 @@ namespace ERP
                 WebClient webclient = new WebClient();
                 webclient.Headers["Content-type"] = "application/json";
                 webclient.Encoding = Encoding.UTF8;
-                MemoryStream memoryStream1 = new MemoryStream();
+                MemoryStream memoryStream = new MemoryStream();
                 DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Task_Own_Report", "POST", memoryStream1.ToArray()));
+                dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                Stream output = new MemoryStream(webclient.UploadData(MyStatic_Class._WebService_URL + "Get_Lt_Task_Own_Report", "POST", memoryStream.ToArray()));
                 ret_obj = new DataContractJsonSerializer(typeof(BO.Report_BO)).ReadObject(output) as BO.Report_BO;
             }
             catch { }
@@ -427,10 +427,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Task_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Own_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Task_Own_Ins_Upd_Del", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
                 catch (Exception ex) { ret_obj._Message = ex.Message; }
@@ -450,10 +450,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Report_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Own_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Task_Own_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_Task_BO>)).ReadObject(output) as List<BO.LT_Task_BO>;
                 }
                 catch { }
@@ -478,10 +478,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Company_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Company_Assign_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Company_Assign_Ins_Upd_Del", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
                 catch (Exception ex) { ret_obj._Message = ex.Message; }
@@ -505,10 +505,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Support_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Support_Ins_Upd_Del", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Set_LT_Support_Ins_Upd_Del", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(BO.Result_BO)).ReadObject(output) as BO.Result_BO;
                 }
                 catch (Exception ex) { ret_obj._Message = ex.Message; }
@@ -528,10 +528,10 @@ namespace ERP
                 {
                     webclient.Headers["Content-type"] = "application/json";
                     webclient.Encoding = Encoding.UTF8;
-                    MemoryStream memoryStream1 = new MemoryStream();
+                    MemoryStream memoryStream = new MemoryStream();
                     DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(BO.LT_Support_BO));
-                    dataContractJsonSerializer.WriteObject(memoryStream1, bo);
-                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Support_Info", "POST", memoryStream1.ToArray()));
+                    dataContractJsonSerializer.WriteObject(memoryStream, bo);
+                    Stream output = new MemoryStream(await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_Support_Info", "POST", memoryStream.ToArray()));
                     ret_obj = new DataContractJsonSerializer(typeof(List<BO.LT_Support_BO>)).ReadObject(output) as List<BO.LT_Support_BO>;
                 }
                 catch { }
