@@ -528,7 +528,7 @@ namespace ERP
         /// </summary>
         public List<User_Access_BO> Get_User_Access_Information(Common_BO bo)
         {
-            List<User_Access_BO> _user = new List<User_Access_BO>();
+            List<User_Access_BO> _user_access_list = new List<User_Access_BO>();
             try
             {
                 WebClient _webClient = new WebClient();
@@ -539,10 +539,10 @@ namespace ERP
                 json_serializer.WriteObject(mem, bo);
                 Stream outStream = new MemoryStream(_webClient.UploadData(MyStatic_Class._WebService_URL + "Get_User_Access_Information", "POST", mem.ToArray()));
                 json_serializer = new DataContractJsonSerializer(typeof(List<User_Access_BO>));
-                _user = json_serializer.ReadObject(outStream) as List<User_Access_BO>;
+                _user_access_list = json_serializer.ReadObject(outStream) as List<User_Access_BO>;
             }
             catch { }
-            return _user;
+            return _user_access_list;
         }
         /// <summary>
         /// Posts the whole LT_User_Access_BO as JSON. A new, failed Result_BO with the error's
