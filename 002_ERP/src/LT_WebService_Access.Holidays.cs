@@ -15,8 +15,8 @@ namespace ERP
     /// </summary>
     public partial class LT_WebService_Access
     {
-        # region " Leave & Tour "
-        #region " Leave Info "
+        # region " Holiday & Weekend "
+        #region " Holiday & Weekend Information "
         #region " Holiday Information "
         /// <summary>
         /// Returns a failed Result_BO with the error's message when the call, the network or the
