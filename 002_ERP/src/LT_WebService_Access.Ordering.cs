@@ -555,7 +555,7 @@ namespace ERP
         }
         #endregion
         #region Dashboard
-        #region LT_Dashboard
+        #region OR_Dashboard
         /// <summary>
         /// Async dashboard call with the same dispose-in-finally pattern as Get_Product. The
         /// request and the list elements share the LT_Dashboard_Single_BO type.
