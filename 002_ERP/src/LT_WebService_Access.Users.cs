@@ -393,7 +393,7 @@ namespace ERP
                 ser.WriteObject(stream1, bo);
                 var result = await webclient.UploadDataTaskAsync(MyStatic_Class._WebService_URL + "Get_Lt_UserPermission_Info", "POST", stream1.ToArray());
                 Stream stream2 = new MemoryStream(result);
-                // Bound to the response element type, not the request type used at line 311.
+                // Bound to the response element type, not the request type serialized above.
                 ser = new DataContractJsonSerializer(typeof(List<BO.LT_User_Basic_BO>));
                 ret_obj = ser.ReadObject(stream2) as List<BO.LT_User_Basic_BO>;
             }
