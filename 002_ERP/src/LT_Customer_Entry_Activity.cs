@@ -106,8 +106,7 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO tbo = new Theme_BO();
-                    tbo = db.Theme_BO_Select();
+                    Theme_BO tbo = db.Theme_BO_Select();
                     // The theme color is applied only when a theme with an app name is stored; a
                     // bad color string is caught without affecting the rest of setup.
                     if (tbo != null && tbo._app_name != "")

@@ -66,8 +66,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO theme_BO = new Theme_BO();
-                theme_BO = db.Theme_BO_Select();
+                Theme_BO theme_BO = db.Theme_BO_Select();
 
                 if (theme_BO != null && theme_BO._app_name != "")
                 {

@@ -104,8 +104,7 @@ namespace ERP
             try
             {
                 DataBase _db = new DataBase();
-                Theme_BO _theme = new Theme_BO();
-                _theme = _db.Theme_BO_Select();
+                Theme_BO _theme = _db.Theme_BO_Select();
 
                 if (_theme != null && _theme._app_name != "")
                 {
