@@ -113,8 +113,7 @@ namespace ERP
                 // passed in the intent is shown.
                 if (_option == 10)
                 {
-                    BO.LT_Bill_BO _cbo = new BO.LT_Bill_BO();
-                    _cbo = JsonConvert.DeserializeObject<BO.LT_Bill_BO>(Intent.GetStringExtra("LT_Bill_BO"));
+                    BO.LT_Bill_BO _cbo = JsonConvert.DeserializeObject<BO.LT_Bill_BO>(Intent.GetStringExtra("LT_Bill_BO"));
 
                     btn_edit.Visibility = ViewStates.Gone;
                     btn_send.Visibility = ViewStates.Gone;
