@@ -666,8 +666,6 @@ namespace ERP
                 position.Latitude = new MyCommon_BLL().Convert_Double_Value(_loc_galvevio.Latitude.ToString());
                 position.Longitude = new MyCommon_BLL().Convert_Double_Value(_loc_galvevio.Longitude.ToString());
 
-                BO.LT_Location_BO _obj_loc = new BO.LT_Location_BO();
-
                 await Get_Address_From_Location(position.Latitude, position.Longitude);
             }
             catch (Exception ex)
