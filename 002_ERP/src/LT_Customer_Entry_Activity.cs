@@ -171,9 +171,7 @@ namespace ERP
         {
             try
             {              
-                LT_Location_BO lbo = new LT_Location_BO();
-
-                lbo = await new GoogleMap_Utility().Get_Address_From_Location(double.Parse(_lat, CultureInfo.InvariantCulture), double.Parse(_lng, CultureInfo.InvariantCulture));
+                LT_Location_BO lbo = await new GoogleMap_Utility().Get_Address_From_Location(double.Parse(_lat, CultureInfo.InvariantCulture), double.Parse(_lng, CultureInfo.InvariantCulture));
                 et_customer_address.Text = lbo._remark;           
 
             }
@@ -352,8 +350,7 @@ namespace ERP
                         {
                             try
                             {
-                                LT_Location_BO lbo = new LT_Location_BO();
-                                lbo = await new GoogleMap_Utility().Get_Latitude_Longitude();
+                                LT_Location_BO lbo = await new GoogleMap_Utility().Get_Latitude_Longitude();
                                 RunOnUiThread(() =>
                                 {
                                     if (lbo != null && lbo._longitude != "0")
@@ -434,8 +431,7 @@ namespace ERP
                     {
                         try
                         {
-                            LT_Location_BO bo = new LT_Location_BO();
-                            bo = await new GoogleMap_Utility().Get_Latitude_Longitude();
+                            LT_Location_BO bo = await new GoogleMap_Utility().Get_Latitude_Longitude();
 
                             if (bo != null && bo._longitude != "0")
                             {
@@ -823,9 +819,7 @@ namespace ERP
                             // record from being sent.
                             try
                             {
-                                LT_Location_BO lbo = new LT_Location_BO();
-
-                                lbo = await new GoogleMap_Utility().Get_Current_Location();
+                                LT_Location_BO lbo = await new GoogleMap_Utility().Get_Current_Location();
 
 
                                 lbo._Proc_Option = 1;
@@ -834,7 +828,6 @@ namespace ERP
                                 List<LT_Location_BO> llbo = new List<LT_Location_BO>();
                                 llbo.Add(lbo);
 
-                                lbo = new LT_Location_BO();
                                 lbo = new GoogleMap_Utility().Get_Location_Object_For_WebService(llbo);
                                 lbo._user_id = _me._uid;
 
@@ -848,7 +841,6 @@ namespace ERP
                             // rbo is replaced here, so the tracking call's result never affects
                             // the message shown; only the customer send decides success or
                             // failure.
-                            rbo = new Result_BO();
                             rbo = await new LT_WebService_Access().Set_LT_Customer_Ins_Upd_Del(cbo);
 
                             if (rbo._Result)
