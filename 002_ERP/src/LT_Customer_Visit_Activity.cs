@@ -157,8 +157,7 @@ namespace ERP
                 // edited or deleted from this screen.
                 if (_option == 10)  // option 10 opens an existing visit read-only
                 {
-                    LT_Visit_BO _cbo = new LT_Visit_BO();
-                    _cbo = JsonConvert.DeserializeObject<LT_Visit_BO>(Intent.GetStringExtra("LT_Visit_BO"));
+                    LT_Visit_BO _cbo = JsonConvert.DeserializeObject<LT_Visit_BO>(Intent.GetStringExtra("LT_Visit_BO"));
 
                     btn_edit.Visibility = ViewStates.Gone;
                     btn_send.Visibility = ViewStates.Gone;
@@ -344,8 +343,7 @@ namespace ERP
                 // 3 returns the visit chosen for editing.
                 if ((requestCode == 1) && (resultCode == Result.Ok))
                 {
-                    LT_Customer_View_BO _cbo = new LT_Customer_View_BO();
-                    _cbo = JsonConvert.DeserializeObject<LT_Customer_View_BO>(data.GetStringExtra("LT_Customer_BO"));
+                    LT_Customer_View_BO _cbo = JsonConvert.DeserializeObject<LT_Customer_View_BO>(data.GetStringExtra("LT_Customer_BO"));
 
                     // The list is replaced rather than appended, so only one customer is ever
                     // attached to the visit.
@@ -377,8 +375,7 @@ namespace ERP
                     // previous entry are left behind.
                     Initialize_Button();
 
-                    LT_Visit_BO _cbo = new LT_Visit_BO();
-                    _cbo = JsonConvert.DeserializeObject<LT_Visit_BO>(data.GetStringExtra("LT_Visit_BO"));
+                    LT_Visit_BO _cbo = JsonConvert.DeserializeObject<LT_Visit_BO>(data.GetStringExtra("LT_Visit_BO"));
                     btn_undo.Visibility = ViewStates.Visible;
                     btn_delete.Visibility = ViewStates.Visible;
 
@@ -715,16 +712,13 @@ namespace ERP
                         // swallowed so the visit itself is still sent.
                         try
                         {
-                            new LT_Location_BO();
-                            LT_Location_BO _lbo = new LT_Location_BO();
-                            _lbo = await new GoogleMap_Utility().Get_Current_Location();
+                            LT_Location_BO _lbo = await new GoogleMap_Utility().Get_Current_Location();
                             _lbo._Proc_Option = 1;
                             _lbo._user_id = _me._uid;
 
                             List<LT_Location_BO> _list_lbo = new List<LT_Location_BO>();
                             _list_lbo.Add(_lbo);
 
-                            _lbo = new LT_Location_BO();
                             _lbo = new GoogleMap_Utility().Get_Location_Object_For_WebService(_list_lbo);
 
                             _lbo._user_id = _me._uid;
@@ -799,11 +793,7 @@ namespace ERP
                 {
                     try
                     {
-                        List<LT_Location_BO> _bl_list = new List<LT_Location_BO>();
-                        LT_Location_BO _bl = new LT_Location_BO();
-                        LT_Location_BO _lbo = new LT_Location_BO();
-                        _lbo = await new GoogleMap_Utility().Get_Current_Location();
-                        _bl = _lbo;
+                        LT_Location_BO _bl = await new GoogleMap_Utility().Get_Current_Location();
 
                         RunOnUiThread(() =>
                        {
