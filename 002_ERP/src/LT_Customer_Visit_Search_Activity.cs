@@ -207,10 +207,9 @@ namespace ERP
         {
             try
             {
-                LT_Visit_BO lT_Visit_BO = new LT_Visit_BO();
                 // Indexes _list_current rather than _list_all, so a tap on a filtered row returns
                 // the visit shown in that row.
-                lT_Visit_BO = _list_current[e.Position];
+                LT_Visit_BO lT_Visit_BO = _list_current[e.Position];
 
                 Intent intent = new Intent(this, typeof(LT_Customer_Visit_Activity));
                 intent.PutExtra("LT_Visit_BO", JsonConvert.SerializeObject(lT_Visit_BO));
@@ -258,9 +257,8 @@ namespace ERP
         /// </summary>
         private List<LT_Visit_BO> FindInsideHadithsList(string text)
         {
-            List<LT_Visit_BO> lT_Visit_BOs = new List<LT_Visit_BO>();
             // This aliases _list_all rather than copying it; the list is only read, never changed.
-            lT_Visit_BOs = _list_all;
+            List<LT_Visit_BO> lT_Visit_BOs = _list_all;
 
             try
             {
