@@ -766,7 +766,7 @@ namespace ERP
             {
                 if (new GoogleMap_Utility().Is_Location_Service_ON(this) == false)
                 {
-                    new MyMessageForm().Information_Message((Activity)this, "No Location Found. Please ON your GPS with high accuracy or ON GPS with Google location accuracy. Please go to setting > location >set high accuracy or ON google location accuracy .");
+                    new MyMessageForm().Information_Message(this, "No Location Found. Please ON your GPS with high accuracy or ON GPS with Google location accuracy. Please go to setting > location >set high accuracy or ON google location accuracy .");
                     try
                     {
                         var intent = new Android.Content.Intent(Android.Provider.Settings.ActionLocationSourceSettings);
