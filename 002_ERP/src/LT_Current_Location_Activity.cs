@@ -571,7 +571,7 @@ namespace ERP
                     int shifter = 0;
                     do
                     {
-                        next5bits = (int)polylinechars[index++] - 63;
+                        next5bits = polylinechars[index++] - 63;
                         sum |= (next5bits & 31) << shifter;
                         shifter += 5;
                     } while (next5bits >= 32 && index < polylinechars.Length);
@@ -587,7 +587,7 @@ namespace ERP
                     shifter = 0;
                     do
                     {
-                        next5bits = (int)polylinechars[index++] - 63;
+                        next5bits = polylinechars[index++] - 63;
                         sum |= (next5bits & 31) << shifter;
                         shifter += 5;
                     } while (next5bits >= 32 && index < polylinechars.Length);
