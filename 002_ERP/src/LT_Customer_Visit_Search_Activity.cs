@@ -230,7 +230,7 @@ namespace ERP
             {
                 // An empty query returns the full list, so clearing the search box restores every
                 // row.
-                _list_current = FindInsideHadithsList(e.NewText);
+                _list_current = FindInsideList(e.NewText);
 
                 if (_list_current != null)
                 {
@@ -255,7 +255,7 @@ namespace ERP
         /// Matches case-insensitively against name, _cmo and _ref joined by spaces; for example
         /// "ab" matches a visit named "Abc". Null entries are skipped.
         /// </summary>
-        private List<LT_Visit_BO> FindInsideHadithsList(string text)
+        private List<LT_Visit_BO> FindInsideList(string text)
         {
             // This aliases _list_all rather than copying it; the list is only read, never changed.
             List<LT_Visit_BO> lT_Visit_BOs = _list_all;
