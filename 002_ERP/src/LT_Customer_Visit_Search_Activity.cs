@@ -120,7 +120,7 @@ namespace ERP
         {
             btn_edit.Click += Btn_edit_Click;
 
-            lv_visit.ItemClick += lv_curr_user_ItemClick;
+            lv_visit.ItemClick += lv_visit_ItemClick;
             sv_customer.QueryTextChange += SearchView_QueryTextChange;
             tv_fr_date.Click += delegate
             {
@@ -203,7 +203,7 @@ namespace ERP
         }
 
 
-        private void lv_curr_user_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        private void lv_visit_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             try
             {
