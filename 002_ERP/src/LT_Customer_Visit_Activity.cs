@@ -432,7 +432,7 @@ namespace ERP
             try
             {
                 await CrossMedia.Current.Initialize();
-                var file = CrossMedia.Current;
+                var media_object = CrossMedia.Current;
                 var option = new StoreCameraMediaOptions()
                 {
                     PhotoSize = PhotoSize.Full,
@@ -441,15 +441,15 @@ namespace ERP
                     Directory = "sample"
                 };
 
-                MediaFile file1 = await file.TakePhotoAsync(option);
+                MediaFile file = await media_object.TakePhotoAsync(option);
 
-                if (file1 == null)
+                if (file == null)
                 {
                     return;
                 }
 
                 // The whole photo is read into memory and decoded at full size before being shown.
-                var photo_byteArr = System.IO.File.ReadAllBytes(file1.Path);
+                var photo_byteArr = System.IO.File.ReadAllBytes(file.Path);
                 var bitm = DecodeByteArray(photo_byteArr, 0, photo_byteArr.Length);
 
                 try
