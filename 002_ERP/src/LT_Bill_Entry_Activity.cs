@@ -369,7 +369,7 @@ namespace ERP
                     return;
                 }
                 byte[] byteArray_All = System.IO.File.ReadAllBytes(m_File.Path);
-                Android.Graphics.Bitmap bitmap_Coreg_Opend = Android.Graphics.BitmapFactory.DecodeByteArray(byteArray_All, 0, byteArray_All.Length);
+                Android.Graphics.Bitmap bitmap = Android.Graphics.BitmapFactory.DecodeByteArray(byteArray_All, 0, byteArray_All.Length);
 
                 try
                 {
@@ -380,7 +380,7 @@ namespace ERP
                 }
                 catch (Exception ex) { }
 
-                img_view.SetImageBitmap(bitmap_Coreg_Opend);
+                img_view.SetImageBitmap(bitmap);
                 is_photo_found = true;
             }
             catch (Exception ex)
