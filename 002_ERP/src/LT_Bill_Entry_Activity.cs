@@ -113,8 +113,7 @@ namespace ERP
                 // passed in the intent is shown.
                 if (_option == 10)
                 {
-                    BO.LT_Bill_BO _cbo = new BO.LT_Bill_BO();
-                    _cbo = JsonConvert.DeserializeObject<BO.LT_Bill_BO>(Intent.GetStringExtra("LT_Bill_BO"));
+                    BO.LT_Bill_BO _cbo = JsonConvert.DeserializeObject<BO.LT_Bill_BO>(Intent.GetStringExtra("LT_Bill_BO"));
 
                     btn_edit.Visibility = ViewStates.Gone;
                     btn_send.Visibility = ViewStates.Gone;
@@ -130,9 +129,7 @@ namespace ERP
             try
             {
                 DataBase _dba = new DataBase();
-                BO.Theme_BO _tbo = new BO.Theme_BO();
-
-                _tbo = _dba.Theme_BO_Select();
+                BO.Theme_BO _tbo = _dba.Theme_BO_Select();
                 if (_tbo != null)
                 {
                     if (_tbo._app_name != "")
@@ -372,7 +369,7 @@ namespace ERP
                     return;
                 }
                 byte[] byteArray_All = System.IO.File.ReadAllBytes(m_File.Path);
-                Android.Graphics.Bitmap bitmap_Coreg_Opend = Android.Graphics.BitmapFactory.DecodeByteArray(byteArray_All, 0, byteArray_All.Length);
+                Android.Graphics.Bitmap bitmap = Android.Graphics.BitmapFactory.DecodeByteArray(byteArray_All, 0, byteArray_All.Length);
 
                 try
                 {
@@ -383,7 +380,7 @@ namespace ERP
                 }
                 catch (Exception ex) { }
 
-                img_view.SetImageBitmap(bitmap_Coreg_Opend);
+                img_view.SetImageBitmap(bitmap);
                 is_photo_found = true;
             }
             catch (Exception ex)

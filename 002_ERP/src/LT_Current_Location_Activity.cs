@@ -571,7 +571,7 @@ namespace ERP
                     int shifter = 0;
                     do
                     {
-                        next5bits = (int)polylinechars[index++] - 63;
+                        next5bits = polylinechars[index++] - 63;
                         sum |= (next5bits & 31) << shifter;
                         shifter += 5;
                     } while (next5bits >= 32 && index < polylinechars.Length);
@@ -587,7 +587,7 @@ namespace ERP
                     shifter = 0;
                     do
                     {
-                        next5bits = (int)polylinechars[index++] - 63;
+                        next5bits = polylinechars[index++] - 63;
                         sum |= (next5bits & 31) << shifter;
                         shifter += 5;
                     } while (next5bits >= 32 && index < polylinechars.Length);
@@ -665,8 +665,6 @@ namespace ERP
 
                 position.Latitude = new MyCommon_BLL().Convert_Double_Value(_loc_galvevio.Latitude.ToString());
                 position.Longitude = new MyCommon_BLL().Convert_Double_Value(_loc_galvevio.Longitude.ToString());
-
-                BO.LT_Location_BO _obj_loc = new BO.LT_Location_BO();
 
                 await Get_Address_From_Location(position.Latitude, position.Longitude);
             }

@@ -96,8 +96,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO theme_BO = new Theme_BO();
-                theme_BO = db.Theme_BO_Select();
+                Theme_BO theme_BO = db.Theme_BO_Select();
 
                 if (theme_BO != null)
                 {
@@ -121,7 +120,7 @@ namespace ERP
         {
             btn_edit.Click += Btn_edit_Click;
 
-            lv_visit.ItemClick += lv_curr_user_ItemClick;
+            lv_visit.ItemClick += lv_visit_ItemClick;
             sv_customer.QueryTextChange += SearchView_QueryTextChange;
             tv_fr_date.Click += delegate
             {
@@ -204,14 +203,13 @@ namespace ERP
         }
 
 
-        private void lv_curr_user_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        private void lv_visit_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             try
             {
-                LT_Visit_BO lT_Visit_BO = new LT_Visit_BO();
                 // Indexes _list_current rather than _list_all, so a tap on a filtered row returns
                 // the visit shown in that row.
-                lT_Visit_BO = _list_current[e.Position];
+                LT_Visit_BO lT_Visit_BO = _list_current[e.Position];
 
                 Intent intent = new Intent(this, typeof(LT_Customer_Visit_Activity));
                 intent.PutExtra("LT_Visit_BO", JsonConvert.SerializeObject(lT_Visit_BO));
@@ -232,7 +230,7 @@ namespace ERP
             {
                 // An empty query returns the full list, so clearing the search box restores every
                 // row.
-                _list_current = FindInsideHadithsList(e.NewText);
+                _list_current = FindInsideList(e.NewText);
 
                 if (_list_current != null)
                 {
@@ -257,11 +255,10 @@ namespace ERP
         /// Matches case-insensitively against name, _cmo and _ref joined by spaces; for example
         /// "ab" matches a visit named "Abc". Null entries are skipped.
         /// </summary>
-        private List<LT_Visit_BO> FindInsideHadithsList(string text)
+        private List<LT_Visit_BO> FindInsideList(string text)
         {
-            List<LT_Visit_BO> lT_Visit_BOs = new List<LT_Visit_BO>();
             // This aliases _list_all rather than copying it; the list is only read, never changed.
-            lT_Visit_BOs = _list_all;
+            List<LT_Visit_BO> lT_Visit_BOs = _list_all;
 
             try
             {
