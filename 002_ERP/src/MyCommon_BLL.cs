@@ -87,8 +87,7 @@ namespace ERP
             // Never throws. Empty, null, non-numeric or out-of-range input all return 0.
             try
             {
-                decimal c = 0;
-                c = Convert.ToDecimal(st);
+                decimal c = Convert.ToDecimal(st);
                 // Parsing goes through decimal and then truncates toward zero, so "12.9" gives 12
                 // and "-3.7" gives -3. A value beyond int range makes the cast throw, which
                 // returns 0.
@@ -204,10 +203,9 @@ namespace ERP
         {
             try
             {
-                LT_User_Access_BO user = new LT_User_Access_BO();
                 DataBase obj = new DataBase();
                 // Reads the signed-in user's own record from the local database.
-                user = obj.LT_User_Own_Info_Select();
+                LT_User_Access_BO user = obj.LT_User_Own_Info_Select();
 
                 Bitmap _imagebit = null;
 
@@ -361,9 +359,7 @@ namespace ERP
 
         public List<Master_BO> LT_Get_User(string dept_code, string loc_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Officer_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Officer_List();
 
             List<Master_BO> final_list = new List<Master_BO>();
             
@@ -411,7 +407,6 @@ namespace ERP
             List<Master_BO> lists = new List<Master_BO>();
 
             Master_BO master = new Master_BO();
-            master = new Master_BO();
 
             master._Code = "Hybrid";
             master._Name = "Hybrid";
@@ -447,9 +442,7 @@ namespace ERP
 
         public List<Master_BO> LT_Get_Report_Info(string option)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Tracking_Report_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Tracking_Report_List();
 
             // Keeps the reports of one group and orders them by _Parent_Parent_Code, not by name.
             lists = lists.Where(cust => cust._Parent_Code == option).OrderBy(cust => cust._Parent_Parent_Code).ToList();
@@ -459,9 +452,7 @@ namespace ERP
         
         public List<Master_BO> LT_Get_SalesOrder_Report_Info(int option)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_SalesRepot_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_SalesRepot_List();
 
             // The numeric option is matched against the string _Parent_Code.
             lists = lists.Where(cust => cust._Parent_Code == option.ToString()).OrderBy(cust => cust._Parent_Parent_Code).ToList();
@@ -493,9 +484,7 @@ namespace ERP
 
         public List<Master_BO> Get_Territory_Under_Location(string _loc_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Territory_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Territory_List();
 
             if (_loc_code == "0")
             {
@@ -511,9 +500,7 @@ namespace ERP
 
         public List<Master_BO> Get_Customer_Under_Location_Active(string _loc_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Customer_List_Active();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Customer_List_Active();
 
             if (_loc_code == "0")
             {
@@ -527,9 +514,7 @@ namespace ERP
 
         public List<Master_BO> Get_Customer_Under_Location_Territory_Active(string _loc_code, string _terr_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Customer_List_Active();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Customer_List_Active();
 
             try
             {
@@ -562,9 +547,7 @@ namespace ERP
 
         public List<Master_BO> Get_Customer_Under_Location_Territory_Officer_Active(string _loc_code, string _terr_code, string _emp_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Customer_List_Active();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Customer_List_Active();
 
             try
             {
@@ -614,9 +597,7 @@ namespace ERP
 
         public List<Master_BO> Get_Customer_Under_Location_Active(string _loc_code, string _off_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Customer_List_Active();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Customer_List_Active();
 
             try
             {
@@ -650,9 +631,7 @@ namespace ERP
 
         public List<Master_BO> Get_Officer_Under_Location_Territory(string _loc_code, string _terr_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Officer_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Officer_List();
 
             try
             {
@@ -685,9 +664,7 @@ namespace ERP
 
         public List<Master_BO> Get_Officer_Under_Location(string _loc_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Officer_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Officer_List();
 
             if (_loc_code == "0")
             {
@@ -702,9 +679,7 @@ namespace ERP
 
         public List<Master_BO> Get_Product_Category(string _typeid)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_ProductCategory_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_ProductCategory_List();
 
             if (_typeid == "0")
             {
@@ -718,9 +693,7 @@ namespace ERP
 
         public List<Master_BO> Get_Products(string _typeid, string _catid)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_Product_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_Product_List();
 
             try
             {
@@ -752,9 +725,7 @@ namespace ERP
 
         public List<Master_BO> Get_Products(string _product_type)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
-            lists = new TempDatabase_Update().Get_ProductType_List();
+            List<Master_BO> lists = new TempDatabase_Update().Get_ProductType_List();
 
             if (_product_type == "0")
             {
@@ -768,11 +739,9 @@ namespace ERP
         
         public List<Master_BO> Get_Profile(string module_code)
         {
-            List<Master_BO> lists = new List<Master_BO>();
-
             // With "0" the shared static list itself is returned, not a copy, so changes made by
             // the caller show up in it.
-            lists = MyStatic_Class._Profile_List;
+            List<Master_BO> lists = MyStatic_Class._Profile_List;
 
             if (module_code != "0")
             {
