@@ -91,7 +91,7 @@ namespace ERP
                 // Parsing goes through decimal and then truncates toward zero, so "12.9" gives 12
                 // and "-3.7" gives -3. A value beyond int range makes the cast throw, which
                 // returns 0.
-                return Convert.ToInt32(st.Trim() == "" ? 0 : (int)c);
+                return st.Trim() == "" ? 0 : (int)c;
             }
             catch { }
 
@@ -805,7 +805,7 @@ namespace ERP
             try
             {
                 // ActiveNetworkInfo is null when no network is active, which returns false.
-                NetworkInfo activeConnection = (NetworkInfo)((ConnectivityManager)_context.GetSystemService(Context.ConnectivityService)).ActiveNetworkInfo;
+                NetworkInfo activeConnection = ((ConnectivityManager)_context.GetSystemService(Context.ConnectivityService)).ActiveNetworkInfo;
 
                 return (activeConnection != null) && activeConnection.IsConnected;
             }

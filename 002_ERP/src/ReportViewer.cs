@@ -27,7 +27,7 @@ namespace ERP
             {
                 try
                 {
-                    if (ContextCompat.CheckSelfPermission(Application.Context, Android.Manifest.Permission.WriteExternalStorage) != (int)Android.Content.PM.Permission.Granted)
+                    if (ContextCompat.CheckSelfPermission(Application.Context, Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted)
                     {
                         ActivityCompat.RequestPermissions(this,
                                                       new String[] { Android.Manifest.Permission.WriteExternalStorage },
