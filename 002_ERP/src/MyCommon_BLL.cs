@@ -1029,7 +1029,7 @@ namespace ERP
 
                 try
                 {
-                    if (((int)(Build.VERSION.SdkInt)) >= 24)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                     {
                         uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.ApplicationContext.PackageName + ".fileprovider", file);
                     }

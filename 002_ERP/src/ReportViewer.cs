@@ -58,7 +58,7 @@ namespace ERP
                 {
                     // From API 24 a content URI from the FileProvider replaces the file URI; the
                     // authority is the package name plus ".provider" and must match the manifest.
-                    if ((int)Build.VERSION.SdkInt >= 24)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                     {
                         uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Application.Context, Application.Context.ApplicationContext.PackageName + ".provider", file);
                     }
