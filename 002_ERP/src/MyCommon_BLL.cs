@@ -348,7 +348,7 @@ namespace ERP
                 // _Parent_Code and sorts by name.
                 if (dept_code != "0")
                 {
-                    lists = lists.Where(cust => cust._Parent_Code == dept_code).OrderBy(cust => cust._Name).ToList();
+                    lists = lists.Where(location => location._Parent_Code == dept_code).OrderBy(location => location._Name).ToList();
                 }
             }
             catch (Exception)
@@ -369,15 +369,15 @@ namespace ERP
                 // With both codes "0" the list stays unfiltered and unsorted.
                 if (dept_code == "0" && loc_code != "0")
                 {
-                    lists = lists.Where(cust => cust._Parent_Code == loc_code).OrderBy(cust => cust._Name).ToList();
+                    lists = lists.Where(officer => officer._Parent_Code == loc_code).OrderBy(officer => officer._Name).ToList();
                 }
                 else if (dept_code != "0" && loc_code == "0")
                 {
-                    lists = lists.Where(cust => cust._Parent_Parent_Code == dept_code).OrderBy(cust => cust._Name).ToList();
+                    lists = lists.Where(officer => officer._Parent_Parent_Code == dept_code).OrderBy(officer => officer._Name).ToList();
                 }
                 else if (dept_code != "0" && loc_code != "0")
                 {
-                    lists = lists.Where(cust => cust._Parent_Parent_Code == dept_code && cust._Parent_Code == loc_code).OrderBy(cust => cust._Name).ToList();
+                    lists = lists.Where(officer => officer._Parent_Parent_Code == dept_code && officer._Parent_Code == loc_code).OrderBy(officer => officer._Name).ToList();
                 }
 
 
@@ -445,7 +445,7 @@ namespace ERP
             List<Master_BO> lists = new TempDatabase_Update().Get_Tracking_Report_List();
 
             // Keeps the reports of one group and orders them by _Parent_Parent_Code, not by name.
-            lists = lists.Where(cust => cust._Parent_Code == option).OrderBy(cust => cust._Parent_Parent_Code).ToList();
+            lists = lists.Where(report => report._Parent_Code == option).OrderBy(report => report._Parent_Parent_Code).ToList();
 
             return lists;
         }
@@ -455,7 +455,7 @@ namespace ERP
             List<Master_BO> lists = new TempDatabase_Update().Get_SalesRepot_List();
 
             // The numeric option is matched against the string _Parent_Code.
-            lists = lists.Where(cust => cust._Parent_Code == option.ToString()).OrderBy(cust => cust._Parent_Parent_Code).ToList();
+            lists = lists.Where(report => report._Parent_Code == option.ToString()).OrderBy(report => report._Parent_Parent_Code).ToList();
 
             return lists;
         }
@@ -745,7 +745,7 @@ namespace ERP
 
             if (module_code != "0")
             {
-                lists = MyStatic_Class._Profile_List.Where(cust => cust._Parent_Code == module_code).OrderBy(cust => cust._Name).ToList();
+                lists = MyStatic_Class._Profile_List.Where(profile => profile._Parent_Code == module_code).OrderBy(profile => profile._Name).ToList();
             }
 
             return lists;
