@@ -159,7 +159,6 @@ namespace ERP
         public async Task<LT_Location_BO> Get_Latitude_Longitude()
         {
             LT_Location_BO bo = new LT_Location_BO();
-            LT_Location_BO add = new LT_Location_BO();
             try
             {
                 var locator = CrossGeolocator.Current;
@@ -407,8 +406,7 @@ namespace ERP
                             }
                         }
 
-                        DataTable dt_distinct = new DataTable();
-                        dt_distinct = new DataView(dt).ToTable(true, "Sub_Admin");
+                        DataTable dt_distinct = new DataView(dt).ToTable(true, "Sub_Admin");
 
                         int max_count = 0;
                         int count = 0;
