@@ -376,7 +376,7 @@ namespace ERP
                 // empty BO.
                 Address address = addresses.FirstOrDefault();
 
-                string country = "";
+                string dominant_sub_admin = "";
                 string country_nm = "";
                 string division = "";
                 string district = "";
@@ -421,7 +421,7 @@ namespace ERP
                             }
                             if (count > max_count)
                             {
-                                country = dt_distinct.Rows[dis][0].ToString();
+                                dominant_sub_admin = dt_distinct.Rows[dis][0].ToString();
                                 max_count = count;
                             }
 
@@ -436,7 +436,7 @@ namespace ERP
                         Address ad = addresses.ToList()[i];
                         // Keeps only candidates that agree with the dominant SubAdminArea, or have
                         // none, so the fields are not mixed from neighbouring districts.
-                        if (ad.SubAdminArea == null || ad.SubAdminArea.ToString().Length <= 1 || country == "" || country == ad.SubAdminArea.ToString())
+                        if (ad.SubAdminArea == null || ad.SubAdminArea.ToString().Length <= 1 || dominant_sub_admin == "" || dominant_sub_admin == ad.SubAdminArea.ToString())
                         {
                             if (ad.CountryName != null)
                             {
