@@ -128,8 +128,7 @@ namespace ERP
             try
             {
                 var _db = new DataBase();
-                var _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                var _tbo = _db.Theme_BO_Select();
                 // Only a theme with a non-empty app name is applied; the main layout takes the
                 // bottom colour and each section panel the menu colour.
                 if (_tbo != null && _tbo._app_name != "")
@@ -228,8 +227,7 @@ namespace ERP
             try
             {
                 var _db = new DataBase();
-                var _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                var _tbo = _db.Theme_BO_Select();
                 if (_tbo != null && _tbo._app_name != "")
                 {
                     FindViewById<RelativeLayout>(Resource.Id.lay_main).SetBackgroundColor(Android.Graphics.Color.ParseColor(_tbo._bottom_color));
@@ -313,8 +311,7 @@ namespace ERP
             try
             {
                 var _db = new DataBase();
-                var _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                var _tbo = _db.Theme_BO_Select();
                 if (_tbo != null && _tbo._app_name != "")
                 {
                     FindViewById<RelativeLayout>(Resource.Id.lay_main).SetBackgroundColor(Android.Graphics.Color.ParseColor(_tbo._bottom_color));
