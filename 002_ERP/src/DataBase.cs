@@ -186,8 +186,7 @@ namespace ERP
             {
                 using (var connection = new SQLiteConnection(System.IO.Path.Combine(db_path, "LT_User_Access_BO.db"), true))
                 {
-                    bo = connection.Table<LT_User_Access_BO>().FirstOrDefault() ?? bo;
-                    return bo;
+                    return connection.Table<LT_User_Access_BO>().FirstOrDefault() ?? bo;
                 }
             }
             catch (SQLiteException ex)
@@ -943,8 +942,7 @@ namespace ERP
             {
                 using (var connection = new SQLiteConnection(System.IO.Path.Combine(db_path, "Theme_BO.db"), true))
                 {
-                    bo = connection.Table<Theme_BO>().FirstOrDefault() ?? bo;
-                    return bo;
+                    return connection.Table<Theme_BO>().FirstOrDefault() ?? bo;
                 }
             }
             catch (SQLiteException ex)
