@@ -107,8 +107,7 @@ namespace ERP
                 {
                     if (et_username.Text != "")
                     {
-                        BO.LT_User_Access_BO _user_bo = new BO.LT_User_Access_BO();
-                        _user_bo = new DataBase().LT_User_Own_Info_Select();
+                        BO.LT_User_Access_BO _user_bo = new DataBase().LT_User_Own_Info_Select();
 
                         int _timeInterval = new MyCommon_BLL().Convert_Integer_Value(_user_bo._int);
                         _duration = (_timeInterval == 0 ? 1 : _timeInterval) * 60 * 1000;
@@ -353,8 +352,7 @@ namespace ERP
                        {
                            try
                            {
-                               BO.LT_User_Access_BO _user_bo = new BO.LT_User_Access_BO();
-                               _user_bo = new LT_WebService_Access().Get_LT_Valid_User(_uabo);
+                               BO.LT_User_Access_BO _user_bo = new LT_WebService_Access().Get_LT_Valid_User(_uabo);
 
                                if (_user_bo._isvalid_user == "0" || _user_bo._isvalid_user == null) //Wrong
                                {
@@ -369,9 +367,7 @@ namespace ERP
 
                                List<BO.LT_Location_BO> _lib = new List<BO.LT_Location_BO>();
                                BO.LT_Location_BO _obj = new BO.LT_Location_BO();
-                               BO.LT_Location_BO _loc_bo = new BO.LT_Location_BO();
-
-                               _loc_bo = await new GoogleMap_Utility().Get_Current_Location();
+                               BO.LT_Location_BO _loc_bo = await new GoogleMap_Utility().Get_Current_Location();
 
                                if (_loc_bo != null && _loc_bo._longitude != "0")
                                {
@@ -380,13 +376,11 @@ namespace ERP
 
                                    _lib = new List<BO.LT_Location_BO>();
                                    _lib.Add(_loc_bo);
-                                   _obj = new BO.LT_Location_BO();
                                    _obj = new GoogleMap_Utility().Get_Location_Object_For_WebService(_lib);
                                    _obj._user_id = _user_bo._uid;
                                    _obj._Proc_Option = 1; // Insert Mode
                                    _obj._data_mode = "1"; //Struct Mode
-                                   BO.Result_BO _rbo= new BO.Result_BO();
-                                   _rbo = await new LT_WebService_Access().Set_LT_Location_Tracking_Ins_Upd_Del(_obj);
+                                   BO.Result_BO _rbo = await new LT_WebService_Access().Set_LT_Location_Tracking_Ins_Upd_Del(_obj);
                                    if (_rbo._Result)
                                    {
                                        RunOnUiThread(() =>
@@ -471,26 +465,21 @@ namespace ERP
 
                 List<BO.LT_Location_BO> _lib = new List<BO.LT_Location_BO>();
                 BO.LT_Location_BO _obj = new BO.LT_Location_BO();
-                BO.LT_Location_BO _loc_bo = new BO.LT_Location_BO();
-
-                _loc_bo = await new GoogleMap_Utility().Get_Current_Location();
+                BO.LT_Location_BO _loc_bo = await new GoogleMap_Utility().Get_Current_Location();
 
                 if (_loc_bo != null && _loc_bo._longitude != "0")
                 {
-                    BO.LT_User_Access_BO _user_bo = new BO.LT_User_Access_BO();
-                    _user_bo = new DataBase().LT_User_Own_Info_Select();
+                    BO.LT_User_Access_BO _user_bo = new DataBase().LT_User_Own_Info_Select();
                     _loc_bo._Proc_Option = 1; // Insert Mode
                     _loc_bo._user_id = _user_bo._uid;
 
                     _lib=new List<BO.LT_Location_BO>();
                     _lib.Add(_loc_bo);
-                    _obj = new BO.LT_Location_BO();
                     _obj = new GoogleMap_Utility().Get_Location_Object_For_WebService(_lib);
                     _obj._user_id = _user_bo._uid;
                     _obj._Proc_Option = 1; // Insert Mode
                     _obj._data_mode = "1"; //Struct Mode
-                    BO.Result_BO _rbo = new BO.Result_BO();
-                    _rbo = await new LT_WebService_Access().Set_LT_Location_Tracking_Ins_Upd_Del(_obj);
+                    await new LT_WebService_Access().Set_LT_Location_Tracking_Ins_Upd_Del(_obj);
                     
                 }
 
@@ -507,8 +496,7 @@ namespace ERP
                 BO.Theme_BO _param = new BO.Theme_BO();
                 _param._c_code = _c_code;
                 _param._option = "1";       //Load Company Logo
-                List<BO.Theme_BO> _tbo = new List<BO.Theme_BO>();
-                _tbo = await new LT_WebService_Access().Get_Theme_Information(_param);   //Get theme from server
+                List<BO.Theme_BO> _tbo = await new LT_WebService_Access().Get_Theme_Information(_param);   //Get theme from server
 
                 _tbo[0]._date = _login_date;
 
@@ -541,8 +529,7 @@ namespace ERP
         {
             try
             {
-                BO.Theme_BO themebo = new BO.Theme_BO();
-                themebo = db.Theme_BO_Select();
+                BO.Theme_BO themebo = db.Theme_BO_Select();
 
                 if(themebo!=null && themebo._app_name != "")
                 {
@@ -726,8 +713,7 @@ namespace ERP
                                // Master Data Update
                                try
                                {
-                                   List<BO.Master_BO> _lmbo = new List<BO.Master_BO>();
-                                   _lmbo = _user_bo._list_master;
+                                   List<BO.Master_BO> _lmbo = _user_bo._list_master;
 
                                    db.Main_Master_BO_CreateTable();
                                    db.Main_Master_BO_Delete_All();
