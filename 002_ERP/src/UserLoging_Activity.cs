@@ -40,7 +40,7 @@ namespace ERP
         string user_id = "";
         string _login_date = "";
         List<BO.LT_User_Access_BO> _user_list = new List<BO.LT_User_Access_BO>();
-        ImageView img_facebook, img_onoff, imgv_rating, imgv_com_info;
+        ImageView img_location_update, img_onoff, imgv_rating, imgv_com_info;
 
         DataBase db = new DataBase();
 
@@ -145,7 +145,7 @@ namespace ERP
             btn_forgot_pwd = FindViewById<Button>(Resource.Id.btn_lt_pwd_forgate);
             btn_purchase = FindViewById<Button>(Resource.Id.btn_lt_purchase);
             btn_eye = FindViewById<ImageView>(Resource.Id.btn_login_eye);
-            img_facebook = FindViewById<ImageView>(Resource.Id.btnfacebook);
+            img_location_update = FindViewById<ImageView>(Resource.Id.btnfacebook);
             img_onoff= FindViewById<ImageView>(Resource.Id.img_onoff);
             imgv_rating= FindViewById<ImageView>(Resource.Id.imgv_rating);
             imgv_com_info = FindViewById<ImageView>(Resource.Id.imgv_company_info);
@@ -155,7 +155,7 @@ namespace ERP
             btn_register.Click += Btn_Register_Click;
             btn_eye.Click += Btn_eye_Click;
             btn_purchase.Click += Btn_Purchase_Click;
-            img_facebook.Click += Img_Location_Update_Click;
+            img_location_update.Click += Img_Location_Update_Click;
             img_onoff.Click += Img_onoff_Click;
             imgv_rating.Click += Imgv_rating_Click;
             imgv_com_info.Click += Imgv_com_info_Click;
