@@ -219,10 +219,10 @@ namespace ERP
         {
             Android.App.AlertDialog.Builder mBuilder = new Android.App.AlertDialog.Builder(this);
             View mView = LayoutInflater.Inflate(Resource.Layout.a_question, null);
-            Button btn_yes = (Button)mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
-            Button btn_no = (Button)mView.FindViewById<Button>(Resource.Id.qu_no_btn);
-            TextView tvHeadMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
-            TextView tvMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_tv);
+            Button btn_yes = mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
+            Button btn_no = mView.FindViewById<Button>(Resource.Id.qu_no_btn);
+            TextView tvHeadMessage = mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
+            TextView tvMessage = mView.FindViewById<TextView>(Resource.Id.qu_tv);
             tvHeadMessage.Text = "Send Info";
             tvMessage.Text = "Do you want to send ?";
             mBuilder.SetView(mView);
@@ -323,10 +323,10 @@ namespace ERP
         {
             Android.App.AlertDialog.Builder mBuilder = new Android.App.AlertDialog.Builder(this);
             View mView = LayoutInflater.Inflate(Resource.Layout.a_question, null);
-            Button btn_yes = (Button)mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
-            Button btn_no = (Button)mView.FindViewById<Button>(Resource.Id.qu_no_btn);
-            TextView tvHeadMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
-            TextView tvMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_tv);
+            Button btn_yes = mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
+            Button btn_no = mView.FindViewById<Button>(Resource.Id.qu_no_btn);
+            TextView tvHeadMessage = mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
+            TextView tvMessage = mView.FindViewById<TextView>(Resource.Id.qu_tv);
             tvHeadMessage.Text = "Delete Info";
             tvMessage.Text = "Do you want to delete ?";
             mBuilder.SetView(mView);
@@ -388,10 +388,10 @@ namespace ERP
         {
             Android.App.AlertDialog.Builder mBuilder = new Android.App.AlertDialog.Builder(this);
             View mView = LayoutInflater.Inflate(Resource.Layout.a_question, null);
-            Button btn_yes = (Button)mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
-            Button btn_no = (Button)mView.FindViewById<Button>(Resource.Id.qu_no_btn);
-            TextView tvHeadMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
-            TextView tvMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_tv);
+            Button btn_yes = mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
+            Button btn_no = mView.FindViewById<Button>(Resource.Id.qu_no_btn);
+            TextView tvHeadMessage = mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
+            TextView tvMessage = mView.FindViewById<TextView>(Resource.Id.qu_tv);
             tvHeadMessage.Text = "Info";
             tvMessage.Text = "Do you want to verify this collection ?";
             mBuilder.SetView(mView);
@@ -463,10 +463,10 @@ namespace ERP
         {
             Android.App.AlertDialog.Builder mBuilder = new Android.App.AlertDialog.Builder(this);
             View mView = LayoutInflater.Inflate(Resource.Layout.a_question, null);
-            Button btn_yes = (Button)mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
-            Button btn_no = (Button)mView.FindViewById<Button>(Resource.Id.qu_no_btn);
-            TextView tvHeadMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
-            TextView tvMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_tv);
+            Button btn_yes = mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
+            Button btn_no = mView.FindViewById<Button>(Resource.Id.qu_no_btn);
+            TextView tvHeadMessage = mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
+            TextView tvMessage = mView.FindViewById<TextView>(Resource.Id.qu_tv);
             tvHeadMessage.Text = "Info";
             tvMessage.Text = "Do you want to decline this collection ?";
             mBuilder.SetView(mView);
@@ -560,10 +560,10 @@ namespace ERP
             {
                 Android.App.AlertDialog.Builder mBuilder = new Android.App.AlertDialog.Builder(this);
                 View mView = LayoutInflater.Inflate(Resource.Layout.a_question, null);
-                Button btn_yes = (Button)mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
-                Button btn_no = (Button)mView.FindViewById<Button>(Resource.Id.qu_no_btn);
-                TextView tvHeadMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
-                TextView tvMessage = (TextView)mView.FindViewById<TextView>(Resource.Id.qu_tv);
+                Button btn_yes = mView.FindViewById<Button>(Resource.Id.qu_yes_btn);
+                Button btn_no = mView.FindViewById<Button>(Resource.Id.qu_no_btn);
+                TextView tvHeadMessage = mView.FindViewById<TextView>(Resource.Id.qu_head_tv);
+                TextView tvMessage = mView.FindViewById<TextView>(Resource.Id.qu_tv);
                 tvHeadMessage.Text = "Back Info";
                 tvMessage.Text = "Do you want to back?";
                 mBuilder.SetView(mView);
