@@ -94,8 +94,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO _theme_bo = new BO.Theme_BO();
-                _theme_bo = db.Theme_BO_Select();
+                BO.Theme_BO _theme_bo = db.Theme_BO_Select();
                 if (_theme_bo != null && _theme_bo._app_name != "")
                 {
                     // The bottom bar is recoloured only when a theme row exists with a non-empty
@@ -235,10 +234,9 @@ namespace ERP
                 bool blSave = true;
 
                 BO.Result_BO resBO = new BO.Result_BO();
-                BO.Collection_BO paoBO = new BO.Collection_BO();
                 // Every value is read fresh from the form at confirm time, not when the dialog
                 // opened.
-                paoBO = Get_Collection_Object();
+                BO.Collection_BO paoBO = Get_Collection_Object();
 
                 // The checks run in order and each failure overwrites the message. Only the last
                 // failing check is shown. For example, with no amount and no mode, the toast asks
@@ -339,8 +337,7 @@ namespace ERP
                 bool blSave = true;
 
                 BO.Result_BO resBO = new BO.Result_BO();
-                BO.Collection_BO paoBO = new BO.Collection_BO();
-                paoBO = Get_Collection_Object();
+                BO.Collection_BO paoBO = Get_Collection_Object();
                 // Op 3 is a delete of the entry named by the ref no on screen. The validation here
                 // blocks only an empty customer code, not "0", and does not check the collection
                 // mode.
@@ -404,8 +401,7 @@ namespace ERP
                 bool blSave = true;
 
                 BO.Result_BO resBO = new BO.Result_BO();
-                BO.Collection_BO paoBO = new BO.Collection_BO();
-                paoBO = Get_Collection_Object();
+                BO.Collection_BO paoBO = Get_Collection_Object();
                 // Op 4 marks the collection verified.
                 paoBO._op = 4;
 
@@ -479,8 +475,7 @@ namespace ERP
                 bool blSave = true;
 
                 BO.Result_BO resBO = new BO.Result_BO();
-                BO.Collection_BO paoBO = new BO.Collection_BO();
-                paoBO = Get_Collection_Object();
+                BO.Collection_BO paoBO = Get_Collection_Object();
                 // Op 5 marks the collection declined. It uses the same validation and the same
                 // close-on-success flow as verify.
                 paoBO._op = 5;
@@ -608,8 +603,7 @@ namespace ERP
             // The ref no is shown before the lookup. If nothing is found it stays filled, so a
             // later send goes out as an update (op 2).
             tv_ref_no.Text = paoBO._ref_no;
-            BO.Collection_BO _pao_bo = new BO.Collection_BO();
-            _pao_bo = new LT_WebService_Access().Get_Collection_Customer_Single(paoBO);
+            BO.Collection_BO _pao_bo = new LT_WebService_Access().Get_Collection_Customer_Single(paoBO);
             // An empty ref no in the reply means no entry was found. The form is then left as it
             // was, apart from the ref no.
             if (_pao_bo._ref_no == "")
