@@ -85,9 +85,7 @@ namespace ERP
             {
 
                 DataBase _db = new DataBase();
-                BO.Theme_BO _obj = new BO.Theme_BO();
-
-                _obj = _db.Theme_BO_Select();
+                BO.Theme_BO _obj = _db.Theme_BO_Select();
                 if (_obj != null && _obj._app_name != "")
                 {
                     LinearLayout ll_botline = this.FindViewById<LinearLayout>(Resource.Id.LL_headerColor);
@@ -151,8 +149,7 @@ namespace ERP
                 BO.Result_BO _result = new BO.Result_BO();
                 MyCommon_BLL _common_bll = new MyCommon_BLL();
 
-                BO.Sales_Target_BO _obj = new BO.Sales_Target_BO();
-                _obj = Get_SalesTarget_Object();
+                BO.Sales_Target_BO _obj = Get_SalesTarget_Object();
 
                 // An empty user id means no officer resolved from the spinner; the object returned
                 // after an exception in Get_SalesTarget_Object lands here too.
@@ -237,8 +234,7 @@ namespace ERP
                 bool _success = true;
                 BO.Result_BO _result = new BO.Result_BO();
 
-                BO.Sales_Target_BO _obj = new BO.Sales_Target_BO();
-                _obj = Get_SalesTarget_Object();
+                BO.Sales_Target_BO _obj = Get_SalesTarget_Object();
 
                 // Delete checks only the officer, not the month values, so it runs even with every
                 // field empty.
@@ -292,9 +288,7 @@ namespace ERP
                 _obj._year = list_year[spinner_year.SelectedItemPosition]._Code;
                 _obj._op = 1;
 
-                BO.Sales_Target_BO _result = new BO.Sales_Target_BO();
-
-                _result = new LT_WebService_Access().Get_Collection_Target_Customer_Single(_obj);
+                BO.Sales_Target_BO _result = new LT_WebService_Access().Get_Collection_Target_Customer_Single(_obj);
                 // An empty user id in the reply is read as no record for that officer and year:
                 // the form is cleared as on undo, so an earlier officer's months are not kept.
                 if (_result._user_id == "")
