@@ -78,8 +78,7 @@ namespace ERP
             try
             {
                 DataBase dataBase = new DataBase();
-                Theme_BO bo = new Theme_BO();
-                bo = dataBase.Theme_BO_Select();
+                Theme_BO bo = dataBase.Theme_BO_Select();
 
                 if (bo != null)
                 {

@@ -83,8 +83,7 @@ namespace ERP
             try
             {
                 DataBase _dblayer = new DataBase();
-                Theme_BO _theme = new Theme_BO();
-                _theme = _dblayer.Theme_BO_Select();
+                Theme_BO _theme = _dblayer.Theme_BO_Select();
                 if (_theme != null)
                 {
                     // The footer colour is applied only when a theme row exists with a non-empty

@@ -101,8 +101,7 @@ namespace ERP
             try
             {
                 DataBase _dbc = new DataBase();
-                Theme_BO tbo = new Theme_BO();
-                tbo = _dbc.Theme_BO_Select();
+                Theme_BO tbo = _dbc.Theme_BO_Select();
 
                 if (tbo != null && tbo._app_name != "")
                 {

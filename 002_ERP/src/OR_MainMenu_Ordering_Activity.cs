@@ -268,8 +268,7 @@ namespace ERP
             try
             {
                 var _db = new DataBase();
-                var _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                var _tbo = _db.Theme_BO_Select();
                 if (_tbo != null && _tbo._app_name != "")
                 {
                     FindViewById<RelativeLayout>(Resource.Id.lay_main).SetBackgroundColor(Android.Graphics.Color.ParseColor(_tbo._bottom_color));

@@ -83,8 +83,7 @@ namespace ERP
 
             try
             {
-                var db = new DataBase(); var _paint_bo = new BO.Theme_BO();
-                _paint_bo = db.Theme_BO_Select();
+                var db = new DataBase(); var _paint_bo = db.Theme_BO_Select();
                 if (_paint_bo != null && _paint_bo._app_name != "")
                 {
                     FindViewById<LinearLayout>(Resource.Id.linearLayout1).SetBackgroundColor(Color.ParseColor(_paint_bo._bottom_color));

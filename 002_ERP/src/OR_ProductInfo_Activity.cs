@@ -73,9 +73,7 @@ namespace ERP
             {
                
                 DataBase _db = new DataBase();
-                BO.Theme_BO _obj = new BO.Theme_BO();
-
-                _obj = _db.Theme_BO_Select();
+                BO.Theme_BO _obj = _db.Theme_BO_Select();
                 // The header colour is applied only when a theme row exists with a non-empty app
                 // name; a bad colour string throws inside ParseColor and is ignored.
                 if (_obj != null && _obj._app_name != "" )

@@ -55,8 +55,7 @@ namespace ERP
             try
             {
                 DataBase _dblayer = new DataBase();
-                Theme_BO _theme = new Theme_BO();
-                _theme = _dblayer.Theme_BO_Select();
+                Theme_BO _theme = _dblayer.Theme_BO_Select();
                 if (_theme != null)
                 {
                     if (_theme._app_name != "")

@@ -133,8 +133,7 @@ namespace ERP
             try
             {
                 var _db = new DataBase();
-                var _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                var _tbo = _db.Theme_BO_Select();
                 // Theme colours apply only when a theme row exists with a non-empty app name; any
                 // parse failure keeps the layout colours.
                 if (_tbo != null && _tbo._app_name != "")
