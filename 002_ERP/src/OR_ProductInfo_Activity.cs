@@ -144,18 +144,18 @@ namespace ERP
         /// lowered text against product name joined with product id, so a query can hit either part
         /// or span the join.
         /// </summary>
-        private List<BO.OR_Product_BO> FindInsideHadithsList(string text)
+        private List<BO.OR_Product_BO> FindInsideList(string text)
         {
-            List<BO.OR_Product_BO> _hadith_list = new List<BO.OR_Product_BO>();
+            List<BO.OR_Product_BO> _product_list = new List<BO.OR_Product_BO>();
             try
             {
-                _hadith_list = new DataBase().Product_BO_Select_Active();
+                _product_list = new DataBase().Product_BO_Select_Active();
                 List<BO.OR_Product_BO> _list1 = new List<BO.OR_Product_BO>();
                 // Empty or null text returns the full active list unfiltered; on any exception the
                 // whole list read so far is returned.
                 if (text != null && text.Length > 0)
                 {
-                    foreach (var item in _hadith_list)
+                    foreach (var item in _product_list)
                     {
                         if (item != null)
                         {
@@ -177,7 +177,7 @@ namespace ERP
             {
             }
 
-            return _hadith_list;
+            return _product_list;
         }
 
         private async Task Populate_ListView()
@@ -400,12 +400,12 @@ namespace ERP
         {
             try
             {
-                List<BO.OR_Product_BO> _hadith_list = new List<BO.OR_Product_BO>();
+                List<BO.OR_Product_BO> _product_list = new List<BO.OR_Product_BO>();
 
-                _hadith_list = FindInsideHadithsList(e.NewText);
+                _product_list = FindInsideList(e.NewText);
                 // The rebuild is fired without awaiting, so fast typing can start several rebuilds
                 // one after another.
-                _ = Populate_ListView_With_List(_hadith_list);
+                _ = Populate_ListView_With_List(_product_list);
 
             }
             catch (Exception ex)

@@ -118,25 +118,25 @@ namespace ERP
         /// Matching is case-insensitive over product name joined with product id, so typing part of
         /// an id also finds the product. Empty or null text returns the full active list.
         /// </summary>
-        private List<OR_Product_BO> FindInsideHadithsList(string text)
+        private List<OR_Product_BO> FindInsideList(string text)
         {
-            List<OR_Product_BO> item = new List<OR_Product_BO>();
+            List<OR_Product_BO> _product_list = new List<OR_Product_BO>();
             try
             {
-                item = new DataBase().Product_BO_Select_Active();
+                _product_list = new DataBase().Product_BO_Select_Active();
                 List<OR_Product_BO> newList = new List<OR_Product_BO>();
                 if (text != null && text.Length > 0)
                 {
-                    foreach (var insideSarlist in item)
+                    foreach (var product in _product_list)
                     {
-                        if (insideSarlist != null)
+                        if (product != null)
                         {
                             text = text.ToLower();
-                            string insideSarlist_pnm = insideSarlist._pnm + insideSarlist._pid;
-                            insideSarlist_pnm = insideSarlist_pnm.ToLower();
-                            if (insideSarlist_pnm.Contains(text))
+                            string product_text = product._pnm + product._pid;
+                            product_text = product_text.ToLower();
+                            if (product_text.Contains(text))
                             {
-                                newList.Add(insideSarlist);
+                                newList.Add(product);
                             }
                         }
                     }
@@ -149,7 +149,7 @@ namespace ERP
             }
             // Also returned when loading or matching throws, which may then be a partial or empty
             // list.
-            return item;
+            return _product_list;
         }
 
         private async System.Threading.Tasks.Task Populate_ListView()
@@ -337,11 +337,11 @@ namespace ERP
         {
             try
             {
-                List<OR_Product_BO> _item = new List<OR_Product_BO>();
+                List<OR_Product_BO> _product_list = new List<OR_Product_BO>();
                 // Each keystroke reloads active products from the database and rebuilds the
                 // adapter, so quantities shown come from storage, not from the previous list.
-                _item = FindInsideHadithsList(e.NewText);
-                Populate_ListView_With_List(_item);
+                _product_list = FindInsideList(e.NewText);
+                Populate_ListView_With_List(_product_list);
             }
             catch (Exception)
             {
