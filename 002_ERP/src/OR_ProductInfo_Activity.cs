@@ -400,9 +400,7 @@ namespace ERP
         {
             try
             {
-                List<BO.OR_Product_BO> _product_list = new List<BO.OR_Product_BO>();
-
-                _product_list = FindInsideList(e.NewText);
+                List<BO.OR_Product_BO> _product_list = FindInsideList(e.NewText);
                 // The rebuild is fired without awaiting, so fast typing can start several rebuilds
                 // one after another.
                 _ = Populate_ListView_With_List(_product_list);

@@ -337,10 +337,9 @@ namespace ERP
         {
             try
             {
-                List<OR_Product_BO> _product_list = new List<OR_Product_BO>();
                 // Each keystroke reloads active products from the database and rebuilds the
                 // adapter, so quantities shown come from storage, not from the previous list.
-                _product_list = FindInsideList(e.NewText);
+                List<OR_Product_BO> _product_list = FindInsideList(e.NewText);
                 Populate_ListView_With_List(_product_list);
             }
             catch (Exception)
