@@ -108,7 +108,7 @@ namespace ERP
 
         private void FindViews()
         {
-            // The user record is read here because Get_User_Object later takes the user id and _cc
+            // The user record is read here because Get_Product_Object later takes the user id and _cc
             // from it.
             _me = new DataBase().LT_User_Own_Info_Select();
 
@@ -263,7 +263,7 @@ namespace ERP
                     var r_BO = new BO.Result_BO();
 
                     var cbo = new BO.OR_Product_BO();
-                    cbo = this.Get_User_Object();
+                    cbo = this.Get_Product_Object();
                     if (cbo._pnm == "")
                     {
                         r_BO._Message = "Please enter product name.";
@@ -380,7 +380,7 @@ namespace ERP
         /// Any failure while reading fields is swallowed and returns a part-filled object, which
         /// may then fail the name or rate check.
         /// </summary>
-        private BO.OR_Product_BO Get_User_Object()
+        private BO.OR_Product_BO Get_Product_Object()
         {
             var cbo = new BO.OR_Product_BO();
 
