@@ -262,8 +262,7 @@ namespace ERP
                     var isValid = true;
                     var r_BO = new BO.Result_BO();
 
-                    var cbo = new BO.OR_Product_BO();
-                    cbo = this.Get_Product_Object();
+                    var cbo = this.Get_Product_Object();
                     if (cbo._pnm == "")
                     {
                         r_BO._Message = "Please enter product name.";
