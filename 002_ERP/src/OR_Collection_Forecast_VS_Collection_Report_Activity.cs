@@ -266,7 +266,7 @@ namespace ERP
         {
             // The argument 8 selects the report types LT_Get_SalesOrder_Report_Info returns for
             // this screen.
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(8);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.forecast_vs_collection);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
         }
         #endregion ==================== Load_Report ====================

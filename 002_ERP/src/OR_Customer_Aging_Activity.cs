@@ -290,7 +290,7 @@ namespace ERP
             try
             {
                 // 13 selects which report information set feeds the report type spinner.
-                this.list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(13);
+                this.list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.aging_report);
                 new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, this.list_report_type);
             }
             catch (Exception)

@@ -296,7 +296,7 @@ namespace ERP
             try
             {
                 // The argument 9 selects which report set fills the layout spinner.
-                list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(9);
+                list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.customer_ledger);
                 new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
             }
             catch (Exception ex) { }
