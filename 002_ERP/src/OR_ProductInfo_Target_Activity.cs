@@ -219,8 +219,8 @@ namespace ERP
                 {
                     try
                     {
-                        TextView b = sender as TextView;
-                        Android.App.AlertDialog.Builder _x = new Android.App.AlertDialog.Builder(this);
+                        TextView tv = sender as TextView;
+                        Android.App.AlertDialog.Builder _alert_builder = new Android.App.AlertDialog.Builder(this);
                         View view = this.LayoutInflater.Inflate(Resource.Layout.Custome_Dialog_Form, null);
 
                         Button btn_confirm = view.FindViewById<Button>(Resource.Id.btn_confirm),
@@ -229,9 +229,9 @@ namespace ERP
                             btn_dn = view.FindViewById<Button>(Resource.Id.btn_dn);
 
                         EditText et_input = view.FindViewById<EditText>(Resource.Id.et_input);
-                        et_input.Text = b.Text;
-                        _x.SetView(view);
-                        Android.App.AlertDialog ad = _x.Create();
+                        et_input.Text = tv.Text;
+                        _alert_builder.SetView(view);
+                        Android.App.AlertDialog ad = _alert_builder.Create();
                         ad.Show();
 
                         btn_up.Click += (a, c) =>
@@ -246,13 +246,13 @@ namespace ERP
 
                         btn_confirm.Click += (a, c) =>
                         {
-                            string _sid = b.Tag.ToString();
+                            string _sid = tv.Tag.ToString();
                             // FirstOrDefault returns null when no product in the current list
                             // carries that id, and the assignment then throws inside the click
                             // handler.
                             _list_all.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
                             ad.Dismiss();
-                            b.Text = et_input.Text;
+                            tv.Text = et_input.Text;
                             // The stored cart gets the raw dialog text, while the in-memory
                             // quantity gets its integer conversion.
                             new DataBase().Product_BO_Update_Cart_Items(_sid, et_input.Text);
