@@ -86,8 +86,7 @@ namespace ERP
             try
             {
                 DataBase _dbc = new DataBase();
-                Theme_BO tbo = new Theme_BO();
-                tbo = _dbc.Theme_BO_Select();
+                Theme_BO tbo = _dbc.Theme_BO_Select();
 
                 if (tbo != null && tbo._app_name != "")
                 {
@@ -129,7 +128,7 @@ namespace ERP
                 lv_sales_order.ItemClick += listView_item_ItemClick;
                 btn_search.Click += Btn_show_Click;
 
-                sv_search_list.QueryTextChange += SearchView_prdSearch_QueryTextChange;
+                sv_search_list.QueryTextChange += SearchView_QueryTextChange;
                 lv_sales_order.FastScrollEnabled = true;
 
             }
@@ -254,7 +253,7 @@ namespace ERP
         /// Every keystroke rebuilds the adapter from the full list, so clearing the query restores
         /// all rows.
         /// </summary>
-        private void SearchView_prdSearch_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
+        private void SearchView_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
             try
             {

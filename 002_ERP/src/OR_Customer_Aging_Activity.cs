@@ -83,8 +83,7 @@ namespace ERP
             try
             {
                 DataBase _dblayer = new DataBase();
-                Theme_BO _theme = new Theme_BO();
-                _theme = _dblayer.Theme_BO_Select();
+                Theme_BO _theme = _dblayer.Theme_BO_Select();
                 if (_theme != null)
                 {
                     // The footer colour is applied only when a theme row exists with a non-empty
@@ -291,7 +290,7 @@ namespace ERP
             try
             {
                 // 13 selects which report information set feeds the report type spinner.
-                this.list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(13);
+                this.list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.aging_report);
                 new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, this.list_report_type);
             }
             catch (Exception)

@@ -55,8 +55,7 @@ namespace ERP
             try
             {
                 DataBase _dblayer = new DataBase();
-                Theme_BO _theme = new Theme_BO();
-                _theme = _dblayer.Theme_BO_Select();
+                Theme_BO _theme = _dblayer.Theme_BO_Select();
                 if (_theme != null)
                 {
                     if (_theme._app_name != "")
@@ -119,25 +118,25 @@ namespace ERP
         /// Matching is case-insensitive over product name joined with product id, so typing part of
         /// an id also finds the product. Empty or null text returns the full active list.
         /// </summary>
-        private List<OR_Product_BO> FindInsideHadithsList(string text)
+        private List<OR_Product_BO> FindInsideList(string text)
         {
-            List<OR_Product_BO> item = new List<OR_Product_BO>();
+            List<OR_Product_BO> _product_list = new List<OR_Product_BO>();
             try
             {
-                item = new DataBase().Product_BO_Select_Active();
+                _product_list = new DataBase().Product_BO_Select_Active();
                 List<OR_Product_BO> newList = new List<OR_Product_BO>();
                 if (text != null && text.Length > 0)
                 {
-                    foreach (var insideSarlist in item)
+                    foreach (var product in _product_list)
                     {
-                        if (insideSarlist != null)
+                        if (product != null)
                         {
                             text = text.ToLower();
-                            string insideSarlist_pnm = insideSarlist._pnm + insideSarlist._pid;
-                            insideSarlist_pnm = insideSarlist_pnm.ToLower();
-                            if (insideSarlist_pnm.Contains(text))
+                            string product_text = product._pnm + product._pid;
+                            product_text = product_text.ToLower();
+                            if (product_text.Contains(text))
                             {
-                                newList.Add(insideSarlist);
+                                newList.Add(product);
                             }
                         }
                     }
@@ -150,7 +149,7 @@ namespace ERP
             }
             // Also returned when loading or matching throws, which may then be a partial or empty
             // list.
-            return item;
+            return _product_list;
         }
 
         private async System.Threading.Tasks.Task Populate_ListView()
@@ -220,8 +219,8 @@ namespace ERP
                 {
                     try
                     {
-                        TextView b = sender as TextView;
-                        Android.App.AlertDialog.Builder _x = new Android.App.AlertDialog.Builder(this);
+                        TextView tv = sender as TextView;
+                        Android.App.AlertDialog.Builder _alert_builder = new Android.App.AlertDialog.Builder(this);
                         View view = this.LayoutInflater.Inflate(Resource.Layout.Custome_Dialog_Form, null);
 
                         Button btn_confirm = view.FindViewById<Button>(Resource.Id.btn_confirm),
@@ -230,9 +229,9 @@ namespace ERP
                             btn_dn = view.FindViewById<Button>(Resource.Id.btn_dn);
 
                         EditText et_input = view.FindViewById<EditText>(Resource.Id.et_input);
-                        et_input.Text = b.Text;
-                        _x.SetView(view);
-                        Android.App.AlertDialog ad = _x.Create();
+                        et_input.Text = tv.Text;
+                        _alert_builder.SetView(view);
+                        Android.App.AlertDialog ad = _alert_builder.Create();
                         ad.Show();
 
                         btn_up.Click += (a, c) =>
@@ -247,13 +246,13 @@ namespace ERP
 
                         btn_confirm.Click += (a, c) =>
                         {
-                            string _sid = b.Tag.ToString();
+                            string _sid = tv.Tag.ToString();
                             // FirstOrDefault returns null when no product in the current list
                             // carries that id, and the assignment then throws inside the click
                             // handler.
                             _list_all.Where(x => x._pid == _sid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
                             ad.Dismiss();
-                            b.Text = et_input.Text;
+                            tv.Text = et_input.Text;
                             // The stored cart gets the raw dialog text, while the in-memory
                             // quantity gets its integer conversion.
                             new DataBase().Product_BO_Update_Cart_Items(_sid, et_input.Text);
@@ -338,11 +337,10 @@ namespace ERP
         {
             try
             {
-                List<OR_Product_BO> _item = new List<OR_Product_BO>();
                 // Each keystroke reloads active products from the database and rebuilds the
                 // adapter, so quantities shown come from storage, not from the previous list.
-                _item = FindInsideHadithsList(e.NewText);
-                Populate_ListView_With_List(_item);
+                List<OR_Product_BO> _product_list = FindInsideList(e.NewText);
+                Populate_ListView_With_List(_product_list);
             }
             catch (Exception)
             {
