@@ -130,8 +130,7 @@ namespace ERP
             try
             {
                 int position = (Int32)(sender as LinearLayout).Tag;
-                LT_User_Attendance_BO s = new LT_User_Attendance_BO();
-                s = _list[position];
+                LT_User_Attendance_BO s = _list[position];
                 Bitmap bitmap = null;
                 string url_in = new MyCommon_BLL().Get_Attendance_Image_URL(s._ref_in);
                 using (WebClient webClient = new WebClient())
@@ -170,8 +169,7 @@ namespace ERP
             try
             {
                 int position = (Int32)(sender as LinearLayout).Tag;
-                LT_User_Attendance_BO s = new LT_User_Attendance_BO();
-                s = _list[position];
+                LT_User_Attendance_BO s = _list[position];
                 Bitmap bitmap = null;
                 string url_in = new MyCommon_BLL().Get_Attendance_Image_URL(s._ref_out);
                 using (WebClient webClient = new WebClient())

@@ -123,8 +123,7 @@ namespace ERP
             try
             {
                 int position = (int)(sender as LinearLayout).Tag;
-                LT_Vehicle_BO _profile = new LT_Vehicle_BO();
-                _profile = _list[position];
+                LT_Vehicle_BO _profile = _list[position];
 
                 Bitmap imageBitmap = null;
                 string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_s);
@@ -173,8 +172,7 @@ namespace ERP
             try
             {
                 int position = (int)(sender as LinearLayout).Tag;
-                LT_Vehicle_BO _profile = new LT_Vehicle_BO();
-                _profile = _list[position];
+                LT_Vehicle_BO _profile = _list[position];
 
                 Bitmap imageBitmap = null;
                 string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_e);

@@ -107,8 +107,7 @@ namespace ERP
             {
 
                 int position = (int)((FFImageLoading.Views.ImageViewAsync)sender).Tag;
-                BO.LT_Vehicle_BO _ft = new BO.LT_Vehicle_BO();
-                _ft = _lists[position];
+                BO.LT_Vehicle_BO _ft = _lists[position];
                 Bitmap imageBitmap = null;
                 string _img = new MyCommon_BLL().Get_Vehicle_Image_URL(_ft._ref_s);
                 if (_Option == 2)

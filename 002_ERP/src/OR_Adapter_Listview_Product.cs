@@ -194,8 +194,7 @@ namespace ERP
                 EditText _et = sender as EditText;
                 int pos1 = (int)_et.Tag;
 
-            BO.OR_Product_BO _bo_1 = new BO.OR_Product_BO();
-                _bo_1 = _lists[pos1];
+            BO.OR_Product_BO _bo_1 = _lists[pos1];
                 new DataBase().Product_BO_Update_Cart_Items(_bo_1._pid, _et.Text.Trim());
 
 
@@ -215,8 +214,7 @@ namespace ERP
 
                 ImageViewAsync _img = sender as ImageViewAsync;
                 int pos = (int)_img.Tag;
-                BO.OR_Product_BO _bo = new BO.OR_Product_BO();
-                _bo = _lists[pos];
+                BO.OR_Product_BO _bo = _lists[pos];
                 string _full_img_url = new MyCommon_BLL().Get_Product_Image_URL(_bo._pid);
 
                 Bitmap bitmap = null;

@@ -143,8 +143,7 @@ namespace ERP
                 EditText _dg = sender as EditText;
                 int position = (int)_dg.Tag;
 
-                BO.OR_Product_BO _ft = new BO.OR_Product_BO();
-                _ft = _lists[position];
+                BO.OR_Product_BO _ft = _lists[position];
 
                 new DataBase().Product_BO_Update_Cart_Items(_ft._pid, _dg.Text.Trim());
             }
@@ -161,8 +160,7 @@ namespace ERP
             {
 
                 int position = (int)((FFImageLoading.Views.ImageViewAsync)sender).Tag;
-                BO.OR_Product_BO _ft = new BO.OR_Product_BO();
-                _ft = _lists[position];
+                BO.OR_Product_BO _ft = _lists[position];
                 Bitmap imageBitmap = null;
                 string _img = new MyCommon_BLL().Get_Product_Image_URL(_ft._pid);
                 using (WebClient webClient = new WebClient())
