@@ -55,7 +55,7 @@ namespace ERP
             convertView.FindViewById<TextView>(Resource.Id.unit).Text = "Qty: " + _ft._qty.ToString();
             // Line amount is rate times quantity rounded to two places, for example 12.50 × 3
             // gives 37.50.
-            convertView.FindViewById<TextView>(Resource.Id.amtt).Text = System.Math.Round(_ft._rate * (decimal)_ft._qty, 2).ToString("N2");
+            convertView.FindViewById<TextView>(Resource.Id.amtt).Text = System.Math.Round(_ft._rate * _ft._qty, 2).ToString("N2");
             return convertView;
         }
     }
