@@ -74,43 +74,43 @@ namespace ERP
             v_h_._mobile.Text = _ft._mob;
             // Option is compared as text against "1" to "19". Values 15, 16 and any other value
             // match no branch, so a recycled row keeps the amount text it had before.
-            if (_option == 1.ToString())
+            if (_option == ((int)MyEnum.Dashboard_OR.sales).ToString())
             {
                 v_h_._amount.Text = "Sales Amount : " + new MyCommon_BLL().Convert_Decimal_Value(_ft._sal).ToString("N2");
             }
-            else if (_option == 2.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.collection).ToString())
             {
                 v_h_._amount.Text = "Collection Amount : " + new MyCommon_BLL().Convert_Decimal_Value(_ft._sal).ToString("N2");
             }
-            else if (_option == 3.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.order).ToString())
             {
                 v_h_._amount.Text = "Total Order : " + _ft._sal;
             }
-            else if (_option == 4.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.invoice).ToString())
             {
                 v_h_._amount.Text = "Total Invoice: " + _ft._sal;
             }
-            else if (_option == 5.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.delivery).ToString())
             {
                 v_h_._amount.Text = "Total Delivered: " + _ft._sal;
             }
-            else if (_option == 6.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.cancel).ToString())
             {
                 v_h_._amount.Text = "Total Cancelled: " + _ft._sal;
             }
-            else if (_option == 7.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.coll_qty).ToString())
             {
                 v_h_._amount.Text = "Total Collection: " + _ft._sal;
             }
-            else if (_option == 8.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.coll_verify).ToString())
             {
                 v_h_._amount.Text = "Total Verify: " + _ft._sal;
             }
-            else if (_option == 9.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.coll_decline).ToString())
             {
                 v_h_._amount.Text = "Total Declined: " + _ft._sal;
             }
-            else if (_option == 10.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.target_sales).ToString())
             {
                 // Shows the percentage as sales times 100 divided by target, for example 250
                 // against 1000 gives 25.00. A target of zero or less shows "0" so there is no
@@ -120,31 +120,31 @@ namespace ERP
                 // has been used for option 10 or 19, it stays hidden.
                 v_h_._loc.Visibility = ViewStates.Gone;
             }
-            else if (_option == 11.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.od_top_seller).ToString())
             {
                 v_h_._amount.Text = "Sales Amount: " + _ft._sal;
             }
-            else if (_option == 12.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.od_top_collector).ToString())
             {
                 v_h_._amount.Text = "Collection Amount: " + _ft._sal;
             }
-            else if (_option == 13.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.mon_top_seller).ToString())
             {
                 v_h_._amount.Text = "Sales Amount: " + _ft._sal;
             }
-            else if (_option == 14.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.mon_top_collector).ToString())
             {
                 v_h_._amount.Text = "Collection Amount: " + _ft._sal;
             }
-            else if (_option == 17.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.mon_coll_target).ToString())
             {
                 v_h_._amount.Text = "Target Amount: " + _ft._sal;
             }
-            else if (_option == 18.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.mon_coll).ToString())
             {
                 v_h_._amount.Text = "Collection Amount: " + _ft._sal;
             }
-            else if (_option == 19.ToString())
+            else if (_option == ((int)MyEnum.Dashboard_OR.mon_target_vs_col).ToString())
             {
                 // Same percentage rule as option 10, but collection (_col) is measured against
                 // target.
