@@ -171,10 +171,10 @@ namespace ERP
                 int position = (Int32)(sender as LinearLayout).Tag;
                 LT_User_Attendance_BO s = _list[position];
                 Bitmap bitmap = null;
-                string url_in = new MyCommon_BLL().Get_Attendance_Image_URL(s._ref_out);
+                string url_out = new MyCommon_BLL().Get_Attendance_Image_URL(s._ref_out);
                 using (WebClient webClient = new WebClient())
                 {
-                    byte[] bytes = await webClient.DownloadDataTaskAsync(url_in);
+                    byte[] bytes = await webClient.DownloadDataTaskAsync(url_out);
                     if (bytes != null && bytes.Length > 0)
                     {
                         bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
