@@ -140,12 +140,12 @@ namespace ERP
         {
             try
             {
-                EditText _dg = sender as EditText;
-                int position = (int)_dg.Tag;
+                EditText _et = sender as EditText;
+                int position = (int)_et.Tag;
 
                 BO.OR_Product_BO _ft = _lists[position];
 
-                new DataBase().Product_BO_Update_Cart_Items(_ft._pid, _dg.Text.Trim());
+                new DataBase().Product_BO_Update_Cart_Items(_ft._pid, _et.Text.Trim());
             }
             catch (Exception) { }
         }
