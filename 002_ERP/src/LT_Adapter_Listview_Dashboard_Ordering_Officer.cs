@@ -163,8 +163,8 @@ namespace ERP
             // An image URL or load failure is swallowed so the rest of the row still shows.
             try
             {
-                string _image = new MyCommon_BLL().Get_User_Image_URL_UserId(_ft._id, _me._cc);
-                new ImageHelper().Load_Image(_image, v_h_._user_image);
+                string user_image_url = new MyCommon_BLL().Get_User_Image_URL_UserId(_ft._id, _me._cc);
+                new ImageHelper().Load_Image(user_image_url, v_h_._user_image);
             }
             catch (Exception) { }
 
