@@ -65,25 +65,25 @@ namespace ERP
                 _view.SetTag(Resource.Id.LOrder_Ho_Txt_Cheq, holder);
             }
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Cheq);
-            Collection_View_BO orderR = _list[position];
+            Collection_View_BO collection = _list[position];
 
-            holder._refno.Text = "Ref. No. : " + orderR._ref;
-            holder._date.Text = "Date : " + orderR._dt;
-            holder._loc.Text = "Location : " + orderR._loc;
-            holder._name.Text = "Customer : " + orderR._nm;
-            holder._mode.Text = "Mode : " + orderR._pnm;
-            holder._receipt.Text = "Receipt No. : " + orderR._rpt;
-            holder._by.Text = "Collection By : " + orderR._unm;
-            holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(orderR._amt).ToString("N2");
-            holder._st.Text = "Status : " + orderR._st;
+            holder._refno.Text = "Ref. No. : " + collection._ref;
+            holder._date.Text = "Date : " + collection._dt;
+            holder._loc.Text = "Location : " + collection._loc;
+            holder._name.Text = "Customer : " + collection._nm;
+            holder._mode.Text = "Mode : " + collection._pnm;
+            holder._receipt.Text = "Receipt No. : " + collection._rpt;
+            holder._by.Text = "Collection By : " + collection._unm;
+            holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(collection._amt).ToString("N2");
+            holder._st.Text = "Status : " + collection._st;
             // Status "2" and "3" each get their own colour; any other status is shown in black,
             // also on a recycled row that showed another status before.
             holder._st.SetTextColor(Android.Graphics.Color.ParseColor("#000000"));
-            if (orderR._st == "2")
+            if (collection._st == "2")
             {
                 holder._st.SetTextColor(Android.Graphics.Color.ParseColor("#0099ff"));
             }
-            else if (orderR._st == "3")
+            else if (collection._st == "3")
             {
                 holder._st.SetTextColor(Android.Graphics.Color.ParseColor("#ff6699"));
             }

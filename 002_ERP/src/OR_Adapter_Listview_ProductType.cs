@@ -47,7 +47,7 @@ namespace ERP
             // had to be inflated first, it may be null.
             try
             {
-                Master_BO orderR = _lists[position];
+                Master_BO productType = _lists[position];
                 if (inflater == null)
                 {
                     inflater = (LayoutInflater)c.GetSystemService(Context.LayoutInflaterService);
@@ -58,11 +58,11 @@ namespace ERP
                     _view = inflater.Inflate(resource, parent, false);
                 }
 
-                _view.FindViewById<TextView>(Resource.Id.LDList_Vw_txt_Type_Name).Text = orderR._Name;
+                _view.FindViewById<TextView>(Resource.Id.LDList_Vw_txt_Type_Name).Text = productType._Name;
                 // Only the exact value "A" reads as Active; every other value, including empty or
                 // null, reads as Inactive.
-                _view.FindViewById<TextView>(Resource.Id.LOrder_Ho_Txt_Status).Text = "Status : " + (orderR._Status_Desc == "A" ? "Active" : "Inactive");
-                _view.FindViewById<TextView>(Resource.Id.LDList_Vw_txt_rowid).Text = orderR._Code;
+                _view.FindViewById<TextView>(Resource.Id.LOrder_Ho_Txt_Status).Text = "Status : " + (productType._Status_Desc == "A" ? "Active" : "Inactive");
+                _view.FindViewById<TextView>(Resource.Id.LDList_Vw_txt_rowid).Text = productType._Code;
             }
             catch { }
             return _view;

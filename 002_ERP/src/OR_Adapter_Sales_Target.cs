@@ -78,13 +78,13 @@ namespace ERP
             // Runs for both new and recycled rows, so a recycled row gets the holder that was
             // stored when it was inflated.
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Ref_No);
-            Sales_Target_Customer_BO orderR = salesOrder_list[position];
+            Sales_Target_Customer_BO target = salesOrder_list[position];
 
-            holder._loc.Text = "Location : " + orderR._location_nm;
-            holder._cust.Text = "Customer : " + orderR._customer_nm;
+            holder._loc.Text = "Location : " + target._location_nm;
+            holder._cust.Text = "Customer : " + target._customer_nm;
             // The amount is converted to a decimal and then formatted with two decimals and group
             // separators, e.g. 1234.5 shows as "1,234.50" in an English culture.
-            holder._amount.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(orderR._total_amt).ToString("N2");
+            holder._amount.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(target._total_amt).ToString("N2");
 
             // The fade-in plays on every bind, including recycled rows during scrolling.
             _view.StartAnimation(Android.Views.Animations.AnimationUtils.LoadAnimation(_context, Resource.Animation.fadein));

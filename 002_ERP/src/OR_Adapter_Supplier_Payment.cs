@@ -68,17 +68,17 @@ namespace ERP
                 _view.SetTag(Resource.Id.LOrder_Ho_Txt_Cheq, holder);
             }
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Cheq);
-            Payment_BO orderR = _list[position];
+            Payment_BO payment = _list[position];
 
-            holder._refno.Text = "Ref. No. : " + orderR._ref_no;
-            holder._date.Text = "Date : " + orderR._date;
-            holder._name.Text = "Name : " + orderR._snm;
-            holder._mode.Text = "Mode : " + orderR._mod_nm;
-            holder._by.Text = "Entry By : " + orderR._entry_by;
+            holder._refno.Text = "Ref. No. : " + payment._ref_no;
+            holder._date.Text = "Date : " + payment._date;
+            holder._name.Text = "Name : " + payment._snm;
+            holder._mode.Text = "Mode : " + payment._mod_nm;
+            holder._by.Text = "Entry By : " + payment._entry_by;
             // Two-decimal grouped format, e.g. 2500 shows as "2,500.00".
-            holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(orderR._amt).ToString("N2");
+            holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(payment._amt).ToString("N2");
             // The status text comes from the _add field.
-            holder._add.Text = "Status : " + orderR._add;
+            holder._add.Text = "Status : " + payment._add;
 
             return _view;
         }

@@ -65,14 +65,14 @@ namespace ERP
                 _view.SetTag(Resource.Id.LOrder_Ho_Txt_Ref_No, holder);
             }
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Ref_No);
-            Purchase_BO orderR = _list[position];
+            Purchase_BO purchase = _list[position];
 
-            holder._refno.Text = "Ref. No. : " + orderR._ref;
-            holder._date.Text = "Date : " + orderR._date;
-            holder._name.Text = "Name : " + orderR._snm;
-            holder._wh.Text = "Warehouse : " + orderR._wh_nm;
+            holder._refno.Text = "Ref. No. : " + purchase._ref;
+            holder._date.Text = "Date : " + purchase._date;
+            holder._name.Text = "Name : " + purchase._snm;
+            holder._wh.Text = "Warehouse : " + purchase._wh_nm;
             // The amount shows with two decimals, e.g. 500 becomes "500.00".
-            holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(orderR._amount).ToString("N2");
+            holder._amt.Text = "Amount : " + new MyCommon_BLL().Convert_Decimal_Value(purchase._amount).ToString("N2");
 
             return _view;
         }
