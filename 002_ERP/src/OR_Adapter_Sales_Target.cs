@@ -18,7 +18,7 @@ namespace ERP
     public class OR_Adapter_Sales_Target : ArrayAdapter
     {
         Context _context;
-        List<Sales_Target_Customer_BO> salesOrder_list;
+        List<Sales_Target_Customer_BO> salesTarget_list;
         private int resource;
         LayoutInflater inflater;
         int Option;
@@ -31,7 +31,7 @@ namespace ERP
         {
             _context = context;
             this.resource = resource;
-            salesOrder_list = _list;
+            salesTarget_list = _list;
             this.Option = Option;
         }
         /// <summary>
@@ -47,7 +47,7 @@ namespace ERP
         /// </summary>
         public override int Count
         {
-            get { return salesOrder_list.Count; }
+            get { return salesTarget_list.Count; }
         }
         private class ViewHolder : Java.Lang.Object
         {
@@ -78,7 +78,7 @@ namespace ERP
             // Runs for both new and recycled rows, so a recycled row gets the holder that was
             // stored when it was inflated.
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Ref_No);
-            Sales_Target_Customer_BO target = salesOrder_list[position];
+            Sales_Target_Customer_BO target = salesTarget_list[position];
 
             holder._loc.Text = "Location : " + target._location_nm;
             holder._cust.Text = "Customer : " + target._customer_nm;
