@@ -96,30 +96,30 @@ namespace ERP
 
             holder = (ViewHolder)_view.GetTag(Resource.Id.LOrder_Ho_Txt_Cheq);
 
-            LT_Task_BO _profile = _list[position];
+            LT_Task_BO task = _list[position];
             holder._lout_user.Visibility = ViewStates.Visible;
             holder._feedback.Visibility = ViewStates.Visible;
             holder._assign_by.Visibility = ViewStates.Visible;
 
             // Own single task: only the task and time show, and the user block, feedback and
             // assigned-by are hidden.
-            if (Option == MyEnum.LT_Activity_Options.task_single_own.ToString() && _profile._sid == _me._uid)
+            if (Option == MyEnum.LT_Activity_Options.task_single_own.ToString() && task._sid == _me._uid)
             {
                 holder._lout_user.Visibility = ViewStates.Gone;
                 holder._feedback.Visibility = ViewStates.Gone;
                 holder._assign_by.Visibility = ViewStates.Gone;
-                holder._task.Text = "Task : " + _profile._tm;
-                holder._time.Text = "Time : " + _profile._td;
+                holder._task.Text = "Task : " + task._tm;
+                holder._time.Text = "Time : " + task._td;
             }
             else if (Option == MyEnum.LT_Activity_Options.task_single_assign.ToString())
             {
                 holder._lout_user.Visibility = ViewStates.Gone;
-                holder._task.Text = "Task : " + _profile._tm;
-                holder._feedback.Text = "Feedback : " + _profile._fm;
-                holder._assign_by.Text = "Assigned By : " + _profile._tb;
-                holder._time.Text = "Time : " + _profile._td;
+                holder._task.Text = "Task : " + task._tm;
+                holder._feedback.Text = "Feedback : " + task._fm;
+                holder._assign_by.Text = "Assigned By : " + task._tb;
+                holder._time.Text = "Time : " + task._td;
 
-                if (_profile._fm == "")
+                if (task._fm == "")
                 {
                     holder._feedback.Visibility = ViewStates.Gone;
                 }
@@ -134,17 +134,17 @@ namespace ERP
             }
             else
             {
-                holder._name.Text = _profile._snm;
-                holder._desig.Text = _profile._sdg;
-                holder._dept.Text = _profile._sde;
-                holder._loc.Text = _profile._slo;
-                holder._task.Text = "Task : " + _profile._tm;
-                holder._feedback.Text = "Feedback : " + _profile._fm;
-                holder._assign_by.Text = "Assigned By : " + _profile._tb;
-                holder._time.Text = "Time : " + _profile._td;
+                holder._name.Text = task._snm;
+                holder._desig.Text = task._sdg;
+                holder._dept.Text = task._sde;
+                holder._loc.Text = task._slo;
+                holder._task.Text = "Task : " + task._tm;
+                holder._feedback.Text = "Feedback : " + task._fm;
+                holder._assign_by.Text = "Assigned By : " + task._tb;
+                holder._time.Text = "Time : " + task._td;
                 // The checked state is set before the handler is attached, so it is not written
                 // back to the list.
-                holder._checkbox.Checked = _profile._ha;
+                holder._checkbox.Checked = task._ha;
                 holder._checkbox.Tag = position;
 
                 // The handler is detached and then attached again, so a recycled view fires it
@@ -153,7 +153,7 @@ namespace ERP
                 holder._checkbox.Click += CheckBox_Checked_Changed;
 
                 // Feedback was made visible at the top of the bind, so only an empty one is hidden.
-                if (_profile._fm == "")
+                if (task._fm == "")
                 {
                     holder._feedback.Visibility = ViewStates.Gone;
                 }
@@ -161,7 +161,7 @@ namespace ERP
                 // Image errors are swallowed so the rest of the row still binds.
                 try
                 {
-                    string user_image_url = new MyCommon_BLL().Get_User_Image_URL_UserId(_profile._id, _me._cc);
+                    string user_image_url = new MyCommon_BLL().Get_User_Image_URL_UserId(task._id, _me._cc);
                     new ImageHelper().Load_Image(user_image_url, holder._user_image);
                 }
                 catch { }
