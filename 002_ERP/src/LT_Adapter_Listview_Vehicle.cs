@@ -53,7 +53,7 @@ namespace ERP
 
         public override View GetView(int position, View _view, ViewGroup parent)
         {
-            LT_Vehicle_BO _profile = _list[position];
+            LT_Vehicle_BO reading = _list[position];
 
             if (inflater == null)
             {
@@ -63,18 +63,18 @@ namespace ERP
             {
                 _view = inflater.Inflate(resource, parent, false);
             }
-            _view.FindViewById<TextView>(Resource.Id.LOrder_Ho_Txt_Date).Text = "Date : " + _profile._bdt;
-            _view.FindViewById<TextView>(Resource.Id.LDList_Vw_txt_Dist).Text = "Distance : " + _profile._dist;
-            _view.FindViewById<TextView>(Resource.Id.Dlist_task_txt_start).Text = _profile._bst;
-            _view.FindViewById<TextView>(Resource.Id.Dlist_task_txt_end).Text = _profile._bend;
+            _view.FindViewById<TextView>(Resource.Id.LOrder_Ho_Txt_Date).Text = "Date : " + reading._bdt;
+            _view.FindViewById<TextView>(Resource.Id.LDList_Vw_txt_Dist).Text = "Distance : " + reading._dist;
+            _view.FindViewById<TextView>(Resource.Id.Dlist_task_txt_start).Text = reading._bst;
+            _view.FindViewById<TextView>(Resource.Id.Dlist_task_txt_end).Text = reading._bend;
 
             // An empty reference means there is no reading; the text set just above is replaced
             // with a placeholder.
-            if (_profile._ref_s == "")
+            if (reading._ref_s == "")
             {
                 _view.FindViewById<TextView>(Resource.Id.Dlist_task_txt_start).Text = "No Reading Found.";
             }
-            if (_profile._ref_e == "")
+            if (reading._ref_e == "")
             {
                 _view.FindViewById<TextView>(Resource.Id.Dlist_task_txt_end).Text = "No Reading Found.";
             }
@@ -105,8 +105,8 @@ namespace ERP
                     _view.FindViewById<LinearLayout>(Resource.Id.lnrLayout1OUt).Click += Layout_OUT_Clicked;
 
                     // Both images are loaded even when a reference is empty.
-                    new ImageHelper().Load_Image(new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_s), _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.Dlist_task_INImg));
-                    new ImageHelper().Load_Image(new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_e), _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.Dlist_task_OUTImg));
+                    new ImageHelper().Load_Image(new MyCommon_BLL().Get_Vehicle_Image_URL(reading._ref_s), _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.Dlist_task_INImg));
+                    new ImageHelper().Load_Image(new MyCommon_BLL().Get_Vehicle_Image_URL(reading._ref_e), _view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.Dlist_task_OUTImg));
                 }
                 catch { }
             }
@@ -123,10 +123,10 @@ namespace ERP
             try
             {
                 int position = (int)(sender as LinearLayout).Tag;
-                LT_Vehicle_BO _profile = _list[position];
+                LT_Vehicle_BO reading = _list[position];
 
                 Bitmap imageBitmap = null;
-                string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_s);
+                string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(reading._ref_s);
 
                 // The download is awaited, so the UI thread is not blocked; the dialog is built
                 // back on it when the bytes arrive.
@@ -147,8 +147,8 @@ namespace ERP
                 var inflater = Android.App.Application.Context.GetSystemService(Context.LayoutInflaterService) as LayoutInflater;
                 var dialogView = inflater.Inflate(Resource.Layout.Layout_Image_Dialog, null);
 
-                var img_Profiles_Picture = dialogView.FindViewById<ImageView>(Resource.Id.row_list_Image_Two);
-                img_Profiles_Picture.SetImageBitmap(imageBitmap);
+                var img_Meter_Picture = dialogView.FindViewById<ImageView>(Resource.Id.row_list_Image_Two);
+                img_Meter_Picture.SetImageBitmap(imageBitmap);
                 Button btn_Close = dialogView.FindViewById<Button>(Resource.Id.Dlist_task_Btn_Close);
 
                 dialogBuilder.SetView(dialogView);
@@ -172,10 +172,10 @@ namespace ERP
             try
             {
                 int position = (int)(sender as LinearLayout).Tag;
-                LT_Vehicle_BO _profile = _list[position];
+                LT_Vehicle_BO reading = _list[position];
 
                 Bitmap imageBitmap = null;
-                string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(_profile._ref_e);
+                string ImageURL = new MyCommon_BLL().Get_Vehicle_Image_URL(reading._ref_e);
 
                 using (WebClient webClient = new WebClient())
                 {
@@ -190,8 +190,8 @@ namespace ERP
                 var inflater = Android.App.Application.Context.GetSystemService(Context.LayoutInflaterService) as LayoutInflater;
                 var dialogView = inflater.Inflate(Resource.Layout.Layout_Image_Dialog, null);
 
-                var img_Profiles_Picture = dialogView.FindViewById<ImageView>(Resource.Id.row_list_Image_Two);
-                img_Profiles_Picture.SetImageBitmap(imageBitmap);
+                var img_Meter_Picture = dialogView.FindViewById<ImageView>(Resource.Id.row_list_Image_Two);
+                img_Meter_Picture.SetImageBitmap(imageBitmap);
                 Button btn_Close = dialogView.FindViewById<Button>(Resource.Id.Dlist_task_Btn_Close);
 
                 dialogBuilder.SetView(dialogView);
