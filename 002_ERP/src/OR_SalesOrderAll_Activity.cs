@@ -277,7 +277,7 @@ namespace ERP
 
             // The list is reloaded only when the details screen started with request code 102
             // returns Ok. Cancelled returns leave the list as it was.
-            if ((int)resultCode == ((int)Result.Ok))
+            if (resultCode == Result.Ok)
             {
                 if (requestCode == 102)
                 {
