@@ -392,7 +392,7 @@ namespace ERP
         /// This rebinds order_list to the list view on the calling thread, so it must be called
         /// from the UI thread.
         /// </summary>
-        void cnx()
+        void Bind_List()
         {
             try
             {
