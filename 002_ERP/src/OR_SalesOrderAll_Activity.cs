@@ -70,8 +70,7 @@ namespace ERP
         {
             try
             {
-                DataBase bLmlUserOwnInfoSelect = new DataBase();
-                _me = bLmlUserOwnInfoSelect.LT_User_Own_Info_Select();
+                _me = new DataBase().LT_User_Own_Info_Select();
 
                 FindViewById<TextView>(Resource.Id.tv_title_txt).Text = "Order Status";
                 tv_total_items = FindViewById<TextView>(Resource.Id.tv_total_items);
@@ -98,8 +97,7 @@ namespace ERP
             try
             {
                 DataBase bObjDb = new DataBase();
-                Theme_BO Theme_BO = new Theme_BO();
-                Theme_BO = bObjDb.Theme_BO_Select();
+                Theme_BO Theme_BO = bObjDb.Theme_BO_Select();
                 if (Theme_BO != null)
                 {
                     // The header colour is applied only when a theme row exists with a non-empty
@@ -260,8 +258,7 @@ namespace ERP
         {
             try
             {
-                Sales_Order_View_BO _bo = new Sales_Order_View_BO();
-                _bo = order_list_current[e.Position];
+                Sales_Order_View_BO _bo = order_list_current[e.Position];
 
                 Intent intent = new Intent(this, typeof(OR_SalesOrder_Activity));
                 intent.PutExtra("sales_id", _bo._sid);
