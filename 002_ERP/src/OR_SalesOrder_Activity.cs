@@ -109,8 +109,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO bo = new Theme_BO();
-                bo = db.Theme_BO_Select();
+                Theme_BO bo = db.Theme_BO_Select();
                 // Empty app name is taken as no theme; the bottom bar then keeps its layout
                 // colour. A bad colour string throws inside the try and is ignored.
                 if (bo != null) if (bo._app_name != "")
@@ -288,8 +287,7 @@ namespace ERP
                 mAlertDialog.Hide();
                 bool _flag1 = true;
                 Result_BO bo = new Result_BO();
-                Sales_BO de = new Sales_BO();
-                de = Get_SalesOrder_Object();
+                Sales_BO de = Get_SalesOrder_Object();
 
                 // Default_Xml_String is what an empty cart serialises to; null means building the
                 // order object failed early.
@@ -363,8 +361,7 @@ namespace ERP
                 mAlertDialog.Hide();
                 bool _flag1 = true;
                 Result_BO bo = new Result_BO();
-                Sales_BO de = new Sales_BO();
-                de = Get_SalesOrder_Object();
+                Sales_BO de = Get_SalesOrder_Object();
 
                 if (de._xml_str == MyStatic_Class.Default_Xml_String || de._xml_str == null)
                 {
@@ -445,8 +442,7 @@ namespace ERP
                 mAlertDialog.Hide();
                 bool _flag1 = true;
                 Result_BO bo = new Result_BO();
-                Sales_BO de = new Sales_BO();
-                de = Get_SalesOrder_Object();
+                Sales_BO de = Get_SalesOrder_Object();
 
                 if (de._xml_str == MyStatic_Class.Default_Xml_String || de._xml_str == null)
                 {
@@ -529,8 +525,7 @@ namespace ERP
                 mAlertDialog.Hide();
                 bool _flag1 = true;
                 Result_BO bo = new Result_BO();
-                Sales_BO de = new Sales_BO();
-                de = Get_SalesOrder_Object();
+                Sales_BO de = Get_SalesOrder_Object();
 
                 if (de._xml_str == MyStatic_Class.Default_Xml_String || de._xml_str == null)
                 {
@@ -641,8 +636,7 @@ namespace ERP
                 mAlertDialog.Hide();
                 bool _flag = true;
                 Result_BO bo = new Result_BO();
-                Sales_BO de = new Sales_BO();
-                de = Get_SalesOrder_Object();
+                Sales_BO de = Get_SalesOrder_Object();
                 de._op = 3;
                 de._op2 = 0;
                 if (de._xml_str == MyStatic_Class.Default_Xml_String)
@@ -797,8 +791,7 @@ namespace ERP
             // it to choose update over create.
             tv_ref_no.Text = _obj._s_id + "";
 
-            Sales_BO _obj_sales_information = new Sales_BO();
-            _obj_sales_information = new LT_WebService_Access().Get_Sales_Order_Customer_Single(_obj);
+            Sales_BO _obj_sales_information = new LT_WebService_Access().Get_Sales_Order_Customer_Single(_obj);
 
             // A null id in the reply means the order was not found; the controls other than the
             // reference number keep their current values.
