@@ -66,8 +66,7 @@ namespace ERP
             try
             {
                 DataBase _db = new DataBase();
-                BO.Theme_BO _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                BO.Theme_BO _tbo = _db.Theme_BO_Select();
                 if (_tbo != null && _tbo._app_name != "")
                 {
                     FindViewById<LinearLayout>(Resource.Id.bottom_icon).SetBackgroundColor(Android.Graphics.Color.ParseColor(_tbo._bottom_color));

@@ -88,8 +88,7 @@ namespace ERP
             try
             {
                 DataBase _db = new DataBase();
-                BO.Theme_BO _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                BO.Theme_BO _tbo = _db.Theme_BO_Select();
                 // The theme colour is applied only when a theme row exists and has an app name;
                 // any failure leaves the layout colour unchanged.
                 if (_tbo != null && _tbo._app_name != "")
