@@ -295,7 +295,7 @@ namespace ERP
         {
             // Argument 1 selects which report set is loaded; the Name_One of each entry becomes
             // the report file name.
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(1);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.sales_order);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
         }
 

@@ -50,7 +50,7 @@ namespace ERP
         {
             // Code 5 selects the sales-target report set. The spinner is filled from this same list,
             // so a spinner position can be used as an index into it.
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(5);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.sales_target);
             LT_Load_Spinner O_LT_Load_Spinner = new LT_Load_Spinner();
             O_LT_Load_Spinner.Load_Report_Information(this, spinner_rpt_type, list_report_type);
         }

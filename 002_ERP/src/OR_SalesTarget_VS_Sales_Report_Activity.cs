@@ -265,7 +265,7 @@ namespace ERP
         public void Load_Report_Info()
         {
 
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(6);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.target_vs_sales);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
 
         }

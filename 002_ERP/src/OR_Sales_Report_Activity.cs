@@ -295,7 +295,7 @@ namespace ERP
         public void Load_Report_Info()
         {
 
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(2);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.sales_report);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
 
         }
