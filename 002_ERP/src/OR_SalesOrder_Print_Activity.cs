@@ -105,8 +105,7 @@ namespace ERP
             try
             {
                 DataBase O_DB = new DataBase();
-                BO.Theme_BO O_Theme_BO = new BO.Theme_BO();
-                O_Theme_BO = O_DB.Theme_BO_Select();
+                BO.Theme_BO O_Theme_BO = O_DB.Theme_BO_Select();
 
                 if (O_Theme_BO != null)
                 {
@@ -251,7 +250,6 @@ namespace ERP
 
                 try
                 {
-                    sbo = new BO.Result_BO();
                     BO.Report_BO rbo = new BO.Report_BO();
                     BO.Sales_BO bo = new BO.Sales_BO();
 

@@ -78,8 +78,7 @@ namespace ERP
             {
 
                 DataBase O_DB = new DataBase();
-                BO.Theme_BO O_Theme_BO = new BO.Theme_BO();
-                O_Theme_BO = O_DB.Theme_BO_Select();
+                BO.Theme_BO O_Theme_BO = O_DB.Theme_BO_Select();
 
                 if (O_Theme_BO != null)
                 {
