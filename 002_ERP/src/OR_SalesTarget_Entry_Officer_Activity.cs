@@ -85,8 +85,7 @@ namespace ERP
             try
             {
                 DataBase bsdb = new DataBase();
-                BO.Theme_BO the_bo = new BO.Theme_BO();
-                the_bo = bsdb.Theme_BO_Select();
+                BO.Theme_BO the_bo = bsdb.Theme_BO_Select();
                 if (the_bo != null)
                 {
                     if (the_bo._app_name != "")
@@ -166,8 +165,7 @@ namespace ERP
 
                 bool _n = true;
                 BO.Result_BO bro = new BO.Result_BO();
-                BO.Sales_BO _so = new BO.Sales_BO();
-                _so = Get_SalesOrder_Object();
+                BO.Sales_BO _so = Get_SalesOrder_Object();
 
                 // A cart with no products produces the default empty XML string, which counts as
                 // "no product"; null covers an exception in Get_SalesOrder_Object.
@@ -242,8 +240,7 @@ namespace ERP
 
                 bool _n = true;
                 BO.Result_BO bro = new BO.Result_BO();
-                BO.Sales_BO _so = new BO.Sales_BO();
-                _so = Get_SalesOrder_Object();
+                BO.Sales_BO _so = Get_SalesOrder_Object();
                 // Op 3 marks a delete of the customer's target for the loaded year.
                 _so._op = 3;
                 _so._op2 = 0;
@@ -331,8 +328,7 @@ namespace ERP
             bo._F_Code = _f_code;
             bo._op = 2;
 
-            List<BO.Sales_Target_Customer_BO> _alist = new List<BO.Sales_Target_Customer_BO>();
-            _alist = new LT_WebService_Access().Get_Sales_Target_Customer_Yearly(bo);
+            List<BO.Sales_Target_Customer_BO> _alist = new LT_WebService_Access().Get_Sales_Target_Customer_Yearly(bo);
 
             // The service may return several rows, but only the first is used. An empty result
             // leaves the form as it was.
@@ -342,7 +338,6 @@ namespace ERP
                 return;
             }
 
-            _sbo = new BO.Sales_Target_Customer_BO();
             _sbo = _alist[0];
             // Stored so Load_Territory and Load_Customer can reselect this territory and customer
             // when later spinner events rebuild their lists.

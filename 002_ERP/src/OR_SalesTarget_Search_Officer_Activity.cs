@@ -59,8 +59,7 @@ namespace ERP
             try
             {
                 DataBase bsdb = new DataBase();
-                BO.Theme_BO the_bo = new BO.Theme_BO();
-                the_bo = bsdb.Theme_BO_Select();
+                BO.Theme_BO the_bo = bsdb.Theme_BO_Select();
                 if (the_bo != null)
                 {
                     if (the_bo._app_name != "")
@@ -104,8 +103,7 @@ namespace ERP
         {
             try
             {
-                BO.Sales_Target_Customer_BO _so = new BO.Sales_Target_Customer_BO();
-                _so = list_sales_target[e.Position];
+                BO.Sales_Target_Customer_BO _so = list_sales_target[e.Position];
                 // Mode "1" is set when the entry screen started this activity for a result. The
                 // chosen target is handed back as JSON and this screen closes, so the caller fills
                 // its own form.
