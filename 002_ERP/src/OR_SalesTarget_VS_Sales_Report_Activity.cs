@@ -86,8 +86,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO boo = new BO.Theme_BO();
-                boo = db.Theme_BO_Select();
+                BO.Theme_BO boo = db.Theme_BO_Select();
                 // The bottom bar is recoloured only when a theme row exists with an app name; a
                 // bad colour string is swallowed, leaving the default colour.
                 if (boo !=null && (boo._app_name != ""))

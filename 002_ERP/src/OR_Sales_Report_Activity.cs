@@ -93,8 +93,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO boo = new BO.Theme_BO();
-                boo = db.Theme_BO_Select();
+                BO.Theme_BO boo = db.Theme_BO_Select();
                 if (boo !=null && (boo._app_name != ""))
                 {
                     FindViewById<LinearLayout>(Resource.Id.llt_bottom_main_menu).SetBackgroundColor(Color.ParseColor(boo._bottom_color));
