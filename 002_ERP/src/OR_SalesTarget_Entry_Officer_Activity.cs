@@ -163,7 +163,7 @@ namespace ERP
             {
                 ad.Dismiss();
 
-                bool _n = true;
+                bool _flag = true;
                 BO.Result_BO bro = new BO.Result_BO();
                 BO.Sales_BO _so = Get_SalesOrder_Object();
 
@@ -172,16 +172,16 @@ namespace ERP
                 if (_so._xml_str == MyStatic_Class.Default_Xml_String || _so._xml_str == null)
                 {
                     bro._Message = "No product found. please add product first.";
-                    _n = false;
+                    _flag = false;
                 }
                 // The checks do not stop early, so when both fail the customer message wins.
                 if (_so._cid == "0")
                 {
                     bro._Message = "No customer found.";
-                    _n = false;
+                    _flag = false;
                 }
 
-                if (_n)
+                if (_flag)
                 {
                     // This web call runs synchronously on the UI thread inside the click handler.
                     bro = new LT_WebService_Access().Set_Sales_Target_Customer_Yearly(_so);
@@ -238,7 +238,7 @@ namespace ERP
             {
                 ad.Dismiss();
 
-                bool _n = true;
+                bool _flag = true;
                 BO.Result_BO bro = new BO.Result_BO();
                 BO.Sales_BO _so = Get_SalesOrder_Object();
                 // Op 3 marks a delete of the customer's target for the loaded year.
@@ -247,15 +247,15 @@ namespace ERP
                 if (_so._xml_str == MyStatic_Class.Default_Xml_String)
                 {
                     bro._Message = "No product found.";
-                    _n = false;
+                    _flag = false;
                 }
                 if (_so._cid == "0")
                 {
                     bro._Message = "No customer found.";
-                    _n = false;
+                    _flag = false;
                 }
 
-                if (_n)
+                if (_flag)
                 {
                     bro = new LT_WebService_Access().Set_Sales_Target_Customer_Yearly(_so);
                     if (bro._Result)
