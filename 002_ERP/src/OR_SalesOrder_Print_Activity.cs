@@ -105,8 +105,7 @@ namespace ERP
             try
             {
                 DataBase O_DB = new DataBase();
-                BO.Theme_BO O_Theme_BO = new BO.Theme_BO();
-                O_Theme_BO = O_DB.Theme_BO_Select();
+                BO.Theme_BO O_Theme_BO = O_DB.Theme_BO_Select();
 
                 if (O_Theme_BO != null)
                 {
@@ -251,7 +250,6 @@ namespace ERP
 
                 try
                 {
-                    sbo = new BO.Result_BO();
                     BO.Report_BO rbo = new BO.Report_BO();
                     BO.Sales_BO bo = new BO.Sales_BO();
 
@@ -337,7 +335,7 @@ namespace ERP
         {
             // Code 4 selects the sales-order report set. Rows are opened with the file name taken
             // from this list.
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(4);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.invoice_challan);
             LT_Load_Spinner O_LT_Load_Spinner = new LT_Load_Spinner();
             O_LT_Load_Spinner.Load_Report_Information(this, spinner_rpt_type, list_report_type);
         }

@@ -88,8 +88,7 @@ namespace ERP
             try
             {
                 DataBase _db = new DataBase();
-                BO.Theme_BO _tbo = new BO.Theme_BO();
-                _tbo = _db.Theme_BO_Select();
+                BO.Theme_BO _tbo = _db.Theme_BO_Select();
                 // The theme colour is applied only when a theme row exists and has an app name;
                 // any failure leaves the layout colour unchanged.
                 if (_tbo != null && _tbo._app_name != "")
@@ -296,7 +295,7 @@ namespace ERP
         {
             // Argument 1 selects which report set is loaded; the Name_One of each entry becomes
             // the report file name.
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(1);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.sales_order);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
         }
 

@@ -85,8 +85,7 @@ namespace ERP
             try
             {
                 DataBase bsdb = new DataBase();
-                BO.Theme_BO the_bo = new BO.Theme_BO();
-                the_bo = bsdb.Theme_BO_Select();
+                BO.Theme_BO the_bo = bsdb.Theme_BO_Select();
                 if (the_bo != null)
                 {
                     if (the_bo._app_name != "")
@@ -164,26 +163,25 @@ namespace ERP
             {
                 ad.Dismiss();
 
-                bool _n = true;
+                bool _flag = true;
                 BO.Result_BO bro = new BO.Result_BO();
-                BO.Sales_BO _so = new BO.Sales_BO();
-                _so = Get_SalesOrder_Object();
+                BO.Sales_BO _so = Get_SalesOrder_Object();
 
                 // A cart with no products produces the default empty XML string, which counts as
                 // "no product"; null covers an exception in Get_SalesOrder_Object.
                 if (_so._xml_str == MyStatic_Class.Default_Xml_String || _so._xml_str == null)
                 {
                     bro._Message = "No product found. please add product first.";
-                    _n = false;
+                    _flag = false;
                 }
                 // The checks do not stop early, so when both fail the customer message wins.
                 if (_so._cid == "0")
                 {
                     bro._Message = "No customer found.";
-                    _n = false;
+                    _flag = false;
                 }
 
-                if (_n)
+                if (_flag)
                 {
                     // This web call runs synchronously on the UI thread inside the click handler.
                     bro = new LT_WebService_Access().Set_Sales_Target_Customer_Yearly(_so);
@@ -240,25 +238,24 @@ namespace ERP
             {
                 ad.Dismiss();
 
-                bool _n = true;
+                bool _flag = true;
                 BO.Result_BO bro = new BO.Result_BO();
-                BO.Sales_BO _so = new BO.Sales_BO();
-                _so = Get_SalesOrder_Object();
+                BO.Sales_BO _so = Get_SalesOrder_Object();
                 // Op 3 marks a delete of the customer's target for the loaded year.
                 _so._op = 3;
                 _so._op2 = 0;
                 if (_so._xml_str == MyStatic_Class.Default_Xml_String)
                 {
                     bro._Message = "No product found.";
-                    _n = false;
+                    _flag = false;
                 }
                 if (_so._cid == "0")
                 {
                     bro._Message = "No customer found.";
-                    _n = false;
+                    _flag = false;
                 }
 
-                if (_n)
+                if (_flag)
                 {
                     bro = new LT_WebService_Access().Set_Sales_Target_Customer_Yearly(_so);
                     if (bro._Result)
@@ -331,8 +328,7 @@ namespace ERP
             bo._F_Code = _f_code;
             bo._op = 2;
 
-            List<BO.Sales_Target_Customer_BO> _alist = new List<BO.Sales_Target_Customer_BO>();
-            _alist = new LT_WebService_Access().Get_Sales_Target_Customer_Yearly(bo);
+            List<BO.Sales_Target_Customer_BO> _alist = new LT_WebService_Access().Get_Sales_Target_Customer_Yearly(bo);
 
             // The service may return several rows, but only the first is used. An empty result
             // leaves the form as it was.
@@ -342,7 +338,6 @@ namespace ERP
                 return;
             }
 
-            _sbo = new BO.Sales_Target_Customer_BO();
             _sbo = _alist[0];
             // Stored so Load_Territory and Load_Customer can reselect this territory and customer
             // when later spinner events rebuild their lists.

@@ -86,8 +86,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO boo = new BO.Theme_BO();
-                boo = db.Theme_BO_Select();
+                BO.Theme_BO boo = db.Theme_BO_Select();
                 // The bottom bar is recoloured only when a theme row exists with an app name; a
                 // bad colour string is swallowed, leaving the default colour.
                 if (boo !=null && (boo._app_name != ""))
@@ -265,7 +264,7 @@ namespace ERP
         public void Load_Report_Info()
         {
 
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(6);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.target_vs_sales);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
 
         }

@@ -93,8 +93,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO boo = new BO.Theme_BO();
-                boo = db.Theme_BO_Select();
+                BO.Theme_BO boo = db.Theme_BO_Select();
                 if (boo !=null && (boo._app_name != ""))
                 {
                     FindViewById<LinearLayout>(Resource.Id.llt_bottom_main_menu).SetBackgroundColor(Color.ParseColor(boo._bottom_color));
@@ -295,7 +294,7 @@ namespace ERP
         public void Load_Report_Info()
         {
 
-            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info(2);
+            list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.sales_report);
             new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);
 
         }
