@@ -48,7 +48,7 @@ namespace ERP
 
         // The sales report fills its category spinner with this first (all categories), and
         // rebinds it with the categories of a product type when a type is picked.
-        public void Load_Based_On_Date(Activity _activity, Spinner _spinner) { LT_Load_Common_Spinner(_activity, _spinner, new MyCommon_BLL().Master_Object_With_All(new TempDatabase_Update().Get_ProductCategory_List())); }
+        public void LT_Load_Product_Category_With_All(Activity _activity, Spinner _spinner) { LT_Load_Common_Spinner(_activity, _spinner, new MyCommon_BLL().Master_Object_With_All(new TempDatabase_Update().Get_ProductCategory_List())); }
 
         #endregion
     }

@@ -118,7 +118,7 @@ namespace ERP
                 Initial_List();
                 // The category spinner is filled here; its ItemSelected event then loads the
                 // products, so list_prd_product is set only after that event fires.
-                new LT_Load_Spinner().Load_Based_On_Date(this, spinner_prd_cat);
+                new LT_Load_Spinner().LT_Load_Product_Category_With_All(this, spinner_prd_cat);
 
                 new LT_Load_Spinner().LT_Load_PayMode_With_All(this, spinner_pay_mode);
                 new LT_Load_Spinner().LT_Load_Product_Type_With_All(this, spinner_prd_type);
