@@ -155,7 +155,7 @@ namespace ERP
             {
                 btn_hide.Click += Btn_hide_Click;
                 btn_search.Click += Btn_show_Click;
-                sv_search_list.QueryTextChange += SearchView_prdSearch_QueryTextChange;
+                sv_search_list.QueryTextChange += SearchView_QueryTextChange;
                 lv_sales_order.ItemClick += listView_item_ItemClick;
 
                 spinner_location.ItemSelected += spinner_location_ItemSelected;
@@ -282,7 +282,7 @@ namespace ERP
                 }
             }
         }
-        private void SearchView_prdSearch_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
+        private void SearchView_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
             try
             {

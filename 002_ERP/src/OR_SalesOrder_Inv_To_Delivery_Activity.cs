@@ -105,7 +105,7 @@ namespace ERP
             try
             {
                 btn_search.Click += Btn_show_Click;
-                sv_search_list.QueryTextChange += SearchView_prdSearch_QueryTextChange;
+                sv_search_list.QueryTextChange += SearchView_QueryTextChange;
                 lv_sales_order.ItemClick += listView_item_ItemClick;
             }
             catch (Exception ex)
@@ -168,7 +168,7 @@ namespace ERP
             }
         }
 
-        private void SearchView_prdSearch_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
+        private void SearchView_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
             try
             {

@@ -177,7 +177,7 @@ namespace ERP
                 tv_fr_date.Click += (object sender, EventArgs e) => { ShowDatePickerDialog(tv_fr_date, 1); };
                 tv_to_date.Click += (object sender, EventArgs e) => { ShowDatePickerDialog(tv_to_date, 2); };
                 btn_search.Click += Btn_show_Click;
-                sv_search_list.QueryTextChange += SearchView_prdSearch_QueryTextChange;
+                sv_search_list.QueryTextChange += SearchView_QueryTextChange;
                 spinner_location.ItemSelected += spinner_location_ItemSelected;
                 spinner_territory.ItemSelected += spinner_territory_ItemSelected;
                 spinner_officer.ItemSelected += spinner_officer_ItemSelected;
@@ -313,7 +313,7 @@ namespace ERP
             {
             }
         }
-        private void SearchView_prdSearch_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
+        private void SearchView_QueryTextChange(object sender, SearchView.QueryTextChangeEventArgs e)
         {
             try
             {
