@@ -333,8 +333,8 @@ namespace ERP
         }
         public void Load_Report_Info()
         {
-            // Code 4 selects the sales-order report set. Rows are opened with the file name taken
-            // from this list.
+            // The invoice challan report set. Rows are opened with the file name taken from this
+            // list.
             list_report_type = new MyCommon_BLL().LT_Get_SalesOrder_Report_Info((int)MyEnum.OrderReport.invoice_challan);
             LT_Load_Spinner O_LT_Load_Spinner = new LT_Load_Spinner();
             O_LT_Load_Spinner.Load_Report_Information(this, spinner_rpt_type, list_report_type);
