@@ -166,7 +166,7 @@ namespace ERP
                 {
                     _is_searching = true;
                 }
-                _list_user_sv = FindInsideHadithsList(e.NewText);
+                _list_user_sv = FindInsideList(e.NewText);
                 // A new query restarts paging from the first row with a fresh visible list.
                 _current_page_value = 0;
                 _list_user_current = new List<LT_User_BO>();
@@ -200,7 +200,7 @@ namespace ERP
         /// Returns users whose full name and id, joined by a space and compared in lower case,
         /// contain the text. Null or empty text returns _list_user itself, not a copy.
         /// </summary>
-        private List<LT_User_BO> FindInsideHadithsList(string text)
+        private List<LT_User_BO> FindInsideList(string text)
         {
             var _list_user_temp_search = new List<LT_User_BO>();
             try

@@ -146,7 +146,7 @@ namespace ERP
                 {
                     _is_searching = true;
                 }
-                _list_user_sv = FindInsideHadithsList(e.NewText);
+                _list_user_sv = FindInsideList(e.NewText);
                 _current_page_value = 0;
                 _list_user_current = new List<LT_User_Basic_BO>();
                 // More than one page of matches is paged; otherwise all matches are shown at once
@@ -207,7 +207,7 @@ namespace ERP
         /// Returns users whose name contains the text, ignoring case. Null or empty text returns
         /// _list_user itself, not a copy.
         /// </summary>
-        private List<LT_User_Basic_BO> FindInsideHadithsList(string text)
+        private List<LT_User_Basic_BO> FindInsideList(string text)
         {
             var _list_user_temp_search = new List<LT_User_Basic_BO>();
             try
