@@ -89,9 +89,9 @@ namespace ERP
 
             try
             {
-                DataBase _dynamic_theme_wiget = new DataBase();
+                DataBase db = new DataBase();
                 Theme_BO _theme_info = new Theme_BO();
-                _theme_info = _dynamic_theme_wiget.Theme_BO_Select();
+                _theme_info = db.Theme_BO_Select();
                 // The footer is recoloured only when a theme row exists with a non-empty app name;
                 // a colour string Color.ParseColor cannot read throws and is swallowed, leaving
                 // the default colour.

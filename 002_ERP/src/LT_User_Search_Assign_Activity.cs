@@ -81,9 +81,9 @@ namespace ERP
 
             try
             {
-                DataBase _dynamic_theme_wiget = new DataBase();
+                DataBase db = new DataBase();
                 Theme_BO _theme_info = new Theme_BO();
-                _theme_info = _dynamic_theme_wiget.Theme_BO_Select();
+                _theme_info = db.Theme_BO_Select();
                 if (_theme_info != null && _theme_info._app_name != "")
                 {
                     FindViewById<LinearLayout>(Resource.Id.LinearLayout_Footer_Zero).
