@@ -78,17 +78,17 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO _tempoprary_fild = new Theme_BO();
-                    _tempoprary_fild = db.Theme_BO_Select();
-                    if (_tempoprary_fild != null)
+                    Theme_BO themeBO = new Theme_BO();
+                    themeBO = db.Theme_BO_Select();
+                    if (themeBO != null)
                     {
                         // The toolbar is recoloured only when a theme row exists with a non-empty
                         // app name. Color.ParseColor throws on a malformed colour, and the inner
                         // catch keeps that from skipping the rest of the setup.
-                        if (_tempoprary_fild._app_name != "")
+                        if (themeBO._app_name != "")
                         {
                             LinearLayout toolbar = FindViewById<LinearLayout>(Resource.Id.global_toolbar);
-                            toolbar.SetBackgroundColor(Color.ParseColor(_tempoprary_fild._bottom_color));
+                            toolbar.SetBackgroundColor(Color.ParseColor(themeBO._bottom_color));
                         }
                     }
                 }
