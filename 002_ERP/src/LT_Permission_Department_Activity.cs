@@ -33,7 +33,7 @@ namespace ERP
         ImageViewAsync user_img;
         TextView tv_name, tv_desig, tv_dept, tv_loc;
 
-        List<LT_User_Location_BO> list_location;
+        List<LT_User_Location_BO> list_department;
         BO.LT_User_Access_BO _me = new BO.LT_User_Access_BO();
         CheckBox chk_box_all;
         Button btn_send;
@@ -114,7 +114,7 @@ namespace ERP
                 tv_loc.Text = Intent.GetStringExtra("_u_loc_n");
 
                 // This call is not awaited, so OnCreate carries on and wires the events while the
-                // request runs. list_location stays null until the request completes, which is why
+                // request runs. list_department stays null until the request completes, which is why
                 // the select-all handler checks for null.
                 Populate_ListView();
             }
@@ -130,7 +130,7 @@ namespace ERP
         }
         /// <summary>
         /// Tapping a department opens its locations. The header extras are passed on so the next
-        /// screen shows the same employee. e.Position indexes list_location because the adapter is
+        /// screen shows the same employee. e.Position indexes list_department because the adapter is
         /// built from that same list in the same order.
         /// </summary>
         void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
@@ -138,7 +138,7 @@ namespace ERP
             try
             {
                 Intent intent = new Intent(this, typeof(LT_Permission_Location_Activity));
-                LT_User_Location_BO row = list_location[e.Position];
+                LT_User_Location_BO row = list_department[e.Position];
                 intent.PutExtra("_id", tv_user_code.Text);
                 intent.PutExtra("_name", tv_name.Text);
                 intent.PutExtra("_u_desig_n", tv_desig.Text);
@@ -163,13 +163,13 @@ namespace ERP
 
             try
             {
-                if (list_location != null)
+                if (list_department != null)
                 {
-                    foreach (LT_User_Location_BO _bo in list_location)
+                    foreach (LT_User_Location_BO _bo in list_department)
                     {
                         _bo._has_access = chk_box_all.Checked;
                     }
-                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_location, 3);
+                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_department, 3);
                     lv_dept.Adapter = adapter_listview;
                     lv_dept.NestedScrollingEnabled = true;
                 }
@@ -209,7 +209,7 @@ namespace ERP
                         new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                         return;
                     }
-                    if (list_location == null || list_location.Count == 0)
+                    if (list_department == null || list_department.Count == 0)
                     {
                         new MyMessageForm().Failure_Message(this, "Department list is not loaded. Information not saved.");
                         return;
@@ -275,7 +275,7 @@ namespace ERP
             dataTable.Columns.Add(new DataColumn("_c"));
 
             int x = 0;
-            foreach (LT_User_Location_BO _t_bo in list_location)
+            foreach (LT_User_Location_BO _t_bo in list_department)
             {
                 if (_t_bo._has_access)
                 {
@@ -300,10 +300,10 @@ namespace ERP
                 _user_bo._user_id = tv_user_code.Text;
                 _user_bo._c_code = _me._cc;
                 _user_bo._op = 1;
-                list_location = await new LT_WebService_Access().Get_Lt_Department_Permission(_user_bo);
-                if (list_location != null)
+                list_department = await new LT_WebService_Access().Get_Lt_Department_Permission(_user_bo);
+                if (list_department != null)
                 {
-                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_location, 3);
+                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_department, 3);
                     lv_dept.Adapter = adapter_listview;
                 }
                 // This is set even when the fetch returned null.
