@@ -194,23 +194,23 @@ namespace ERP
         {
             try
             {
-                Android.App.AlertDialog.Builder alert_internet = new Android.App.AlertDialog.Builder(this);
-                View view_internet = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
-                Button btn_yes_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
-                Button btn_no_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
-                TextView tv_title = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_title);
-                TextView tv_mes = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_text);
+                Android.App.AlertDialog.Builder builder = new Android.App.AlertDialog.Builder(this);
+                View view = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
+                Button btn_yes = view.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
+                Button btn_no = view.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
+                TextView tv_title = view.FindViewById<TextView>(Resource.Id.gen_mes_title);
+                TextView tv_mes = view.FindViewById<TextView>(Resource.Id.gen_mes_text);
 
                 tv_title.Text = "Save Info";
                 tv_mes.Text = "Do you want to save ?";
 
-                alert_internet.SetView(view_internet);
-                Android.App.AlertDialog ad_internet = alert_internet.Create();
-                ad_internet.Show();
+                builder.SetView(view);
+                Android.App.AlertDialog ad = builder.Create();
+                ad.Show();
 
-                btn_yes_internet.Click += (se, ev) =>
+                btn_yes.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                     if (list_location == null || list_location.Count == 0)
                     {
                         new MyMessageForm().Failure_Message(this, "Location list is not loaded. Information not saved.");
@@ -237,9 +237,9 @@ namespace ERP
                     }
 
                 };
-                btn_no_internet.Click += (se, ev) =>
+                btn_no.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex)

@@ -194,30 +194,30 @@ namespace ERP
         {
             try
             {
-                Android.App.AlertDialog.Builder alert_internet = new Android.App.AlertDialog.Builder(this);
-                View view_internet = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
-                Button btn_yes_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
-                Button btn_no_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
-                TextView tv_title = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_title);
-                TextView tv_mes = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_text);
+                Android.App.AlertDialog.Builder builder = new Android.App.AlertDialog.Builder(this);
+                View view = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
+                Button btn_yes = view.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
+                Button btn_no = view.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
+                TextView tv_title = view.FindViewById<TextView>(Resource.Id.gen_mes_title);
+                TextView tv_mes = view.FindViewById<TextView>(Resource.Id.gen_mes_text);
 
                 tv_title.Text = "Save Info";
                 tv_mes.Text = "Do you want to save ?";
 
-                alert_internet.SetView(view_internet);
-                Android.App.AlertDialog ad_internet = alert_internet.Create();
-                ad_internet.Show();
+                builder.SetView(view);
+                Android.App.AlertDialog ad = builder.Create();
+                ad.Show();
                 // This check runs as soon as the dialog is shown. When offline the dialog is closed
                 // again, since it returns before the Yes and No handlers are attached.
                 if (!new MyCommon_BLL().isInternetAviable(this))
                 {
-                    ad_internet.Dismiss();
+                    ad.Dismiss();
                     new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                     return;
                 }
-                btn_yes_internet.Click += (se, ev) =>
+                btn_yes.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                     if (list_user == null || list_user.Count == 0)
                     {
                         new MyMessageForm().Failure_Message(this, "User list is not loaded. Information not saved.");
@@ -244,9 +244,9 @@ namespace ERP
 
 
                 };
-                btn_no_internet.Click += (se, ev) =>
+                btn_no.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex)
