@@ -105,24 +105,24 @@ namespace ERP
         {
             try
             {
-                AlertDialog.Builder builder_Dash = new AlertDialog.Builder(this);
+                AlertDialog.Builder builder = new AlertDialog.Builder(this);
                 View view = LayoutInflater.Inflate(Resource.Layout.MessageConfirmForm, null);
                 Button btn_yes = view.FindViewById<Button>(Resource.Id.btn_yes);
                 Button btn_no = view.FindViewById<Button>(Resource.Id.btn_no);
                 view.FindViewById<TextView>(Resource.Id.tv_page_title).Text = title;
                 view.FindViewById<TextView>(Resource.Id.textView28).Text = message;
-                builder_Dash.SetView(view);
-                AlertDialog ad_dash = builder_Dash.Create();
-                ad_dash.Show();
+                builder.SetView(view);
+                AlertDialog ad = builder.Create();
+                ad.Show();
                 btn_yes.Click += (a, b) =>
                 {
                     btn_yes.Enabled = false;
-                    ad_dash.Hide();
+                    ad.Hide();
                     Set_LT_Travelling_Ins_Upd_Del(option);
                 };
                 btn_no.Click += (a, b) =>
                 {
-                    ad_dash.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex) { }
