@@ -81,41 +81,41 @@ namespace ERP
         /// </summary>
         private void Cv_entry_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendacne_Send_Activity));
-            home_page.PutExtra("option", 2);
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendacne_Send_Activity));
+            intent.PutExtra("option", 2);
+            StartActivity(intent);
         }
 
         private void Cv_entry_in_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendacne_Send_Activity));
-            home_page.PutExtra("option", 1);
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendacne_Send_Activity));
+            intent.PutExtra("option", 1);
+            StartActivity(intent);
         }
         private void cv_view_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendance_View_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendance_View_Activity));
+            StartActivity(intent);
         }
         
         private void cv_setup_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendance_Setup_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendance_Setup_Activity));
+            StartActivity(intent);
         }
         
 
         private void Cv_report_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
             // Unlike the entry cards, this "option" extra is a string: the enum member's name.
-            home_page.PutExtra("option", MyEnum.LT_Activity_Options.attendance.ToString());
-            StartActivity(home_page);
+            intent.PutExtra("option", MyEnum.LT_Activity_Options.attendance.ToString());
+            StartActivity(intent);
         }
 
         /// <summary>

@@ -97,16 +97,16 @@ namespace ERP
 
         private void Cv_current_location_Click(object sender, EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Current_Location_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Current_Location_Activity));
+            StartActivity(intent);
         }
 
         private void Cv_location_list_Click(object sender, EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Current_Location_UI_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Current_Location_UI_Activity));
+            StartActivity(intent);
         }
 
         /// <summary>
@@ -183,10 +183,10 @@ namespace ERP
 
         private void Cv_report_Click(object sender, EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
-            home_page.PutExtra("option", MyEnum.LT_Activity_Options.location_service_off.ToString());
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
+            intent.PutExtra("option", MyEnum.LT_Activity_Options.location_service_off.ToString());
+            StartActivity(intent);
         }
 
         public void Customize_Theme_Apply()

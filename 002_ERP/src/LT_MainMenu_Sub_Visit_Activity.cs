@@ -56,16 +56,16 @@ namespace ERP
 
         private void cv_customer_entry_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Customer_Entry_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Customer_Entry_Activity));
+            StartActivity(intent);
         }
 
         private void cv_visit_entry_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Customer_Visit_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Customer_Visit_Activity));
+            StartActivity(intent);
         }
 
         /// <summary>
@@ -76,21 +76,21 @@ namespace ERP
             BO.LT_User_BO _ubo = new BO.LT_User_BO();
             _ubo._id = _me._uid;
 
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Customer_Visit_Search_Activity));
-            home_page.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_ubo));
-            home_page.PutExtra("option", 1);
-            home_page.PutExtra("fr_date", _me._login_date);
-            home_page.PutExtra("to_date", _me._login_date);
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Customer_Visit_Search_Activity));
+            intent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_ubo));
+            intent.PutExtra("option", 1);
+            intent.PutExtra("fr_date", _me._login_date);
+            intent.PutExtra("to_date", _me._login_date);
+            StartActivity(intent);
         }
 
         private void Cv_report_Click(object sender, System.EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
-            home_page.PutExtra("option", MyEnum.LT_Activity_Options.visit_report.ToString());
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
+            intent.PutExtra("option", MyEnum.LT_Activity_Options.visit_report.ToString());
+            StartActivity(intent);
         }
 
         public void Customize_Theme_Apply()
