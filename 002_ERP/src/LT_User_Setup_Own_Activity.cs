@@ -342,14 +342,14 @@ namespace ERP
                 {
                     try
                     {
-                        var x_bo = new List<BO.LT_User_BO>(); var b_bo = new BO.LT_User_BO();
-                        b_bo._cc = _me._cc.ToString();
-                        b_bo._dept = "0"; b_bo._loc = "0";
+                        var _list = new List<BO.LT_User_BO>(); var _bo = new BO.LT_User_BO();
+                        _bo._cc = _me._cc.ToString();
+                        _bo._dept = "0"; _bo._loc = "0";
                         // Operation code 5 with department and location "0" asks the service for
                         // this one user; only the first result row is used.
-                        b_bo._id = _me._uid; b_bo._op = 5;
-                        x_bo = new LT_WebService_Access().Get_Lt_User_Info(b_bo);
-                        var _user = x_bo[0];
+                        _bo._id = _me._uid; _bo._op = 5;
+                        _list = new LT_WebService_Access().Get_Lt_User_Info(_bo);
+                        var _user = _list[0];
                         RunOnUiThread(() =>
                         {
                             tv_user_id.Text = _user._id;
@@ -358,7 +358,7 @@ namespace ERP
                             et_mobile.Text = _user._mob;
                         });
 
-                        var imgFullPath = new MyCommon_BLL().Get_User_Image_URL_UserId(b_bo._id, b_bo._cc);
+                        var imgFullPath = new MyCommon_BLL().Get_User_Image_URL_UserId(_bo._id, _bo._cc);
                         // The HEAD probe keeps the default icon when the server has no image for
                         // this user.
                         if (URLExists(imgFullPath))
