@@ -194,8 +194,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO _app_info = new BO.Theme_BO();
-                _app_info = db.Theme_BO_Select();
+                BO.Theme_BO _app_info = db.Theme_BO_Select();
                 if (_app_info != null && _app_info._app_name != "")
                 {
                     FindViewById<RelativeLayout>(Resource.Id.lout_below).SetBackgroundColor(Android.Graphics.Color.ParseColor(_app_info._bottom_color));

@@ -121,8 +121,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO themeBO = new BO.Theme_BO();
-                themeBO = db.Theme_BO_Select();
+                BO.Theme_BO themeBO = db.Theme_BO_Select();
                 if (themeBO != null && themeBO._app_name != "")
                 {
                     FindViewById<RelativeLayout>(Resource.Id.ll_bottom).SetBackgroundColor(Color.ParseColor(themeBO._bottom_color));

@@ -49,9 +49,7 @@ namespace ERP
             try
             {
                 DataBase _dba = new DataBase();
-                BO.Theme_BO _tbo = new BO.Theme_BO();
-
-                _tbo = _dba.Theme_BO_Select();
+                BO.Theme_BO _tbo = _dba.Theme_BO_Select();
                 if (_tbo != null)
                 {
                     // The bottom colour is applied only when a theme row exists with a non-empty

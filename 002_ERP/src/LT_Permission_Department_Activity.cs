@@ -78,8 +78,7 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO themeBO = new Theme_BO();
-                    themeBO = db.Theme_BO_Select();
+                    Theme_BO themeBO = db.Theme_BO_Select();
                     if (themeBO != null)
                     {
                         // The toolbar is recoloured only when a theme row exists with a non-empty

@@ -79,8 +79,7 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO themeBO = new Theme_BO();
-                    themeBO = db.Theme_BO_Select();
+                    Theme_BO themeBO = db.Theme_BO_Select();
                     if (themeBO != null)
                     {
                         // The toolbar is recoloured only for a stored theme with a non-empty app

@@ -100,8 +100,7 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO themeBO = new Theme_BO();
-                    themeBO = db.Theme_BO_Select();
+                    Theme_BO themeBO = db.Theme_BO_Select();
                     if (themeBO != null)
                     {
                         // The theme colour is applied only for a non-empty app name. A parse

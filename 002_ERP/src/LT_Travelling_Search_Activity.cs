@@ -103,8 +103,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO theme_BO = new Theme_BO();
-                theme_BO = db.Theme_BO_Select();
+                Theme_BO theme_BO = db.Theme_BO_Select();
 
                 if (theme_BO != null)
                 {

@@ -90,8 +90,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO _theme_info = new Theme_BO();
-                _theme_info = db.Theme_BO_Select();
+                Theme_BO _theme_info = db.Theme_BO_Select();
                 // The footer is recoloured only when a theme row exists with a non-empty app name;
                 // a colour string Color.ParseColor cannot read throws and is swallowed, leaving
                 // the default colour.

@@ -82,8 +82,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO _theme_info = new Theme_BO();
-                _theme_info = db.Theme_BO_Select();
+                Theme_BO _theme_info = db.Theme_BO_Select();
                 if (_theme_info != null && _theme_info._app_name != "")
                 {
                     FindViewById<LinearLayout>(Resource.Id.LinearLayout_Footer_Zero).

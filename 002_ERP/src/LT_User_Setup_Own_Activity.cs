@@ -82,8 +82,7 @@ namespace ERP
             FindViewById<RelativeLayout>(Resource.Id.my_main_layout).RequestFocus();
             try
             {
-                var db = new DataBase(); var _paint_bo = new BO.Theme_BO();
-                _paint_bo = db.Theme_BO_Select();
+                var db = new DataBase(); var _paint_bo = db.Theme_BO_Select();
                 // A theme row with an empty app name leaves the layout's default colour; a bad
                 // colour string throws and is swallowed here.
                 if (_paint_bo != null && _paint_bo._app_name != "")

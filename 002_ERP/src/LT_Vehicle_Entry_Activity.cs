@@ -107,8 +107,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO _cbo = new Theme_BO();
-                _cbo = db.Theme_BO_Select();
+                Theme_BO _cbo = db.Theme_BO_Select();
 
                 // The bottom bar is themed only when a theme row exists with a non-empty app name.
                 // A bad colour string is swallowed by the catch.

@@ -96,8 +96,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO _cbo = new Theme_BO();
-                _cbo = db.Theme_BO_Select();
+                Theme_BO _cbo = db.Theme_BO_Select();
 
                 if (_cbo != null && _cbo._app_name != "")
                 {
