@@ -238,7 +238,6 @@ namespace ERP
                 BO.LT_User_BO _user = new BO.LT_User_BO();
                 _user._id = _me._uid;
 
-                List<BO.LT_User_Location_Info_BO> _list = new List<BO.LT_User_Location_Info_BO>();
                 BO.LT_User_BO _count_bo = new BO.LT_User_BO();
                 _count_bo._id = _me._uid.ToString();
                 _count_bo._dept = "0";
@@ -248,7 +247,7 @@ namespace ERP
                 _count_bo._op = 1;
                 // Only the first element is used. An empty list throws on the index, the catch
                 // swallows it, and no screen opens.
-                _list = await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(_count_bo); ;
+                List<BO.LT_User_Location_Info_BO> _list = await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(_count_bo);
                 _user._id = _list[0]._user_id;
                 _user._nm = _list[0]._full_name;
                 _user._des = _list[0]._desig_name;
@@ -317,7 +316,6 @@ namespace ERP
                     // user object.
                     try
                     {
-                        List<BO.LT_User_Location_Info_BO> _list = new List<BO.LT_User_Location_Info_BO>();
                         BO.LT_User_BO _count_bo = new BO.LT_User_BO();
                         _count_bo._id = _me._uid.ToString();
                         _count_bo._dept = "0";
@@ -325,7 +323,7 @@ namespace ERP
                         _count_bo._eby = _me._uid.ToString();
                         _count_bo._cc = _me._cc;
                         _count_bo._op = 1;
-                        _list = await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(_count_bo); ;
+                        List<BO.LT_User_Location_Info_BO> _list = await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(_count_bo);
                         _user._id = _list[0]._user_id;
                         _user._nm = _list[0]._full_name;
                         _user._des = _list[0]._desig_name;
@@ -513,8 +511,7 @@ namespace ERP
                         _tbo._c_code = _me._cc;
                         _tbo._option = "1";
 
-                        List<BO.Theme_BO> _tbo_list = new List<BO.Theme_BO>();
-                        _tbo_list = await new LT_WebService_Access().Get_Theme_Information(_tbo);
+                        List<BO.Theme_BO> _tbo_list = await new LT_WebService_Access().Get_Theme_Information(_tbo);
                         // The theme record is stamped with the login date before it is stored.
                         _tbo_list[0]._date = _me._login_date;
 
