@@ -218,8 +218,7 @@ namespace ERP
 
                     int check = 1;
                     Result_BO result_bo = new Result_BO();
-                    LT_User_Location_BO _user_bo = new LT_User_Location_BO();
-                    _user_bo = Get_User_Object();
+                    LT_User_Location_BO _user_bo = Get_User_Object();
                     _user_bo._op = 1;
                     if (check != 0)
                     {

@@ -223,9 +223,7 @@ namespace ERP
                         return;
                     }
 
-                    Result_BO result_bo = new Result_BO();
-                    LT_User_Location_BO _user_bo = new LT_User_Location_BO();
-                    _user_bo = Get_User_Object();
+                    LT_User_Location_BO _user_bo = Get_User_Object();
                     _user_bo._op = 1;
                     // The op sent with the save matches the op used when loading, so that 1 is
                     // location-scoped and 2 is not.
@@ -234,7 +232,7 @@ namespace ERP
                         _user_bo._op = 2;
                     }
 
-                    result_bo = new LT_WebService_Access().Set_Lt_User_UserWise_Permission(_user_bo);
+                    Result_BO result_bo = new LT_WebService_Access().Set_Lt_User_UserWise_Permission(_user_bo);
                     if (result_bo._Result)
                         new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
                     else
