@@ -96,9 +96,7 @@ namespace ERP
                         N_BO._cc = _me._cc;
                         N_BO._uid = _me._uid;
 
-                        List<LT_Notification_BO> RBO;
-                        RBO = await new LT_WebService_Access().Get_Lt_Notification_Info(N_BO);
-                        _list_notification = RBO;
+                        _list_notification = await new LT_WebService_Access().Get_Lt_Notification_Info(N_BO);
 
                         this.RunOnUiThread(() =>
                         {
