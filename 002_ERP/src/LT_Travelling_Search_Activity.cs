@@ -208,9 +208,8 @@ namespace ERP
         {
             try
             {
-                LT_Travelling_BO lT_Travelling = new LT_Travelling_BO();
                 // Positions map straight onto _lists, since this screen has no filter.
-                lT_Travelling = _lists[e.Position];
+                LT_Travelling_BO lT_Travelling = _lists[e.Position];
 
                 Intent intent = new Intent(this, typeof(LT_Travelling_Activity));
                 intent.PutExtra("LT_Travelling_BO", JsonConvert.SerializeObject(lT_Travelling));

@@ -158,8 +158,7 @@ namespace ERP
                 // sent, edited or deleted from here.
                 if (_option == 10)
                 {
-                    LT_Vehicle_BO bo = new LT_Vehicle_BO();
-                    bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(Intent.GetStringExtra("LT_Vehicle_BO"));
+                    LT_Vehicle_BO bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(Intent.GetStringExtra("LT_Vehicle_BO"));
 
                     btn_edit.Visibility = ViewStates.Gone;
                     btn_send.Visibility = ViewStates.Gone;
@@ -367,8 +366,7 @@ namespace ERP
                         // The form is reset before the chosen record is loaded, so nothing from an
                         // earlier entry is left behind.
                         Initialize_Button();
-                        LT_Vehicle_BO bo = new LT_Vehicle_BO();
-                        bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(data.GetStringExtra("LT_Vehicle_BO"));
+                        LT_Vehicle_BO bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(data.GetStringExtra("LT_Vehicle_BO"));
 
                         btn_undo.Visibility = ViewStates.Visible;
                         btn_delete.Visibility = ViewStates.Visible;

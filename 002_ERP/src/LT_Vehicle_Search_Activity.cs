@@ -206,10 +206,9 @@ namespace ERP
         {
             try
             {
-                LT_Vehicle_BO bo = new LT_Vehicle_BO();
                 // Positions match _list_current, which is the same list given to the adapter, so a
                 // row index picks the right record.
-                bo = _list_current[e.Position];
+                LT_Vehicle_BO bo = _list_current[e.Position];
 
                 Intent intent = new Intent(this, typeof(LT_Vehicle_Entry_Activity));
                 intent.PutExtra("LT_Vehicle_BO", JsonConvert.SerializeObject(bo));
@@ -272,9 +271,7 @@ namespace ERP
                 {
                     try
                     {
-                        List<LT_Vehicle_BO> _lst = await new LT_WebService_Access().Get_Lt_Vehicle_Info(_bo);
-
-                        _list_all = _lst;
+                        _list_all = await new LT_WebService_Access().Get_Lt_Vehicle_Info(_bo);
                         // Both fields point to the same list, with no copy made.
                         _list_current = _list_all;
 
