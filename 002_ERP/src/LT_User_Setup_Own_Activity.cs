@@ -166,7 +166,7 @@ namespace ERP
         async void Set_Officer_Information()
         {
             var rbo = new BO.Result_BO();
-            var bo = new BO.LT_User_BO(); bo = Get_User_Object();
+            var bo = Get_User_Object();
             // Get_User_Object trims these fields, so whitespace-only input counts as empty.
             if (bo._fn == "")
             {
@@ -341,13 +341,13 @@ namespace ERP
                 {
                     try
                     {
-                        var _list = new List<BO.LT_User_BO>(); var _bo = new BO.LT_User_BO();
+                        var _bo = new BO.LT_User_BO();
                         _bo._cc = _me._cc.ToString();
                         _bo._dept = "0"; _bo._loc = "0";
                         // Operation code 5 with department and location "0" asks the service for
                         // this one user; only the first result row is used.
                         _bo._id = _me._uid; _bo._op = 5;
-                        _list = new LT_WebService_Access().Get_Lt_User_Info(_bo);
+                        var _list = new LT_WebService_Access().Get_Lt_User_Info(_bo);
                         var _user = _list[0];
                         RunOnUiThread(() =>
                         {
