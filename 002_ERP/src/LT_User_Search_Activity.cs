@@ -201,10 +201,9 @@ namespace ERP
         /// </summary>
         private List<LT_User_BO> FindInsideList(string text)
         {
-            var _list_user_temp_search = new List<LT_User_BO>();
+            var _list_user_temp_search = _list_user;
             try
             {
-                _list_user_temp_search = _list_user;
                 var _list_ordered = new List<LT_User_BO>();
                 if (text != null && text.Length > 0)
                 {
