@@ -97,16 +97,16 @@ namespace ERP
 
         private void Cv_current_location_Click(object sender, EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Current_Location_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Current_Location_Activity));
+            StartActivity(intent);
         }
 
         private void Cv_location_list_Click(object sender, EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Current_Location_UI_Activity));
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Current_Location_UI_Activity));
+            StartActivity(intent);
         }
 
         /// <summary>
@@ -183,10 +183,10 @@ namespace ERP
 
         private void Cv_report_Click(object sender, EventArgs e)
         {
-            Android.Content.Intent home_page;
-            home_page = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
-            home_page.PutExtra("option", MyEnum.LT_Activity_Options.location_service_off.ToString());
-            StartActivity(home_page);
+            Android.Content.Intent intent;
+            intent = new Android.Content.Intent(this, typeof(LT_Attendance_Report_Activity));
+            intent.PutExtra("option", MyEnum.LT_Activity_Options.location_service_off.ToString());
+            StartActivity(intent);
         }
 
         public void Customize_Theme_Apply()
@@ -194,8 +194,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                BO.Theme_BO _app_info = new BO.Theme_BO();
-                _app_info = db.Theme_BO_Select();
+                BO.Theme_BO _app_info = db.Theme_BO_Select();
                 if (_app_info != null && _app_info._app_name != "")
                 {
                     FindViewById<RelativeLayout>(Resource.Id.lout_below).SetBackgroundColor(Android.Graphics.Color.ParseColor(_app_info._bottom_color));

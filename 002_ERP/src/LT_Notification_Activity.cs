@@ -49,9 +49,7 @@ namespace ERP
             try
             {
                 DataBase _dba = new DataBase();
-                BO.Theme_BO _tbo = new BO.Theme_BO();
-
-                _tbo = _dba.Theme_BO_Select();
+                BO.Theme_BO _tbo = _dba.Theme_BO_Select();
                 if (_tbo != null)
                 {
                     // The bottom colour is applied only when a theme row exists with a non-empty
@@ -98,9 +96,7 @@ namespace ERP
                         N_BO._cc = _me._cc;
                         N_BO._uid = _me._uid;
 
-                        List<LT_Notification_BO> RBO;
-                        RBO = await new LT_WebService_Access().Get_Lt_Notification_Info(N_BO);
-                        _list_notification = RBO;
+                        _list_notification = await new LT_WebService_Access().Get_Lt_Notification_Info(N_BO);
 
                         this.RunOnUiThread(() =>
                         {

@@ -33,7 +33,7 @@ namespace ERP
         ImageViewAsync user_img;
         TextView tv_name, tv_desig, tv_dept, tv_loc;
 
-        List<LT_User_Location_BO> list_location;
+        List<LT_User_Location_BO> list_department;
         BO.LT_User_Access_BO _me = new BO.LT_User_Access_BO();
         CheckBox chk_box_all;
         Button btn_send;
@@ -78,17 +78,16 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO _tempoprary_fild = new Theme_BO();
-                    _tempoprary_fild = db.Theme_BO_Select();
-                    if (_tempoprary_fild != null)
+                    Theme_BO themeBO = db.Theme_BO_Select();
+                    if (themeBO != null)
                     {
                         // The toolbar is recoloured only when a theme row exists with a non-empty
                         // app name. Color.ParseColor throws on a malformed colour, and the inner
                         // catch keeps that from skipping the rest of the setup.
-                        if (_tempoprary_fild._app_name != "")
+                        if (themeBO._app_name != "")
                         {
                             LinearLayout toolbar = FindViewById<LinearLayout>(Resource.Id.global_toolbar);
-                            toolbar.SetBackgroundColor(Color.ParseColor(_tempoprary_fild._bottom_color));
+                            toolbar.SetBackgroundColor(Color.ParseColor(themeBO._bottom_color));
                         }
                     }
                 }
@@ -114,7 +113,7 @@ namespace ERP
                 tv_loc.Text = Intent.GetStringExtra("_u_loc_n");
 
                 // This call is not awaited, so OnCreate carries on and wires the events while the
-                // request runs. list_location stays null until the request completes, which is why
+                // request runs. list_department stays null until the request completes, which is why
                 // the select-all handler checks for null.
                 Populate_ListView();
             }
@@ -130,7 +129,7 @@ namespace ERP
         }
         /// <summary>
         /// Tapping a department opens its locations. The header extras are passed on so the next
-        /// screen shows the same employee. e.Position indexes list_location because the adapter is
+        /// screen shows the same employee. e.Position indexes list_department because the adapter is
         /// built from that same list in the same order.
         /// </summary>
         void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
@@ -138,7 +137,7 @@ namespace ERP
             try
             {
                 Intent intent = new Intent(this, typeof(LT_Permission_Location_Activity));
-                LT_User_Location_BO row = list_location[e.Position];
+                LT_User_Location_BO row = list_department[e.Position];
                 intent.PutExtra("_id", tv_user_code.Text);
                 intent.PutExtra("_name", tv_name.Text);
                 intent.PutExtra("_u_desig_n", tv_desig.Text);
@@ -163,13 +162,13 @@ namespace ERP
 
             try
             {
-                if (list_location != null)
+                if (list_department != null)
                 {
-                    foreach (LT_User_Location_BO _bo in list_location)
+                    foreach (LT_User_Location_BO _bo in list_department)
                     {
                         _bo._has_access = chk_box_all.Checked;
                     }
-                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_location, 3);
+                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_department, 3);
                     lv_dept.Adapter = adapter_listview;
                     lv_dept.NestedScrollingEnabled = true;
                 }
@@ -186,30 +185,30 @@ namespace ERP
         {
             try
             {
-                Android.App.AlertDialog.Builder alert_internet = new Android.App.AlertDialog.Builder(this);
-                View view_internet = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
-                Button btn_yes_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
-                Button btn_no_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
-                TextView tv_title = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_title);
-                TextView tv_mes = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_text);
+                Android.App.AlertDialog.Builder builder = new Android.App.AlertDialog.Builder(this);
+                View view = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
+                Button btn_yes = view.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
+                Button btn_no = view.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
+                TextView tv_title = view.FindViewById<TextView>(Resource.Id.gen_mes_title);
+                TextView tv_mes = view.FindViewById<TextView>(Resource.Id.gen_mes_text);
 
                 tv_title.Text = "Save Info";
                 tv_mes.Text = "Do you want to save ?";
 
-                alert_internet.SetView(view_internet);
-                Android.App.AlertDialog ad_internet = alert_internet.Create();
-                ad_internet.Show();
+                builder.SetView(view);
+                Android.App.AlertDialog ad = builder.Create();
+                ad.Show();
 
-                btn_yes_internet.Click += (se, ev) =>
+                btn_yes.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                     // Connectivity is checked only after Yes, so the dialog always appears first.
                     if (!new MyCommon_BLL().isInternetAviable(this))
                     {
                         new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                         return;
                     }
-                    if (list_location == null || list_location.Count == 0)
+                    if (list_department == null || list_department.Count == 0)
                     {
                         new MyMessageForm().Failure_Message(this, "Department list is not loaded. Information not saved.");
                         return;
@@ -217,8 +216,7 @@ namespace ERP
 
                     int check = 1;
                     Result_BO result_bo = new Result_BO();
-                    LT_User_Location_BO _user_bo = new LT_User_Location_BO();
-                    _user_bo = Get_User_Object();
+                    LT_User_Location_BO _user_bo = Get_User_Object();
                     _user_bo._op = 1;
                     if (check != 0)
                     {
@@ -235,9 +233,9 @@ namespace ERP
                     }
 
                 };
-                btn_no_internet.Click += (se, ev) =>
+                btn_no.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex)
@@ -275,7 +273,7 @@ namespace ERP
             dataTable.Columns.Add(new DataColumn("_c"));
 
             int x = 0;
-            foreach (LT_User_Location_BO _t_bo in list_location)
+            foreach (LT_User_Location_BO _t_bo in list_department)
             {
                 if (_t_bo._has_access)
                 {
@@ -300,10 +298,10 @@ namespace ERP
                 _user_bo._user_id = tv_user_code.Text;
                 _user_bo._c_code = _me._cc;
                 _user_bo._op = 1;
-                list_location = await new LT_WebService_Access().Get_Lt_Department_Permission(_user_bo);
-                if (list_location != null)
+                list_department = await new LT_WebService_Access().Get_Lt_Department_Permission(_user_bo);
+                if (list_department != null)
                 {
-                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_location, 3);
+                    adapter_listview = new LT_Adapter_Dept_Permission(this, Resource.Layout.LT_User_Dept_Info_List_View, list_department, 3);
                     lv_dept.Adapter = adapter_listview;
                 }
                 // This is set even when the fetch returned null.

@@ -100,16 +100,15 @@ namespace ERP
                 try
                 {
                     DataBase db = new DataBase();
-                    Theme_BO _tempoprary_fild = new Theme_BO();
-                    _tempoprary_fild = db.Theme_BO_Select();
-                    if (_tempoprary_fild != null)
+                    Theme_BO themeBO = db.Theme_BO_Select();
+                    if (themeBO != null)
                     {
                         // The theme colour is applied only for a non-empty app name. A parse
                         // failure stays inside the inner catch.
-                        if (_tempoprary_fild._app_name != "")
+                        if (themeBO._app_name != "")
                         {
                             LinearLayout toolbar = FindViewById<LinearLayout>(Resource.Id.global_toolbar);
-                            toolbar.SetBackgroundColor(Color.ParseColor(_tempoprary_fild._bottom_color));
+                            toolbar.SetBackgroundColor(Color.ParseColor(themeBO._bottom_color));
                         }
                     }
                 }
@@ -194,39 +193,37 @@ namespace ERP
         {
             try
             {
-                Android.App.AlertDialog.Builder alert_internet = new Android.App.AlertDialog.Builder(this);
-                View view_internet = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
-                Button btn_yes_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
-                Button btn_no_internet = view_internet.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
-                TextView tv_title = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_title);
-                TextView tv_mes = view_internet.FindViewById<TextView>(Resource.Id.gen_mes_text);
+                Android.App.AlertDialog.Builder builder = new Android.App.AlertDialog.Builder(this);
+                View view = LayoutInflater.Inflate(Resource.Layout.Generic_Message_Layout, null);
+                Button btn_yes = view.FindViewById<Button>(Resource.Id.gen_mes_btn_yes);
+                Button btn_no = view.FindViewById<Button>(Resource.Id.gen_mes_btn_no);
+                TextView tv_title = view.FindViewById<TextView>(Resource.Id.gen_mes_title);
+                TextView tv_mes = view.FindViewById<TextView>(Resource.Id.gen_mes_text);
 
                 tv_title.Text = "Save Info";
                 tv_mes.Text = "Do you want to save ?";
 
-                alert_internet.SetView(view_internet);
-                Android.App.AlertDialog ad_internet = alert_internet.Create();
-                ad_internet.Show();
+                builder.SetView(view);
+                Android.App.AlertDialog ad = builder.Create();
+                ad.Show();
                 // This check runs as soon as the dialog is shown. When offline the dialog is closed
                 // again, since it returns before the Yes and No handlers are attached.
                 if (!new MyCommon_BLL().isInternetAviable(this))
                 {
-                    ad_internet.Dismiss();
+                    ad.Dismiss();
                     new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
                     return;
                 }
-                btn_yes_internet.Click += (se, ev) =>
+                btn_yes.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                     if (list_user == null || list_user.Count == 0)
                     {
                         new MyMessageForm().Failure_Message(this, "User list is not loaded. Information not saved.");
                         return;
                     }
 
-                    Result_BO result_bo = new Result_BO();
-                    LT_User_Location_BO _user_bo = new LT_User_Location_BO();
-                    _user_bo = Get_User_Object();
+                    LT_User_Location_BO _user_bo = Get_User_Object();
                     _user_bo._op = 1;
                     // The op sent with the save matches the op used when loading, so that 1 is
                     // location-scoped and 2 is not.
@@ -235,7 +232,7 @@ namespace ERP
                         _user_bo._op = 2;
                     }
 
-                    result_bo = new LT_WebService_Access().Set_Lt_User_UserWise_Permission(_user_bo);
+                    Result_BO result_bo = new LT_WebService_Access().Set_Lt_User_UserWise_Permission(_user_bo);
                     if (result_bo._Result)
                         new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
                     else
@@ -244,9 +241,9 @@ namespace ERP
 
 
                 };
-                btn_no_internet.Click += (se, ev) =>
+                btn_no.Click += (se, ev) =>
                 {
-                    ad_internet.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex)

@@ -89,9 +89,8 @@ namespace ERP
 
             try
             {
-                DataBase _dynamic_theme_wiget = new DataBase();
-                Theme_BO _theme_info = new Theme_BO();
-                _theme_info = _dynamic_theme_wiget.Theme_BO_Select();
+                DataBase db = new DataBase();
+                Theme_BO _theme_info = db.Theme_BO_Select();
                 // The footer is recoloured only when a theme row exists with a non-empty app name;
                 // a colour string Color.ParseColor cannot read throws and is swallowed, leaving
                 // the default colour.
@@ -166,7 +165,7 @@ namespace ERP
                 {
                     _is_searching = true;
                 }
-                _list_user_sv = FindInsideHadithsList(e.NewText);
+                _list_user_sv = FindInsideList(e.NewText);
                 // A new query restarts paging from the first row with a fresh visible list.
                 _current_page_value = 0;
                 _list_user_current = new List<LT_User_BO>();
@@ -200,12 +199,11 @@ namespace ERP
         /// Returns users whose full name and id, joined by a space and compared in lower case,
         /// contain the text. Null or empty text returns _list_user itself, not a copy.
         /// </summary>
-        private List<LT_User_BO> FindInsideHadithsList(string text)
+        private List<LT_User_BO> FindInsideList(string text)
         {
-            var _list_user_temp_search = new List<LT_User_BO>();
+            var _list_user_temp_search = _list_user;
             try
             {
-                _list_user_temp_search = _list_user;
                 var _list_ordered = new List<LT_User_BO>();
                 if (text != null && text.Length > 0)
                 {

@@ -81,9 +81,8 @@ namespace ERP
 
             try
             {
-                DataBase _dynamic_theme_wiget = new DataBase();
-                Theme_BO _theme_info = new Theme_BO();
-                _theme_info = _dynamic_theme_wiget.Theme_BO_Select();
+                DataBase db = new DataBase();
+                Theme_BO _theme_info = db.Theme_BO_Select();
                 if (_theme_info != null && _theme_info._app_name != "")
                 {
                     FindViewById<LinearLayout>(Resource.Id.LinearLayout_Footer_Zero).
@@ -146,7 +145,7 @@ namespace ERP
                 {
                     _is_searching = true;
                 }
-                _list_user_sv = FindInsideHadithsList(e.NewText);
+                _list_user_sv = FindInsideList(e.NewText);
                 _current_page_value = 0;
                 _list_user_current = new List<LT_User_Basic_BO>();
                 // More than one page of matches is paged; otherwise all matches are shown at once
@@ -207,12 +206,11 @@ namespace ERP
         /// Returns users whose name contains the text, ignoring case. Null or empty text returns
         /// _list_user itself, not a copy.
         /// </summary>
-        private List<LT_User_Basic_BO> FindInsideHadithsList(string text)
+        private List<LT_User_Basic_BO> FindInsideList(string text)
         {
-            var _list_user_temp_search = new List<LT_User_Basic_BO>();
+            var _list_user_temp_search = _list_user;
             try
             {
-                _list_user_temp_search = _list_user;
                 var _list_ordered = new List<LT_User_Basic_BO>();
                 if (text != null && text.Length > 0)
                 {

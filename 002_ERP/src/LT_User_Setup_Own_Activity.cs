@@ -82,8 +82,7 @@ namespace ERP
             FindViewById<RelativeLayout>(Resource.Id.my_main_layout).RequestFocus();
             try
             {
-                var db = new DataBase(); var _paint_bo = new BO.Theme_BO();
-                _paint_bo = db.Theme_BO_Select();
+                var db = new DataBase(); var _paint_bo = db.Theme_BO_Select();
                 // A theme row with an empty app name leaves the layout's default colour; a bad
                 // colour string throws and is swallowed here.
                 if (_paint_bo != null && _paint_bo._app_name != "")
@@ -167,7 +166,7 @@ namespace ERP
         async void Set_Officer_Information()
         {
             var rbo = new BO.Result_BO();
-            var bo = new BO.LT_User_BO(); bo = Get_User_Object();
+            var bo = Get_User_Object();
             // Get_User_Object trims these fields, so whitespace-only input counts as empty.
             if (bo._fn == "")
             {
@@ -342,14 +341,14 @@ namespace ERP
                 {
                     try
                     {
-                        var x_bo = new List<BO.LT_User_BO>(); var b_bo = new BO.LT_User_BO();
-                        b_bo._cc = _me._cc.ToString();
-                        b_bo._dept = "0"; b_bo._loc = "0";
+                        var _bo = new BO.LT_User_BO();
+                        _bo._cc = _me._cc.ToString();
+                        _bo._dept = "0"; _bo._loc = "0";
                         // Operation code 5 with department and location "0" asks the service for
                         // this one user; only the first result row is used.
-                        b_bo._id = _me._uid; b_bo._op = 5;
-                        x_bo = new LT_WebService_Access().Get_Lt_User_Info(b_bo);
-                        var _user = x_bo[0];
+                        _bo._id = _me._uid; _bo._op = 5;
+                        var _list = new LT_WebService_Access().Get_Lt_User_Info(_bo);
+                        var _user = _list[0];
                         RunOnUiThread(() =>
                         {
                             tv_user_id.Text = _user._id;
@@ -358,7 +357,7 @@ namespace ERP
                             et_mobile.Text = _user._mob;
                         });
 
-                        var imgFullPath = new MyCommon_BLL().Get_User_Image_URL_UserId(b_bo._id, b_bo._cc);
+                        var imgFullPath = new MyCommon_BLL().Get_User_Image_URL_UserId(_bo._id, _bo._cc);
                         // The HEAD probe keeps the default icon when the server has no image for
                         // this user.
                         if (URLExists(imgFullPath))

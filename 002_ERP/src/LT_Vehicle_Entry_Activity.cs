@@ -107,8 +107,7 @@ namespace ERP
             try
             {
                 DataBase db = new DataBase();
-                Theme_BO _cbo = new Theme_BO();
-                _cbo = db.Theme_BO_Select();
+                Theme_BO _cbo = db.Theme_BO_Select();
 
                 // The bottom bar is themed only when a theme row exists with a non-empty app name.
                 // A bad colour string is swallowed by the catch.
@@ -159,8 +158,7 @@ namespace ERP
                 // sent, edited or deleted from here.
                 if (_option == 10)
                 {
-                    LT_Vehicle_BO bo = new LT_Vehicle_BO();
-                    bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(Intent.GetStringExtra("LT_Vehicle_BO"));
+                    LT_Vehicle_BO bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(Intent.GetStringExtra("LT_Vehicle_BO"));
 
                     btn_edit.Visibility = ViewStates.Gone;
                     btn_send.Visibility = ViewStates.Gone;
@@ -368,8 +366,7 @@ namespace ERP
                         // The form is reset before the chosen record is loaded, so nothing from an
                         // earlier entry is left behind.
                         Initialize_Button();
-                        LT_Vehicle_BO bo = new LT_Vehicle_BO();
-                        bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(data.GetStringExtra("LT_Vehicle_BO"));
+                        LT_Vehicle_BO bo = JsonConvert.DeserializeObject<LT_Vehicle_BO>(data.GetStringExtra("LT_Vehicle_BO"));
 
                         btn_undo.Visibility = ViewStates.Visible;
                         btn_delete.Visibility = ViewStates.Visible;
