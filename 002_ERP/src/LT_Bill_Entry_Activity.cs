@@ -193,7 +193,7 @@ namespace ERP
         {
             try
             {
-                AlertDialog.Builder builder_Dash = new AlertDialog.Builder(this); // for showing pop up window
+                AlertDialog.Builder builder = new AlertDialog.Builder(this); // for showing pop up window
                 View view = LayoutInflater.Inflate(Resource.Layout.MessageConfirmForm, null); // specifying the ui components
                 Button btn_yes = view.FindViewById<Button>(Resource.Id.btn_yes);
                 Button btn_no = view.FindViewById<Button>(Resource.Id.btn_no);
@@ -201,15 +201,15 @@ namespace ERP
                 TextView tv_label = view.FindViewById<TextView>(Resource.Id.textView28);
                 tv_header.Text = "Send Info";
                 tv_label.Text = "Do you want to send ?";
-                builder_Dash.SetView(view);
-                AlertDialog ad_dash = builder_Dash.Create();
-                ad_dash.Show();
+                builder.SetView(view);
+                AlertDialog ad = builder.Create();
+                ad.Show();
                 btn_yes.Click += (a, b) =>
                 {
                     // Disabled at once so a second tap cannot send the same request again before
                     // the dialog closes.
                     btn_yes.Enabled = false;
-                    ad_dash.Hide();
+                    ad.Hide();
 
                     int option = 1;
                     // A bill with no reference number is new and is sent as insert (1); a loaded
@@ -222,7 +222,7 @@ namespace ERP
                 };
                 btn_no.Click += (a, b) =>
                 {
-                    ad_dash.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex) { }
@@ -231,7 +231,7 @@ namespace ERP
         {
             try
             {
-                AlertDialog.Builder builder_Dash = new AlertDialog.Builder(this); // for showing pop up window
+                AlertDialog.Builder builder = new AlertDialog.Builder(this); // for showing pop up window
                 View view = LayoutInflater.Inflate(Resource.Layout.MessageConfirmForm, null); // specifying the ui components
                 Button btn_yes = view.FindViewById<Button>(Resource.Id.btn_yes);
                 Button btn_no = view.FindViewById<Button>(Resource.Id.btn_no);
@@ -239,13 +239,13 @@ namespace ERP
                 TextView tv_label = view.FindViewById<TextView>(Resource.Id.textView28);
                 tv_header.Text = "Delete Info";
                 tv_label.Text = "Do you want to delete bill ?";
-                builder_Dash.SetView(view);
-                AlertDialog ad_dash = builder_Dash.Create();
-                ad_dash.Show();
+                builder.SetView(view);
+                AlertDialog ad = builder.Create();
+                ad.Show();
                 btn_yes.Click += (a, b) =>
                 {
                     btn_yes.Enabled = false;
-                    ad_dash.Hide();
+                    ad.Hide();
 
                     // Operation 3 deletes the bill named by the reference number on screen.
                     int option = 3;
@@ -253,7 +253,7 @@ namespace ERP
                 };
                 btn_no.Click += (a, b) =>
                 {
-                    ad_dash.Hide();
+                    ad.Hide();
                 };
             }
             catch (Exception ex) { }
