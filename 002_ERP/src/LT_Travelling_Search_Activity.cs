@@ -125,7 +125,7 @@ namespace ERP
         {
             btn_edit.Click += Btn_edit_Click;
 
-            lv_info.ItemClick += Lv_curr_user_ItemClick;
+            lv_info.ItemClick += Lv_info_ItemClick;
             
             tv_fr_date.Click += delegate
             {
@@ -204,7 +204,7 @@ namespace ERP
         }
 
 
-        private void Lv_curr_user_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        private void Lv_info_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             try
             {

@@ -111,7 +111,7 @@ namespace ERP
         private void HandleEvents()
         {
             btn_edit.Click += Btn_edit_Click;
-            lv_visit.ItemClick += lv_curr_user_ItemClick;
+            lv_visit.ItemClick += lv_visit_ItemClick;
             tv_fr_date.Click += delegate { ShowDatePickerDialog(tv_fr_date, 1); };
             tv_to_date.Click += delegate { ShowDatePickerDialog(tv_to_date, 2); };
         }
@@ -200,9 +200,9 @@ namespace ERP
         }
         #endregion
 
-        #region lv_curr_user_ItemClick
+        #region lv_visit_ItemClick
 
-        private void lv_curr_user_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        private void lv_visit_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             try
             {
